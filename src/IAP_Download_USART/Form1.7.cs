@@ -11,10 +11,6 @@ using MathNet.Numerics;
 using ScottPlot;
 
 using ZENDETRA;
-using static ZENDETRA.DataAnalysis;
-using static ZENDETRA.UDISK;
-using static ZENDETRA.DataFormatCon;
-using ZENDETRA.tool;
 using System.Globalization;
 using System.Threading;
 using System.Net.WebSockets;

@@ -1,5 +1,3 @@
-using FENDEFEN_USART.Controls;
-using FENDEFEN_USART.Draw;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -20,7 +18,6 @@ namespace IAP_Download_USART
     public partial class Form1 : Form
     {
         
-        private ESC_INF _esc_inf_t;
 
         /// <summary>
         /// Accepts only a 16-byte frame with 0xAA at index 0 and 0x55 at index 15. Byte 2 keeps its
@@ -83,7 +80,6 @@ namespace IAP_Download_USART
                 canDeviceDict.Add(_canslaveid, _canmasterid);
             }
         }
-        delegate void VOIDSetTextCallback();
         private void CANIDUpdate()
         {
             // Position is used only as a control owned by the UI thread. Calls from other threads

@@ -327,7 +327,7 @@ namespace IAP_Download_USART
         /// matches " " and "-", leaving the hex pairs around them.
         /// </summary>
         public const string PATTERN = "([^A-Fa-f0-9]|\\s+?)+";  // 声明一个常量字符串，用来接收匹配的样式
-        private calibration_wave f;  // 声明一个标定波形的窗口 ==================================
+        private ZENDETRA.calibration_wave_panel f;  // 声明一个标定波形的窗口 ==================================
         private ZENDETRA.calibration_wave_panel ff;  // 声明一个标定波形的面板 ==================================
        private  uint BootloaderVer;
         //------------------------------------------------------------------------------------------------------------------

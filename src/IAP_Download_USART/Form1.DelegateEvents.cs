@@ -20,7 +20,7 @@ internal struct calibtation_Data
 /// the byte stream; default packing would insert gaps after sof and shift every later field.
 /// </summary>
 [StructLayout(LayoutKind.Sequential, Pack = 1)]  //定义成一字节对齐
-internal struct calibtation_Fream
+internal struct old_calibtation_Frame
 {
     public byte sof;              // 起始字节，值恒定为255（0xFF）
     public float refer;             // 参考值
@@ -48,7 +48,7 @@ internal struct calibtation_data
     [MarshalAs(UnmanagedType.ByValArray, SizeConst = 256, ArraySubType = UnmanagedType.Struct)]
     public float[] lut;  // 256个LUT值
     /// <summary>
-    /// Unlike calibtation_Fream, the CRC here is signed Int32, so comparing it with an unsigned CRC
+    /// Unlike old_calibtation_Frame, the CRC here is signed Int32, so comparing it with an unsigned CRC
     /// needs a cast.
     /// </summary>
     public Int32 crc32;             // crc32校验码（4字节）

@@ -79,16 +79,24 @@ def match_fixed(pattern, wildcard=()):
 match_adapter_can_mode = match_fixed(b"\x55\x03\xAA\x55")
 match_adapter_baud = match_fixed(b"\x55\x05\x00\xAA\x55", wildcard=(2,))
 
-# The board's UART commands: (name, matcher, method name on Device). Filled in by later issues.
-UART_COMMANDS = []
+# The board's UART commands: (name, matcher, method name on Device, only in command mode).
+# The program wakes the board with ESC (protocol_table.POWER_ON, 0x1B) and then "s" before each
+# command; after ESC the board is in command mode, where text commands such as "s", "Uc" and
+# "Ul" are taken as commands, not echoed. Plain text leaves command mode.
+UART_COMMANDS = [
+    ("power-on", match_fixed(b"\x1b"), "on_power_on", False),
+    ("wake", match_fixed(b"s"), "on_wake", True),
+]
 
 
 class Device:
     """State of the simulated adapter, board and motor, and the handlers for each message."""
 
-    def __init__(self, send, log):
+    def __init__(self, send, log, args=None):
         self.send = send
         self.log = log
+        self.args = args
+        self.cmd_mode = False
         self.can_mode = False
         self.can_baud_code = None
         self.can_handlers = {}  # CAN ID -> method(cmd, can_id, data) returning reply frames
@@ -111,7 +119,15 @@ class Device:
         self.can_baud_code = msg[2]
         self.log("ev", "adapter can-baud %d" % msg[2])
 
+    def on_power_on(self, msg):
+        self.cmd_mode = True
+        self.log("ev", "board power-on")
+
+    def on_wake(self, msg):
+        self.log("ev", "board wake")
+
     def on_text(self, text):
+        self.cmd_mode = False
         line = text.rstrip(b"\r\n")
         if line:  # a lone line end left over from an earlier line is dropped
             self.log("ev", "text " + text.hex())
@@ -127,10 +143,14 @@ class Dispatcher:
             (match_can, device.on_can),
             (match_adapter_can_mode, device.on_adapter_can_mode),
             (match_adapter_baud, device.on_adapter_baud),
-        ] + [(m, getattr(device, h)) for _, m, h in UART_COMMANDS]
+        ] + [(self._in_command_mode(m) if cmd else m, getattr(device, h))
+             for _, m, h, cmd in UART_COMMANDS]
         self.buf = bytearray()
         self.text = bytearray()
         self.last_rx = time.monotonic()
+
+    def _in_command_mode(self, match):
+        return lambda buf: match(buf) if self.device.cmd_mode else 0
 
     def feed(self, data):
         self.buf += data
@@ -214,7 +234,7 @@ def main():
         dropped = "" if n == len(data) else "  (dropped %d bytes)" % (len(data) - n)
         log("tx", hexs(data[:n]) + dropped)
 
-    device = Device(send, log)
+    device = Device(send, log, args)
     disp = Dispatcher(device)
 
     tick = 0
@@ -243,7 +263,7 @@ def main():
                     log("rx", hexs(data))
                     disp.feed(data)
             disp.idle()
-            if not args.quiet and time.monotonic() >= next_tick:
+            if not args.quiet and not device.cmd_mode and time.monotonic() >= next_tick:
                 send(b"device: tick %d\r\n" % tick)
                 tick += 1
                 next_tick = max(next_tick + args.interval, time.monotonic())

@@ -47,8 +47,9 @@ namespace IAP_Download_USART
             }
             catch (Exception ex)
             {
-                if (Language_switch) MessageBox.Show("The serial port cannot be opened: " + ex.Message, "Prompt box");
-                else MessageBox.Show("串口打开失败：" + ex.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                // Shown on its own thread, as the program's other warning boxes are.
+                string text = (Language_switch ? "The serial port cannot be opened: " : "串口打开失败：") + ex.Message;
+                new Thread(() => MessageBox.Show(text, Language_switch ? "Prompt box" : "提示")).Start();
                 return;
             }
             comRxFIFO.Clear();

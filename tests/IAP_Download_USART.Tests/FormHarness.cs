@@ -55,6 +55,16 @@ namespace IAP_Download_USART.Tests
             Call(controlName + "_Click", Form, EventArgs.Empty);
         }
 
+        /// <summary>
+        /// Chooses the port and opens it through the serial page's own button.
+        /// </summary>
+        public void OpenPort(string port)
+        {
+            Get<ComboBox>("comboBoxPort").Text = port;
+            Click("buttonOpenPort");
+            Assert.True(Get<System.IO.Ports.SerialPort>("serialPort").IsOpen);
+        }
+
         public static void Pump(int milliseconds)
         {
             Stopwatch watch = Stopwatch.StartNew();
@@ -82,6 +92,8 @@ namespace IAP_Download_USART.Tests
 
         public void Dispose()
         {
+            System.IO.Ports.SerialPort port = Get<System.IO.Ports.SerialPort>("serialPort");
+            if (port.IsOpen) Click("buttonOpenPort");
             Form.Close();
             Form.Dispose();
             Pump(50);

@@ -8,10 +8,11 @@ What it does now:
   - every --interval seconds (unless --quiet) it sends the text line "device: tick N\\r\\n";
   - it splits the received byte stream into messages (Dispatcher) and handles each:
       * 16-byte USB-to-CAN adapter frames  AA cmd len id(4, LE) data(8) 55  -> on_can()
-        (replies, once there are any, go back in the same 16-byte form, see can_frame());
+        (the motor's, in sim_motor.py and sim_canparams.py, go back in the same 16-byte form);
       * the adapter's own commands  55 03 AA 55  (switch to CAN mode) and  55 05 code AA 55
         (CAN baud rate code); the program reads no answer to either, so they are only noted;
-      * the board's UART commands (none yet: UART_COMMANDS is the place for them);
+      * the board's UART commands (UART_COMMANDS; the parameters' in sim_params.py, the firmware
+        upgrade's and the version request in sim_firmware.py, the calibration's in sim_calib.py);
       * anything else is plain text, echoed back as "echo: <text>\\r\\n" once a line ends
         (CR or LF) or the sender pauses; binary frames it understood are not echoed;
   - it writes a log file, one line per event, flushed at once, for tests to read:
@@ -34,6 +35,12 @@ import struct
 import sys
 import time
 import tty
+
+import sim_calib
+import sim_canparams
+import sim_firmware
+import sim_motor
+import sim_params
 
 CAN_FRAME_LEN = 16
 TEXT_IDLE = 0.1     # s of silence after which unterminated text is echoed
@@ -86,7 +93,7 @@ match_adapter_baud = match_fixed(b"\x55\x05\x00\xAA\x55", wildcard=(2,))
 UART_COMMANDS = [
     ("power-on", match_fixed(b"\x1b"), "on_power_on", False),
     ("wake", match_fixed(b"s"), "on_wake", True),
-]
+] + sim_params.UART_COMMANDS + sim_firmware.UART_COMMANDS + sim_calib.UART_COMMANDS
 
 
 class Device:
@@ -207,6 +214,11 @@ def main():
     ap.add_argument("--log", help="log file (default: <port>.log next to the link)")
     ap.add_argument("--quiet", action="store_true", help="send no periodic tick lines")
     ap.add_argument("--interval", type=float, default=1.0, help="seconds between tick lines")
+    sim_params.add_options(ap)
+    sim_firmware.add_options(ap)
+    sim_calib.add_options(ap)
+    sim_motor.add_options(ap)
+    sim_canparams.add_options(ap)
     args = ap.parse_args()
 
     # SIGTERM/SIGINT wake select through a pipe and end the loop.
@@ -235,6 +247,11 @@ def main():
         log("tx", hexs(data[:n]) + dropped)
 
     device = Device(send, log, args)
+    sim_params.attach(device)
+    sim_firmware.attach(device)
+    sim_calib.attach(device)
+    sim_canparams.attach(device)     # before the motor, which passes these requests on
+    sim_motor.attach(device)
     disp = Dispatcher(device)
 
     tick = 0

@@ -158,7 +158,7 @@ namespace IAP_Download_USART
                             {
                                 try
                                 {
-                                    if (Monitor.TryEnter(calibrationFIFO))
+                                    if (Monitor.TryEnter(calibrationFIFO, 100))
                                     {
                                         try
                                         {
@@ -325,7 +325,7 @@ namespace IAP_Download_USART
                             {
                                 try
                                 {
-                                    if (Monitor.TryEnter(calibrationFIFO))
+                                    if (Monitor.TryEnter(calibrationFIFO, 100))
                                     {
                                         try
                                         {
@@ -444,7 +444,7 @@ namespace IAP_Download_USART
                         {
                             while (calibrationFIFO.DataCount >= shortCalibrateOutFrameLength && _calibrateOutFlag)
                             {
-                                if (Monitor.TryEnter(calibrationFIFO))
+                                if (Monitor.TryEnter(calibrationFIFO, 100))
                                 {
                                     try
                                     {
@@ -718,7 +718,7 @@ namespace IAP_Download_USART
                             // table, which the device needs before shaft alignment.
                             while (calibrationFIFO.DataCount >= calibrateOutFrameLength && _calibrateOutFlag)
                             {
-                                if (Monitor.TryEnter(calibrationFIFO))
+                                if (Monitor.TryEnter(calibrationFIFO, 100))
                                 {
                                     try
                                     {

@@ -83,7 +83,7 @@ namespace IAP_Download_USART
                     }
                     // This is a periodic send. _cansendflag and the button's switch to Stop/停止
                     // mark the running state that the stop branch below looks for.
-                    tocan.SendToCanData(serialPort, _cansendata, _canid_str, _canTimes, _sendInterval, true, _cansenddataln);
+                    StartCanPeriodicSend(_canid_str, _cansenddataln);
                     _cansendflag = true;
                     if (SendCAN.Text == "发送")SendCAN.Text = "停止";
                     else if (SendCAN.Text == "Send") SendCAN.Text = "Stop";
@@ -977,16 +977,18 @@ namespace IAP_Download_USART
                     _cansendata[2] = _pos_buf[2];
                     _cansendata[3] = _pos_buf[3];
                     UInt16 _vel_buf;
-                    // PVT velocity is sent as an unsigned 16-bit count of 0.01 steps,
+                    // PVT velocity is sent as an unsigned 16-bit count of 0.01 rad/s steps,
                     // little-endian. For example, 12.34 gives 1234 (D2 04), and anything above
-                    // 655.35 is clamped to 65535.
-                    if (float.Parse(PVT_vel.Text) * 100 > 65535)
+                    // 655.35 is clamped to 65535. An RPM entry is turned back into rad/s first.
+                    float _pvt_vel = float.Parse(PVT_vel.Text);
+                    if (unitConversion) _pvt_vel = (float)((_pvt_vel * 3.1415926) / 30);
+                    if (_pvt_vel * 100 > 65535)
                     {
                         _vel_buf = 65535;
                     }
                     else
                     {
-                        _vel_buf = (UInt16)((float.Parse(PVT_vel.Text)*100)) ;
+                        _vel_buf = (UInt16)((_pvt_vel*100)) ;
                     }
                     UInt16 _cur_buf;
                     // Current is scaled by 10000, so 0.5 gives 5000 (88 13), and anything above
@@ -1092,8 +1094,10 @@ namespace IAP_Download_USART
         {
             try
             {
-                // This always treats the input as rad/s, whatever unitConversion is set to.
-                POSMODE_VEL_RPM.Text = ((float.Parse(POSMODE_VEL.Text) * 30) / 3.14159265359).ToString("0.0000");
+                if (unitConversion)
+                    POSMODE_VEL_RPM.Text = float.Parse(POSMODE_VEL.Text).ToString("0.0000");
+                else
+                    POSMODE_VEL_RPM.Text = ((float.Parse(POSMODE_VEL.Text) * 30) / 3.14159265359).ToString("0.0000");
             }
             catch
             {

@@ -310,7 +310,7 @@ namespace IAP_Download_USART {
                 label67.Text = "State";
                 label44.Text = "Motor T";
                 label66.Text = "Coil T";
-                label101.Text = "primary encoder";
+                TButCaliSe_CheckedChanged(sender, e);   // label101 names the encoder TButCaliSe selects
                 groupBox19.Text = "Control Parameter";
                 label89.Text = "Position";
                 label80.Text = "Speed";
@@ -455,7 +455,7 @@ namespace IAP_Download_USART {
                 label67.Text = "状态";
                 label44.Text = "电机温度";
                 label66.Text = "线圈温度";
-                label101.Text = "输出轴编码器";
+                TButCaliSe_CheckedChanged(sender, e);
                 groupBox19.Text = "控制参数";
                 label89.Text = "位置";
                 label80.Text = "速度";
@@ -581,7 +581,8 @@ namespace IAP_Download_USART {
             _esc_inf_t.VL_cl = float.Parse(VL_cl.Text);
             // Stores the combo index itself as the baud-rate code.
             _esc_inf_t.can_br = (uint)can_br.SelectedIndex;
-            _esc_inf_t.sub_ver = uint.Parse(sub_ver.Text);
+            // Shown as up to 4 ASCII characters, low byte first (FormatAsciiToHex); read back the same way.
+            _esc_inf_t.sub_ver = BitConverter.ToUInt32(System.Text.Encoding.ASCII.GetBytes(sub_ver.Text.PadRight(4, '\0')), 0);
         }
         /// <summary>
         /// Blocks the UI thread for up to about 600 ms while the 37 parameters (ids 0..36) are

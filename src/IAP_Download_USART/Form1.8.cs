@@ -422,7 +422,7 @@ namespace IAP_Download_USART
             string url = "https://www.vendor.example/";
 
             // 打开网址
-            Process.Start(url);
+            OpenAddress(url);
 
         }
         private void forumLink_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
@@ -431,7 +431,7 @@ namespace IAP_Download_USART
             string url = "http://forum.vendor.example/";
 
             // 打开网址
-            Process.Start(url);
+            OpenAddress(url);
 
         }
 
@@ -440,7 +440,7 @@ namespace IAP_Download_USART
             // 网址
             string url = "https://shop.vendor.example/";
             // 打开网址
-            Process.Start(url);
+            OpenAddress(url);
         }
 
         /// <summary>

@@ -942,6 +942,7 @@ namespace IAP_Download_USART
             this.ReadVesion.Size = new System.Drawing.Size(88, 32);
             this.ReadVesion.TabIndex = 0;
             this.ReadVesion.Text = "读版本";
+            this.ReadVesion.Click += new System.EventHandler(this.ReadVesion_Click);
             // 
             // buttonOpenFile
             // 
@@ -950,6 +951,7 @@ namespace IAP_Download_USART
             this.buttonOpenFile.Size = new System.Drawing.Size(88, 32);
             this.buttonOpenFile.TabIndex = 1;
             this.buttonOpenFile.Text = "固件选择";
+            this.buttonOpenFile.Click += new System.EventHandler(this.buttonOpenFile_Click);
             // 
             // buttonDownload
             // 
@@ -958,6 +960,7 @@ namespace IAP_Download_USART
             this.buttonDownload.Size = new System.Drawing.Size(88, 32);
             this.buttonDownload.TabIndex = 2;
             this.buttonDownload.Text = "固件升级";
+            this.buttonDownload.Click += new System.EventHandler(this.buttonDownload_Click);
             // 
             // pictureBox3
             // 
@@ -1430,6 +1433,7 @@ namespace IAP_Download_USART
             this.button3.Size = new System.Drawing.Size(120, 34);
             this.button3.TabIndex = 32;
             this.button3.Text = "读取";
+            this.button3.Click += new System.EventHandler(this.button3_Click);
             // 
             // button4
             // 
@@ -1439,6 +1443,7 @@ namespace IAP_Download_USART
             this.button4.Size = new System.Drawing.Size(120, 34);
             this.button4.TabIndex = 33;
             this.button4.Text = "写入";
+            this.button4.Click += new System.EventHandler(this.button4_Click);
             // 
             // groupBox9
             // 
@@ -1690,6 +1695,7 @@ namespace IAP_Download_USART
             this.button8.Size = new System.Drawing.Size(84, 34);
             this.button8.TabIndex = 23;
             this.button8.Text = "读取";
+            this.button8.Click += new System.EventHandler(this.button8_Click);
             // 
             // button11
             // 
@@ -1699,6 +1705,7 @@ namespace IAP_Download_USART
             this.button11.Size = new System.Drawing.Size(84, 34);
             this.button11.TabIndex = 24;
             this.button11.Text = "暂存";
+            this.button11.Click += new System.EventHandler(this.button11_Click);
             // 
             // TF_PM_KP
             // 
@@ -1707,6 +1714,7 @@ namespace IAP_Download_USART
             this.TF_PM_KP.Size = new System.Drawing.Size(92, 34);
             this.TF_PM_KP.TabIndex = 25;
             this.TF_PM_KP.Text = "计算KP";
+            this.TF_PM_KP.Visible = false;
             this.TF_PM_KP.Click += new System.EventHandler(this.TF_PM_KP_Click);
             // 
             // groupBox2
@@ -1818,6 +1826,7 @@ namespace IAP_Download_USART
             this.readMPButton.Size = new System.Drawing.Size(130, 34);
             this.readMPButton.TabIndex = 10;
             this.readMPButton.Text = "读取";
+            this.readMPButton.Click += new System.EventHandler(this.readMPButton_Click);
             // 
             // MPreCalculateButton
             // 
@@ -1827,6 +1836,7 @@ namespace IAP_Download_USART
             this.MPreCalculateButton.Size = new System.Drawing.Size(130, 34);
             this.MPreCalculateButton.TabIndex = 11;
             this.MPreCalculateButton.Text = "参数标定";
+            this.MPreCalculateButton.Click += new System.EventHandler(this.MPreCalculateButton_Click);
             // 
             // groupBox10
             // 
@@ -3258,6 +3268,7 @@ namespace IAP_Download_USART
             this.enterMotorMode.Size = new System.Drawing.Size(150, 32);
             this.enterMotorMode.TabIndex = 0;
             this.enterMotorMode.Text = "使能";
+            this.enterMotorMode.Click += new System.EventHandler(this.enterMotorMode_Click);
             // 
             // exitMotorMode
             // 

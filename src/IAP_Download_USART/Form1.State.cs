@@ -82,7 +82,6 @@ namespace IAP_Download_USART
         private bool[] ridReceived = new bool[38];
         private bool[] ridReceived2 = new bool[37];
         private bool[] ridReceived3 = new bool[256];
-        private bool[] storeReceived = new bool[33];
         private List<byte[]> receivedFrames = new List<byte[]>();
         private List<byte[]> receivedFrames2 = new List<byte[]>();
         private List<string> Param_fileLines = new List<string>();
@@ -148,6 +147,7 @@ namespace IAP_Download_USART
             InitializeTimer(PlotTorqueWaveData, FormsTorqueWavePlot, 100, _TorqueWaveDataLock);
             inputTimer = new System.Windows.Forms.Timer { Interval = 500 };
             inputTimer.Tick += InputTimer_Tick;
+            StartCalibrateResultTimer();
             ShowUpdateInfo();
             ShowContactInfo();
             receiveThread = new Thread(scomReceiveData) { IsBackground = true };
@@ -155,6 +155,7 @@ namespace IAP_Download_USART
             new Thread(DataAnalysis) { IsBackground = true }.Start();
             receiveThread.Start();
             processThread.Start();
+            new Thread(CanFeedbackDisplay) { IsBackground = true }.Start();
         }
 
         private FormsPlot NewWavePlot(Panel panel, string title)

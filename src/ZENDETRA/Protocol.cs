@@ -16,7 +16,12 @@
 //   read motor parameters    B4 11 E4                                      3 bytes
 //   recalculate motor params B4 11 12                                      3 bytes
 //   input-shaft calibration  "Uc"   output-shaft calibration  "Ul"        text
+//   version request          "v"                                           text
+//   firmware upgrade frame   5A A5 <index u16> <total u16> <len u16> <len bytes, at most 1024>
+//                            <crc32>, one per reply (Form1.Firmware.cs)    12 + len bytes
 // Device -> host:
+//   version answer           56 <bootloader version u32> <app version u32> <crc32>   13 bytes
+//   upgrade frame answer     "OK", "ERROR" (send it again), "complete" (for the last frame)
 //   parameters               02 <ESC_INF 148> E3                           150 bytes
 //   parameters, old layout   02 <ESC_INF first 128 bytes> E3               130 bytes
 //   write answer             B3 03 <code>                                  3 bytes

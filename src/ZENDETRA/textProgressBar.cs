@@ -32,23 +32,22 @@ namespace ZENDETRA
 
         /// <summary>
         /// Setting Value repaints, so the text follows the bar. The calibration code sets it from
-        /// its worker thread, so the repaint is then handed to the UI thread.
+        /// its worker thread, so the whole set is then handed to the UI thread: Mono's ProgressBar
+        /// repaints inside its own Value setter, which must not run beside the UI thread's paint.
         /// </summary>
         public new int Value
         {
             get { return base.Value; }
             set
             {
-                base.Value = value;
                 if (InvokeRequired)
                 {
                     if (IsHandleCreated && !IsDisposed)
-                        BeginInvoke(new Action(Invalidate));
+                        BeginInvoke(new Action(() => Value = value));
+                    return;
                 }
-                else
-                {
-                    Invalidate();
-                }
+                base.Value = value;
+                Invalidate();
             }
         }
 

@@ -299,9 +299,13 @@ namespace IAP_Download_USART
                             BootloaderVer = BitConverter.ToUInt32(dataBytes, 0);
                             break;
                     }
-                    // Counts every accepted reply, including repeats and RIDs with no case. It is
-                    // a reply count, not a count of distinct parameters.
-                    globalIndex++;
+                    // Marks each of RIDs 0..36 once, so RetryUnreceived(1) asks again only for the
+                    // missing ones and globalIndex counts distinct parameters.
+                    if (RID <= 36 && !ridReceived[RID])
+                    {
+                        ridReceived[RID] = true;
+                        Interlocked.Increment(ref globalIndex);
+                    }
                     
                 }
             }
@@ -354,7 +358,7 @@ namespace IAP_Download_USART
         /// </summary>
         private void CAN_WriteAllParam_Click(object sender, EventArgs e)
         {
-            if (!isPortOrCANOK())
+            if (!isPortOrCANOK() || !ParamsFromTextBoxes(0))
                 return;
 
             // 重置标志和数据
@@ -507,8 +511,9 @@ namespace IAP_Download_USART
                 // 如果写参数失败，尝试重写
                 if (!redoFlag)
                 {
-                    CAN_WriteAllParam_Click(sender, e); // 重写参数
                     redoFlag = true;
+                    CAN_WriteAllParam_Click(sender, e); // 重写参数
+                    redoFlag = false;
                 }
                 else
                 {
@@ -965,8 +970,8 @@ namespace IAP_Download_USART
             if (_CANFlag)
             {
                 globalIndex3 = 0;
-                // Sized 33 to cover RIDs 0..32.
-                storeReceived = new bool[33];
+                // Cleared for each store; CanRIDDataAnalysis3 marks replies here by data byte 3.
+                ridReceived3 = new bool[256];
                 receivedFrames = new List<byte[]>();
                 Store_ReceiveDataFlag = true;
                 // Started before the first command so early replies are caught.

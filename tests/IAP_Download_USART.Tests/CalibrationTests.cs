@@ -22,15 +22,15 @@ namespace IAP_Download_USART.Tests
             using (FormHarness h = new FormHarness())
             {
                 h.OpenPort(device.Port);
-                Boxes.PauseConsole(h, true);
+                h.Get<CheckBox>("buttonRX").Checked = true;
                 h.Click("calibration");
-                Assert.True(FormHarness.WaitFor(() => Boxes.Showing("待校准电机极对数为：2")));
-                Boxes.CloseAll();
+                Assert.True(FormHarness.WaitFor(() => MessageBoxes.Texts().Contains("待校准电机极对数为：2")));
+                MessageBoxes.CloseAll();
                 Assert.True(FormHarness.WaitFor(() => h.Get<calibration_wave_panel>("ff") != null, 8000));
                 Assert.Equal(!oldLayout, h.Get<bool>("_newCalFlag"));
                 Assert.Equal(100, h.Get<textProgressBar>("calibrateProgressBar").Value);
                 Assert.Equal(Frames, h.Get<List<float>>("_y1").Count);
-                Boxes.PauseConsole(h, false);
+                h.Get<CheckBox>("buttonRX").Checked = false;
                 Assert.True(FormHarness.WaitFor(() => h.Get<RichTextBox>("textBox_receive").Lines.Length > Frames));
                 calibration_wave_panel panel = h.Get<calibration_wave_panel>("ff");
                 Assert.True(panel.Visible);
@@ -45,7 +45,7 @@ namespace IAP_Download_USART.Tests
                     Assert.Empty(panel.Controls.OfType<Button>());
                 }
                 panel.Close();
-                Boxes.CloseAll();
+                MessageBoxes.CloseAll();
             }
         }
 
@@ -77,7 +77,7 @@ namespace IAP_Download_USART.Tests
                     h.Get<calibration_wave_panel>("ff").Close();
                 }
                 Assert.Equal(!oldLayout, h.Get<bool>("_newCalFlag"));
-                Boxes.CloseAll();
+                MessageBoxes.CloseAll();
             }
         }
 
@@ -90,9 +90,9 @@ namespace IAP_Download_USART.Tests
                 h.OpenPort(device.Port);
                 h.Get<CheckBox>("TButCaliSe").Checked = true;
                 h.Click("calibration");
-                Assert.True(FormHarness.WaitFor(() => Boxes.Showing("设备无应答，请重新校准！！")));
+                Assert.True(FormHarness.WaitFor(() => MessageBoxes.Texts().Contains("设备无应答，请重新校准！！")));
                 Assert.False(h.Get<bool>("_calibrateOutFlag"));
-                Boxes.CloseAll();
+                MessageBoxes.CloseAll();
             }
         }
 
@@ -103,13 +103,13 @@ namespace IAP_Download_USART.Tests
             using (FormHarness h = new FormHarness())
             {
                 h.OpenPort(device.Port);
-                Boxes.PauseConsole(h, true);
+                h.Get<CheckBox>("buttonRX").Checked = true;
                 h.Click("calibration");
-                Assert.True(FormHarness.WaitFor(() => Boxes.Showing("数据传输失败！"), 8000));
+                Assert.True(FormHarness.WaitFor(() => MessageBoxes.Texts().Contains("数据传输失败！"), 8000));
                 Assert.False(h.Get<bool>("_calibrateFlag"));
                 Assert.Equal(300, h.Get<int>("calibrate_count"));
                 Assert.Null(h.Get<calibration_wave_panel>("ff"));
-                Boxes.CloseAll();
+                MessageBoxes.CloseAll();
             }
         }
 
@@ -140,10 +140,10 @@ namespace IAP_Download_USART.Tests
                 byte[] bad = newLayout ? Frame(0x00, 0.1f, 0.2f)
                     : OldFrame(fault == "sof" ? (byte)0xFE : (byte)0xFF, 0.2f, 0.3f, 0.1f, 200, fault == "count" ? 2 : 1, fault == "crc");
                 fifo.WriteBuffer(bad, 0, bad.Length);
-                Assert.True(FormHarness.WaitFor(() => Boxes.Showing("数据传输失败！")));
+                Assert.True(FormHarness.WaitFor(() => MessageBoxes.Texts().Contains("数据传输失败！")));
                 Assert.False(h.Get<bool>("_calibrateFlag"));
                 Assert.Equal(1, h.Get<int>("calibrate_count"));
-                Boxes.CloseAll();
+                MessageBoxes.CloseAll();
             }
         }
 
@@ -187,7 +187,7 @@ namespace IAP_Download_USART.Tests
                 }
                 Assert.True(FormHarness.WaitFor(() => h.Get<bool>(outputShaft ? "_calibrateOutFlag" : "_calibrateFlag")));
                 Assert.Equal(newLayout, h.Get<bool>("_newCalFlag"));
-                Boxes.CloseAll();
+                MessageBoxes.CloseAll();
             }
         }
 
@@ -224,7 +224,7 @@ namespace IAP_Download_USART.Tests
                 Assert.Equal(new ushort[] { 1, 2, 3 }, lut.Skip(4093).ToArray());
                 Assert.Equal(4, lut[1]);
                 Assert.Equal(2000, lut[1997]);
-                Boxes.CloseAll();
+                MessageBoxes.CloseAll();
             }
         }
 
@@ -247,49 +247,6 @@ namespace IAP_Download_USART.Tests
                 .Concat(BitConverter.GetBytes((ushort)u1)).Concat(BitConverter.GetBytes((ushort)u2)).ToArray();
             uint sum = crc.GetCRC32(body, body.Length) ^ (badCrc ? 1u : 0u);
             return body.Concat(BitConverter.GetBytes(sum)).ToArray();
-        }
-    }
-
-    /// <summary>
-    /// The message boxes the program shows on its own threads (MessageBox and ShowMsg).
-    /// </summary>
-    internal static class Boxes
-    {
-        private static IEnumerable<Form> Open()
-        {
-            return Application.OpenForms.Cast<Form>()
-                .Where(f => !(f is Form1) && !(f is calibration_wave_panel)).ToList();
-        }
-
-        private static string TextOf(Form box)
-        {
-            FieldInfo text = box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-            if (text != null) return (string)text.GetValue(box);
-            return string.Join(" ", box.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<Label>()).Select(l => l.Text));
-        }
-
-        public static bool Showing(string text)
-        {
-            return Open().Any(box => TextOf(box) == text);
-        }
-
-        /// <summary>
-        /// Mono's X11 driver: while a box runs its message loop on another thread, scrolling the
-        /// receive box on the UI thread can wait forever for an X event that loop took. The tests
-        /// whose runs fill the console while a box is open keep the console paused meanwhile.
-        /// </summary>
-        public static void PauseConsole(FormHarness h, bool paused)
-        {
-            h.Get<CheckBox>("buttonRX").Checked = paused;
-        }
-
-        public static void CloseAll()
-        {
-            foreach (Form box in Open())
-            {
-                box.BeginInvoke(new Action(box.Close));
-            }
-            FormHarness.Pump(100);
         }
     }
 }

@@ -25,20 +25,20 @@ namespace IAP_Download_USART.Tests
                 h.OpenPort(device.Port);
                 UseCan(h, "1");
                 h.Click("CAN_ReadAllParam");
-                Assert.True(FormHarness.WaitFor(() => Text(h, "sub_ver") == "r3.1"));
-                Assert.Equal("14", Text(h, "POLE"));
-                Assert.Equal("9", Text(h, "GearRatio"));
-                Assert.Equal("0x01", Text(h, "ESC_ID"));
-                Assert.Equal("1000", Text(h, "CANTIMEOUT"));
-                Assert.Equal("0.03", Text(h, "KP_ASR"));
-                Assert.Equal("250 mR", Text(h, "MPPhaseResistance"));
-                Assert.Equal("0.5", Text(h, "GREF_Value2"));
-                Assert.Equal("-12.5", Text(h, "PMIN"));
+                Assert.True(FormHarness.WaitFor(() => h.Text("sub_ver") == "r3.1"));
+                Assert.Equal("14", h.Text("POLE"));
+                Assert.Equal("9", h.Text("GearRatio"));
+                Assert.Equal("0x01", h.Text("ESC_ID"));
+                Assert.Equal("1000", h.Text("CANTIMEOUT"));
+                Assert.Equal("0.03", h.Text("KP_ASR"));
+                Assert.Equal("250 mR", h.Text("MPPhaseResistance"));
+                Assert.Equal("0.5", h.Text("GREF_Value2"));
+                Assert.Equal("-12.5", h.Text("PMIN"));
                 Assert.Equal(4, h.Get<ComboBox>("can_br").SelectedIndex);
                 Assert.Equal(0, h.Get<ComboBox>("CtrMode").SelectedIndex);
                 Assert.Contains("ev canparams read 36 sub_ver", device.Log);
                 Assert.DoesNotContain("ev params read", device.Log);
-                Assert.Empty(BoxTexts());
+                Assert.Empty(MessageBoxes.Texts());
             }
         }
 
@@ -51,28 +51,28 @@ namespace IAP_Download_USART.Tests
                 h.OpenPort(device.Port);
                 UseCan(h, "1");
                 h.Click("CAN_ReadAllParam");
-                Assert.True(FormHarness.WaitFor(() => Text(h, "POLE") == "14"));
+                Assert.True(FormHarness.WaitFor(() => h.Text("POLE") == "14"));
 
-                SetText(h, "KP_APR", "45");
-                SetText(h, "PMAX_Value", "20");
-                SetText(h, "CANTIMEOUT", "250");
-                SetText(h, "sub_ver", "r3.2");
+                h.SetText("KP_APR", "45");
+                h.SetText("PMAX_Value", "20");
+                h.SetText("CANTIMEOUT", "250");
+                h.SetText("sub_ver", "r3.2");
                 h.Click("CAN_WriteAllParam");
-                Assert.True(WaitForBox(Written));
+                Assert.True(MessageBoxes.WaitFor(Written));
                 Assert.Contains("ev canparams write 27 KP_APR=45", device.Log);
                 Assert.Contains("ev canparams write 21 PMAX=20", device.Log);
                 Assert.Contains("ev canparams write 9 TIMEOUT=250", device.Log);
                 Assert.DoesNotContain("ev canparams write 16 ", device.Log);     // POLE is not written over CAN
                 Assert.Contains("ev canparams store 32", device.Log);
-                Assert.Equal("20", Text(h, "PMAX"));
-                CloseBoxes();
+                Assert.Equal("20", h.Text("PMAX"));
+                MessageBoxes.CloseAll();
 
-                foreach (string name in new[] { "KP_APR", "PMAX_Value", "CANTIMEOUT", "sub_ver" }) SetText(h, name, "");
+                foreach (string name in new[] { "KP_APR", "PMAX_Value", "CANTIMEOUT", "sub_ver" }) h.SetText(name, "");
                 h.Click("CAN_ReadAllParam");
-                Assert.True(FormHarness.WaitFor(() => Text(h, "sub_ver") == "r3.2"));
-                Assert.Equal("45", Text(h, "KP_APR"));
-                Assert.Equal("20", Text(h, "PMAX_Value"));
-                Assert.Equal("250", Text(h, "CANTIMEOUT"));
+                Assert.True(FormHarness.WaitFor(() => h.Text("sub_ver") == "r3.2"));
+                Assert.Equal("45", h.Text("KP_APR"));
+                Assert.Equal("20", h.Text("PMAX_Value"));
+                Assert.Equal("250", h.Text("CANTIMEOUT"));
 
                 // A second store is counted too: each store starts with fresh reply flags.
                 h.Call("CAN_StoreAllParam_Click", null, EventArgs.Empty);
@@ -89,8 +89,8 @@ namespace IAP_Download_USART.Tests
                 h.OpenPort(device.Port);
                 h.Get<CheckBox>("CommOptBut").Checked = true;
                 h.Click("CAN_ReadAllParam");
-                Assert.True(WaitForBox("CAN id 不能为空！"));
-                CloseBoxes();
+                Assert.True(MessageBoxes.WaitFor("CAN id 不能为空！"));
+                MessageBoxes.CloseAll();
 
                 UseCan(h, "1");
                 Stopwatch watch = Stopwatch.StartNew();
@@ -99,29 +99,29 @@ namespace IAP_Download_USART.Tests
                 bool handled = false;
                 h.Form.BeginInvoke(new Action(() => handled = true));
                 Assert.True(FormHarness.WaitFor(() => handled, 200));      // the window answers again
-                Assert.True(WaitForBox("CAN读参数超时!"));
+                Assert.True(MessageBoxes.WaitFor("CAN读参数超时!"));
                 FormHarness.Pump(300);
-                Assert.Single(BoxTexts());
+                Assert.Single(MessageBoxes.Texts());
                 Assert.Contains("ev canparams read 36", device.Log);
-                Assert.Equal("", Text(h, "POLE"));
-                CloseBoxes();
+                Assert.Equal("", h.Text("POLE"));
+                MessageBoxes.CloseAll();
 
                 h.Click("ReadAllParam");        // the board still answers over the UART
-                Assert.True(FormHarness.WaitFor(() => Text(h, "POLE") == "14"));
-                SetText(h, "I_BW", "");
+                Assert.True(FormHarness.WaitFor(() => h.Text("POLE") == "14"));
+                h.SetText("I_BW", "");
                 h.Click("CAN_WriteAllParam");
-                Assert.True(WaitForBox("参数不能为空！"));
+                Assert.True(MessageBoxes.WaitFor("参数不能为空！"));
                 FormHarness.Pump(300);
-                Assert.Single(BoxTexts());
+                Assert.Single(MessageBoxes.Texts());
                 Assert.DoesNotContain("ev canparams write", device.Log);
-                CloseBoxes();
+                MessageBoxes.CloseAll();
 
                 // Unanswered, the write is tried once more and then reported once.
-                SetText(h, "I_BW", "1000");
+                h.SetText("I_BW", "1000");
                 h.Click("CAN_WriteAllParam");
-                Assert.True(WaitForBox("CAN写参数超时!"));
+                Assert.True(MessageBoxes.WaitFor("CAN写参数超时!"));
                 FormHarness.Pump(300);
-                Assert.Single(BoxTexts());
+                Assert.Single(MessageBoxes.Texts());
                 Assert.Equal(2, device.Log.Split('\n').Count(line => line.Contains("ev canparams write 0 ")));
             }
         }
@@ -180,7 +180,7 @@ namespace IAP_Download_USART.Tests
 
         public void Dispose()
         {
-            CloseBoxes();
+            MessageBoxes.CloseAll();
         }
 
         /// <summary>
@@ -191,11 +191,11 @@ namespace IAP_Download_USART.Tests
         private static void UseCan(FormHarness h, string id)
         {
             h.Get<CheckBox>("CommOptBut").Checked = true;
-            SetText(h, "UPDATE_CANID_TB", id);
+            h.SetText("UPDATE_CANID_TB", id);
             string shown = "0x" + Convert.ToUInt32(id, 16).ToString("X2");
-            Assert.True(FormHarness.WaitFor(() => Text(h, "UPDATE_CANID_TB") == shown && !h.Get<Timer>("inputTimer").Enabled));
+            Assert.True(FormHarness.WaitFor(() => h.Text("UPDATE_CANID_TB") == shown && !h.Get<Timer>("inputTimer").Enabled));
             FormHarness.Pump(100);
-            Assert.Equal(shown, Text(h, "SlaveID"));
+            Assert.Equal(shown, h.Text("SlaveID"));
         }
 
         /// <summary>
@@ -214,52 +214,6 @@ namespace IAP_Download_USART.Tests
             value.CopyTo(frame, 11);
             frame[15] = 0x55;
             return frame;
-        }
-
-        private static string Text(FormHarness h, string name)
-        {
-            return h.Get<Control>(name).Text;
-        }
-
-        private static void SetText(FormHarness h, string name, string text)
-        {
-            h.Get<Control>(name).Text = text;
-        }
-
-        // The program shows its prompts with MessageBox.Show on threads of their own; under Mono each
-        // is a MessageBoxForm in Application.OpenForms.
-        private static Form[] Boxes()
-        {
-            for (int attempt = 0; ; attempt++)
-            {
-                try
-                {
-                    return Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray();
-                }
-                catch (InvalidOperationException) when (attempt < 5)
-                {
-                    // a box opened or closed on its own thread meanwhile
-                }
-            }
-        }
-
-        private static string[] BoxTexts()
-        {
-            return Boxes().Select(f => (string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f)).ToArray();
-        }
-
-        private static bool WaitForBox(string text)
-        {
-            return FormHarness.WaitFor(() => BoxTexts().Contains(text), 3000);
-        }
-
-        private static void CloseBoxes()
-        {
-            foreach (Form box in Boxes())
-            {
-                box.Invoke(new Action(box.Close));
-            }
-            FormHarness.Pump(100);
         }
     }
 }

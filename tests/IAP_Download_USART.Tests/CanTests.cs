@@ -26,11 +26,11 @@ namespace IAP_Download_USART.Tests
             {
                 h.OpenPort(device.Port);
                 TabControl modes = h.Get<TabControl>("tabControlEx1");
-                SetText(h, "MIT_pos", "12.5");
-                SetText(h, "MIT_tor", "-10");
-                SetText(h, "POSMODE_POS", "1.5");
-                SetText(h, "VELMODE_VEL", "2");
-                SetText(h, "PVT_pos", "-1");
+                h.SetText("MIT_pos", "12.5");
+                h.SetText("MIT_tor", "-10");
+                h.SetText("POSMODE_POS", "1.5");
+                h.SetText("VELMODE_VEL", "2");
+                h.SetText("PVT_pos", "-1");
                 string[] expected =
                 {
                     "id=0x00000001 len=8 data=ffff7ff000000000",
@@ -43,7 +43,7 @@ namespace IAP_Download_USART.Tests
                 {
                     modes.SelectedIndex = mode;
                     h.Click("SendCAN");
-                    Assert.Equal(previews[mode], Text(h, "CAN_DataDisplay"));
+                    Assert.Equal(previews[mode], h.Text("CAN_DataDisplay"));
                     Assert.True(FormHarness.WaitFor(() => device.Log.Contains(expected[mode])), expected[mode]);
                 }
 
@@ -51,7 +51,7 @@ namespace IAP_Download_USART.Tests
                 h.Get<ComboBox>("SendInterval").Text = "10";
                 h.Get<CheckBox>("CANSend").Checked = true;
                 h.Click("SendCAN");
-                Assert.Equal("停止", Text(h, "SendCAN"));
+                Assert.Equal("停止", h.Text("SendCAN"));
                 Assert.True(FormHarness.WaitFor(() => Count(device, "ev motor vel") >= 20));
                 // A one-off command stops the adapter's sending first, then the periodic frames go on.
                 h.Click("exitMotorMode");
@@ -61,7 +61,7 @@ namespace IAP_Download_USART.Tests
                 Assert.True(FormHarness.WaitFor(() => Count(device, "ev motor vel") > afterDisable + 5));
 
                 h.Click("SendCAN");
-                Assert.Equal("发送", Text(h, "SendCAN"));
+                Assert.Equal("发送", h.Text("SendCAN"));
                 FormHarness.Pump(100);
                 int stopped = Count(device, "ev motor vel");
                 FormHarness.Pump(300);
@@ -78,11 +78,11 @@ namespace IAP_Download_USART.Tests
                 h.OpenPort(device.Port);
                 h.Get<TabControl>("tabControlEx1").SelectedIndex = 2;
                 h.Click("enterMotorMode");
-                Assert.True(FormHarness.WaitFor(() => Text(h, "MotorState") == "电机已使能"));
+                Assert.True(FormHarness.WaitFor(() => h.Text("MotorState") == "电机已使能"));
                 Assert.Contains("id=0x00000201 len=8 data=fffffffffffffffc", device.Log);
                 Assert.Same(Image("normal"), h.Get<PictureBox>("StateIMG").Image);
 
-                SetText(h, "VELMODE_VEL", "5");
+                h.SetText("VELMODE_VEL", "5");
                 h.Get<CheckBox>("CANSend").Checked = true;
                 h.Click("SendCAN");
                 Assert.True(FormHarness.WaitFor(() => Value(h, "Position") > 0.5));
@@ -93,7 +93,7 @@ namespace IAP_Download_USART.Tests
                 Assert.True(FormHarness.WaitFor(() => Math.Abs(Value(h, "Position")) < 0.01));
 
                 h.Click("exitMotorMode");
-                Assert.True(FormHarness.WaitFor(() => Text(h, "MotorState") == "电机未使能"));
+                Assert.True(FormHarness.WaitFor(() => h.Text("MotorState") == "电机未使能"));
                 Assert.Contains("ev motor disable", device.Log);
             }
         }
@@ -107,15 +107,15 @@ namespace IAP_Download_USART.Tests
                 h.OpenPort(device.Port);
                 h.Get<TabControl>("tabControlEx1").SelectedIndex = 1;
                 h.Click("enterMotorMode");
-                SetText(h, "POSMODE_POS", "3");
-                SetText(h, "POSMODE_VEL", "10");
+                h.SetText("POSMODE_POS", "3");
+                h.SetText("POSMODE_VEL", "10");
                 h.Get<ComboBox>("SendInterval").Text = "5";
                 h.Get<CheckBox>("CANSend").Checked = true;
                 h.Click("SendCAN");
                 Assert.True(FormHarness.WaitFor(() => Math.Abs(Value(h, "Position") - 3) < 0.01));
                 Assert.True(FormHarness.WaitFor(() => Math.Abs(Value(h, "Velocity")) < 0.1));
-                Assert.Matches(@"^\d+℃$", Text(h, "MotorTemp"));
-                Assert.Matches(@"^\d+℃$", Text(h, "DriverTemp"));
+                Assert.Matches(@"^\d+℃$", h.Text("MotorTemp"));
+                Assert.Matches(@"^\d+℃$", h.Text("DriverTemp"));
                 Assert.Equal(Color.Green, h.Get<Label>("MotorState").ForeColor);
                 h.Click("SendCAN");
                 FormHarness.Pump(300);      // the last answers arrive
@@ -138,7 +138,7 @@ namespace IAP_Download_USART.Tests
             {
                 h.OpenPort(device.Port);
                 h.Click("enterMotorMode");
-                Assert.True(FormHarness.WaitFor(() => Text(h, "MotorState") == "电机供电超压"));
+                Assert.True(FormHarness.WaitFor(() => h.Text("MotorState") == "电机供电超压"));
                 Assert.Equal(Color.Red, h.Get<Label>("MotorState").ForeColor);
                 Assert.Same(Image("error"), h.Get<PictureBox>("StateIMG").Image);
             }
@@ -150,16 +150,16 @@ namespace IAP_Download_USART.Tests
             using (FormHarness h = new FormHarness())
             {
                 LScrollBar bar = h.Get<LScrollBar>("MIT_ScrollBar_pos");
-                SetText(h, "MIT_pos", "5");
+                h.SetText("MIT_pos", "5");
                 Assert.Equal(63f, bar.L_ShowPosition, 3);   // (100 - 10) * (5 + 12.5) / 25
 
                 // A click at the left end of the track moves the thumb there and the text to P_MIN.
                 typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
                     .Invoke(bar, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, bar.Height / 2, 0) });
-                Assert.Equal("-12.50", Text(h, "MIT_pos"));
+                Assert.Equal("-12.50", h.Text("MIT_pos"));
                 Assert.Equal(0f, bar.L_ShowPosition);
 
-                SetText(h, "MIT_KP", "250");
+                h.SetText("MIT_KP", "250");
                 Assert.Equal(45f, h.Get<LScrollBar>("MIT_ScrollBar_kp").L_ShowPosition, 3);
 
                 TextBox pos = h.Get<TextBox>("MIT_pos");
@@ -183,17 +183,17 @@ namespace IAP_Download_USART.Tests
             {
                 h.OpenPort(device.Port);
                 h.Click("button12");
-                Assert.True(FormHarness.WaitFor(() => Text(h, "SlaveID") == "0x05" && Text(h, "MasterID") == "0x15"));
+                Assert.True(FormHarness.WaitFor(() => h.Text("SlaveID") == "0x05" && h.Text("MasterID") == "0x15"));
                 Dictionary<uint, uint> devices = h.Get<Dictionary<uint, uint>>("canDeviceDict");
                 Assert.Equal(0x15u, devices[5]);
 
-                SetText(h, "SlaveID", "0x06");
-                SetText(h, "MasterID", "0x16");
+                h.SetText("SlaveID", "0x06");
+                h.SetText("MasterID", "0x16");
                 h.Click("button13");
                 Assert.True(FormHarness.WaitFor(() => device.Log.Contains("ev motor ids slave=0x06 master=0x16")));
                 Assert.True(FormHarness.WaitFor(() => devices.ContainsKey(6)));
                 h.Click("enterMotorMode");
-                Assert.True(FormHarness.WaitFor(() => Text(h, "MotorState") == "电机已使能"));
+                Assert.True(FormHarness.WaitFor(() => h.Text("MotorState") == "电机已使能"));
 
                 // At another CAN baud rate the motor is not heard; back at 1M it answers again.
                 h.Get<ComboBox>("setCanBaudRateCB").SelectedIndex = 3;
@@ -209,14 +209,14 @@ namespace IAP_Download_USART.Tests
                 Assert.True(FormHarness.WaitFor(() => Count(device, "ev motor id query") == queries + 1));
 
                 // Typing a known ID picks that device; an unknown one gets the program's message.
-                SetText(h, "UPDATE_CANID_TB", "5");
-                Assert.True(FormHarness.WaitFor(() => Text(h, "UPDATE_CANID_TB") == "0x05"));
-                Assert.True(FormHarness.WaitFor(() => Text(h, "SlaveID") == "0x05" && Text(h, "MasterID") == "0x15"));
-                SetText(h, "UPDATE_CANID_TB", "9");
-                Assert.True(FormHarness.WaitFor(() => BoxTexts().Any(t => t.StartsWith("总线上 ID：0x09 不存在"))));
+                h.SetText("UPDATE_CANID_TB", "5");
+                Assert.True(FormHarness.WaitFor(() => h.Text("UPDATE_CANID_TB") == "0x05"));
+                Assert.True(FormHarness.WaitFor(() => h.Text("SlaveID") == "0x05" && h.Text("MasterID") == "0x15"));
+                h.SetText("UPDATE_CANID_TB", "9");
+                Assert.True(FormHarness.WaitFor(() => MessageBoxes.Texts().Any(t => t.StartsWith("总线上 ID：0x09 不存在"))));
                 FormHarness.Pump(700);    // the timer's second pass over "0x09" opens no second box
-                CloseBoxes();
-                Assert.Equal("0x05", Text(h, "SlaveID"));
+                MessageBoxes.CloseAll();
+                Assert.Equal("0x05", h.Text("SlaveID"));
             }
         }
 
@@ -229,19 +229,19 @@ namespace IAP_Download_USART.Tests
                 h.OpenPort(device.Port);
                 h.Get<TabControl>("tabControlEx1").SelectedIndex = 2;
                 h.Click("enterMotorMode");
-                SetText(h, "VELMODE_VEL", "2");
-                SetText(h, "PVT_vel", "3");
+                h.SetText("VELMODE_VEL", "2");
+                h.SetText("PVT_vel", "3");
                 CheckBox unit = h.Get<CheckBox>("toggleButton1");
                 unit.Checked = true;
-                Assert.Equal("19.10", Text(h, "VELMODE_VEL"));
-                Assert.Equal("28.65", Text(h, "PVT_vel"));
-                Assert.Equal("RPM", Text(h, "label81"));
-                Assert.Equal("19.1000", Text(h, "VELMODE_VEL_RPM"));
-                Assert.Equal("9.5500", Text(h, "POSMODE_VEL_RPM"));
+                Assert.Equal("19.10", h.Text("VELMODE_VEL"));
+                Assert.Equal("28.65", h.Text("PVT_vel"));
+                Assert.Equal("RPM", h.Text("label81"));
+                Assert.Equal("19.1000", h.Text("VELMODE_VEL_RPM"));
+                Assert.Equal("9.5500", h.Text("POSMODE_VEL_RPM"));
                 h.Get<CheckBox>("CANSend").Checked = true;
                 h.Click("SendCAN");
                 Assert.True(FormHarness.WaitFor(() => Math.Abs(Value(h, "Velocity") - 19.1) < 0.3));
-                Assert.Equal("RPM", Text(h, "label126"));
+                Assert.Equal("RPM", h.Text("label126"));
                 h.Click("SendCAN");
 
                 // PVT velocity typed in RPM still goes out in 0.01 rad/s.
@@ -251,15 +251,15 @@ namespace IAP_Download_USART.Tests
                 Assert.True(FormHarness.WaitFor(() => device.Log.Contains("ev motor pvt p=0.000 v=3.000")));
 
                 unit.Checked = false;
-                Assert.Equal("2.00", Text(h, "VELMODE_VEL"));
-                Assert.Equal("3.00", Text(h, "PVT_vel"));
-                Assert.Equal("rad/s", Text(h, "label81"));
-                Assert.Equal("9.5493", Text(h, "POSMODE_VEL_RPM"));
+                Assert.Equal("2.00", h.Text("VELMODE_VEL"));
+                Assert.Equal("3.00", h.Text("PVT_vel"));
+                Assert.Equal("rad/s", h.Text("label81"));
+                Assert.Equal("9.5493", h.Text("POSMODE_VEL_RPM"));
                 h.Get<TabControl>("tabControlEx1").SelectedIndex = 2;
                 h.Get<CheckBox>("CANSend").Checked = true;
                 h.Click("SendCAN");
                 Assert.True(FormHarness.WaitFor(() => Math.Abs(Value(h, "Velocity") - 2) < 0.03));
-                Assert.Equal("rad/s", Text(h, "label126"));
+                Assert.Equal("rad/s", h.Text("label126"));
                 h.Click("SendCAN");
             }
         }
@@ -270,13 +270,13 @@ namespace IAP_Download_USART.Tests
             using (FormHarness h = new FormHarness())
             {
                 h.Click("SendCAN");
-                Assert.True(FormHarness.WaitFor(() => BoxTexts().Contains("请先打开串口！")));
-                CloseBoxes();
+                Assert.True(FormHarness.WaitFor(() => MessageBoxes.Texts().Contains("请先打开串口！")));
+                MessageBoxes.CloseAll();
                 h.Click("enterMotorMode");
-                Assert.True(FormHarness.WaitFor(() => BoxTexts().Contains("请先打开串口！")));
-                CloseBoxes();
+                Assert.True(FormHarness.WaitFor(() => MessageBoxes.Texts().Contains("请先打开串口！")));
+                MessageBoxes.CloseAll();
 
-                SetText(h, "MIT_pos", "1.2.3");
+                h.SetText("MIT_pos", "1.2.3");
                 Assert.Equal(new[] { BadData }, Answering(() => h.Click("UpdateData")));
                 Assert.Equal(new[] { "HEX输入不合法，包含非hex 字母 请更改！" }, Answering(() => h.Call("ProcessCANidInput", "0xZZ")));
             }
@@ -306,21 +306,21 @@ namespace IAP_Download_USART.Tests
             using (FormHarness h = new FormHarness())
             {
                 // p 16 bits, then v, kp, kd, t 12 bits each: p=FFFF v=000 kp=FFF kd=000 t=FFF.
-                SetText(h, "MIT_pos", "12.5");
-                SetText(h, "MIT_vel", "-30");
-                SetText(h, "MIT_KP", "500");
-                SetText(h, "MIT_KD", "0");
-                SetText(h, "MIT_tor", "10");
+                h.SetText("MIT_pos", "12.5");
+                h.SetText("MIT_vel", "-30");
+                h.SetText("MIT_KP", "500");
+                h.SetText("MIT_KD", "0");
+                h.SetText("MIT_tor", "10");
                 h.Call("CANDataConvention");
-                Assert.Equal("FF FF 00 0F FF 00 0F FF", Text(h, "CAN_DataDisplay"));
+                Assert.Equal("FF FF 00 0F FF 00 0F FF", h.Text("CAN_DataDisplay"));
                 // p=8000 (0.0002 rad above the middle), v=FFF, kp=000, kd=FFF, t=000.
-                SetText(h, "MIT_pos", "0.0002");
-                SetText(h, "MIT_vel", "30");
-                SetText(h, "MIT_KP", "0");
-                SetText(h, "MIT_KD", "5");
-                SetText(h, "MIT_tor", "-10");
+                h.SetText("MIT_pos", "0.0002");
+                h.SetText("MIT_vel", "30");
+                h.SetText("MIT_KP", "0");
+                h.SetText("MIT_KD", "5");
+                h.SetText("MIT_tor", "-10");
                 h.Call("CANDataConvention");
-                Assert.Equal("80 00 FF F0 00 FF F0 00", Text(h, "CAN_DataDisplay"));
+                Assert.Equal("80 00 FF F0 00 FF F0 00", h.Text("CAN_DataDisplay"));
             }
         }
 
@@ -337,29 +337,19 @@ namespace IAP_Download_USART.Tests
                 otherMaster[8] = 0x40;
                 lock (can) can.WriteBuffer(otherMaster, 0, 16);
                 lock (can) can.WriteBuffer(feedback, 0, 16);
-                Assert.True(FormHarness.WaitFor(() => Text(h, "MotorTemp") == "52℃"));
+                Assert.True(FormHarness.WaitFor(() => h.Text("MotorTemp") == "52℃"));
                 Assert.Equal(6.25, Value(h, "Position"), 3);
                 Assert.Equal(30, Value(h, "Velocity"), 3);
                 Assert.Equal(-10, Value(h, "Torque"), 3);
-                Assert.Equal("41℃", Text(h, "DriverTemp"));
-                Assert.Equal("电机已使能", Text(h, "MotorState"));
+                Assert.Equal("41℃", h.Text("DriverTemp"));
+                Assert.Equal("电机已使能", h.Text("MotorState"));
                 Assert.Single(h.Get<List<float>>("y1"));
             }
         }
 
         public void Dispose()
         {
-            CloseBoxes();
-        }
-
-        private static string Text(FormHarness h, string name)
-        {
-            return h.Get<Control>(name).Text;
-        }
-
-        private static void SetText(FormHarness h, string name, string text)
-        {
-            h.Get<Control>(name).Text = text;
+            MessageBoxes.CloseAll();
         }
 
         /// <summary>
@@ -367,7 +357,7 @@ namespace IAP_Download_USART.Tests
         /// </summary>
         private static double Value(FormHarness h, string label)
         {
-            return double.Parse(Regex.Match(Text(h, label), @"-?[\d.]+(E-?\d+)?").Value, CultureInfo.InvariantCulture);
+            return double.Parse(Regex.Match(h.Text(label), @"-?[\d.]+(E-?\d+)?").Value, CultureInfo.InvariantCulture);
         }
 
         private static int Count(DeviceStandIn device, string text)
@@ -391,42 +381,6 @@ namespace IAP_Download_USART.Tests
             return e.Handled;
         }
 
-        // Mono shows each MessageBox as a MessageBoxForm in Application.OpenForms, also those shown
-        // on threads of their own.
-        private static Form[] Boxes()
-        {
-            for (int attempt = 0; ; attempt++)
-            {
-                try
-                {
-                    return Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray();
-                }
-                catch (InvalidOperationException) when (attempt < 5)
-                {
-                    // a box opened or closed on its own thread meanwhile
-                }
-            }
-        }
-
-        private static string BoxText(Form box)
-        {
-            return (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
-        }
-
-        private static string[] BoxTexts()
-        {
-            return Boxes().Select(BoxText).ToArray();
-        }
-
-        private static void CloseBoxes()
-        {
-            foreach (Form box in Boxes())
-            {
-                box.Invoke(new Action(box.Close));
-            }
-            FormHarness.Pump(100);
-        }
-
         /// <summary>
         /// Runs an action that shows a message box on the UI thread (which would block the test),
         /// answering each box from a timer that ticks in the box's own message loop.
@@ -434,13 +388,13 @@ namespace IAP_Download_USART.Tests
         private static string[] Answering(Action action)
         {
             List<string> texts = new List<string>();
-            HashSet<Form> seen = new HashSet<Form>(Boxes());     // left open before: not this action's
+            HashSet<Form> seen = new HashSet<Form>(MessageBoxes.Open());     // left open before: not this action's
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += (sender, e) =>
             {
-                foreach (Form box in Boxes().Where(seen.Add))
+                foreach (Form box in MessageBoxes.Open().Where(seen.Add))
                 {
-                    texts.Add(BoxText(box));
+                    texts.Add(MessageBoxes.TextOf(box));
                     box.Close();
                 }
             };

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -50,6 +51,16 @@ namespace IAP_Download_USART.Tests
             throw new MissingMethodException(name);
         }
 
+        public string Text(string controlName)
+        {
+            return Get<Control>(controlName).Text;
+        }
+
+        public void SetText(string controlName, string text)
+        {
+            Get<Control>(controlName).Text = text;
+        }
+
         public void Click(string controlName)
         {
             Call(controlName + "_Click", Form, EventArgs.Empty);
@@ -92,11 +103,60 @@ namespace IAP_Download_USART.Tests
 
         public void Dispose()
         {
+            MessageBoxes.CloseAll();
             System.IO.Ports.SerialPort port = Get<System.IO.Ports.SerialPort>("serialPort");
             if (port.IsOpen) Click("buttonOpenPort");
             Form.Close();
             Form.Dispose();
             Pump(50);
+        }
+    }
+
+    /// <summary>
+    /// The program's prompts: MessageBox.Show on threads of their own (under Mono each is a
+    /// MessageBoxForm in Application.OpenForms) and ShowMsg's plain Form boxes.
+    /// </summary>
+    internal static class MessageBoxes
+    {
+        public static Form[] Open()
+        {
+            for (int attempt = 0; ; attempt++)
+            {
+                try
+                {
+                    return Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" || f.GetType() == typeof(Form)).ToArray();
+                }
+                catch (InvalidOperationException) when (attempt < 5)
+                {
+                    // a box opened or closed on its own thread meanwhile
+                }
+            }
+        }
+
+        public static string TextOf(Form box)
+        {
+            FieldInfo text = box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+            if (text != null) return (string)text.GetValue(box);
+            return string.Join(" ", box.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<Label>()).Select(l => l.Text));
+        }
+
+        public static string[] Texts()
+        {
+            return Open().Select(TextOf).ToArray();
+        }
+
+        public static bool WaitFor(string text, int milliseconds = 3000)
+        {
+            return FormHarness.WaitFor(() => Texts().Contains(text), milliseconds);
+        }
+
+        public static void CloseAll()
+        {
+            foreach (Form box in Open())
+            {
+                box.Invoke(new Action(box.Close));
+            }
+            FormHarness.Pump(100);
         }
     }
 }

@@ -24,30 +24,30 @@ namespace IAP_Download_USART.Tests
             {
                 h.OpenPort(device.Port);
                 h.Click("ReadAllParam");
-                Assert.True(FormHarness.WaitFor(() => Text(h, "sub_ver") == "r3.1"));
-                Assert.Equal("14", Text(h, "POLE"));
-                Assert.Equal("0x01", Text(h, "ESC_ID"));
-                Assert.Equal("0.03", Text(h, "KP_ASR"));
-                Assert.Equal("250 mR", Text(h, "MPPhaseResistance"));
-                Assert.Equal("100", Text(h, "V_BW"));
-                Assert.Equal("0.5", Text(h, "GREF_Value2"));
+                Assert.True(FormHarness.WaitFor(() => h.Text("sub_ver") == "r3.1"));
+                Assert.Equal("14", h.Text("POLE"));
+                Assert.Equal("0x01", h.Text("ESC_ID"));
+                Assert.Equal("0.03", h.Text("KP_ASR"));
+                Assert.Equal("250 mR", h.Text("MPPhaseResistance"));
+                Assert.Equal("100", h.Text("V_BW"));
+                Assert.Equal("0.5", h.Text("GREF_Value2"));
                 Assert.Equal(4, h.Get<ComboBox>("can_br").SelectedIndex);
                 Assert.False(h.Get<bool>("old_rwParamFlag"));
 
-                SetText(h, "POLE", "21");
-                SetText(h, "KP_APR", "45");
-                SetText(h, "sub_ver", "r3.2");
+                h.SetText("POLE", "21");
+                h.SetText("KP_APR", "45");
+                h.SetText("sub_ver", "r3.2");
                 h.Click("WriteAllParam");
-                Assert.True(WaitForBox(Written));
+                Assert.True(MessageBoxes.WaitFor(Written));
                 Assert.Contains("ev params write kind=04 len=148", device.Log);
 
-                SetText(h, "POLE", "");
-                SetText(h, "KP_APR", "");
-                SetText(h, "sub_ver", "");
+                h.SetText("POLE", "");
+                h.SetText("KP_APR", "");
+                h.SetText("sub_ver", "");
                 h.Click("ReadAllParam");
-                Assert.True(FormHarness.WaitFor(() => Text(h, "POLE") == "21"));
-                Assert.True(FormHarness.WaitFor(() => Text(h, "sub_ver") == "r3.2"));
-                Assert.Equal("45", Text(h, "KP_APR"));
+                Assert.True(FormHarness.WaitFor(() => h.Text("POLE") == "21"));
+                Assert.True(FormHarness.WaitFor(() => h.Text("sub_ver") == "r3.2"));
+                Assert.Equal("45", h.Text("KP_APR"));
             }
         }
 
@@ -59,17 +59,17 @@ namespace IAP_Download_USART.Tests
             {
                 h.OpenPort(device.Port);
                 h.Click("button3");
-                Assert.True(FormHarness.WaitFor(() => Text(h, "CANTIMEOUT") == "1000"));
-                Assert.Equal("", Text(h, "I_BW"));
+                Assert.True(FormHarness.WaitFor(() => h.Text("CANTIMEOUT") == "1000"));
+                Assert.Equal("", h.Text("I_BW"));
 
-                SetText(h, "CANTIMEOUT", "250");
+                h.SetText("CANTIMEOUT", "250");
                 h.Click("button4");
-                Assert.True(WaitForBox(Written));
+                Assert.True(MessageBoxes.WaitFor(Written));
                 Assert.Contains("ev params write kind=05 len=148", device.Log);
 
-                SetText(h, "CANTIMEOUT", "");
+                h.SetText("CANTIMEOUT", "");
                 h.Click("button3");
-                Assert.True(FormHarness.WaitFor(() => Text(h, "CANTIMEOUT") == "250"));
+                Assert.True(FormHarness.WaitFor(() => h.Text("CANTIMEOUT") == "250"));
             }
         }
 
@@ -81,19 +81,19 @@ namespace IAP_Download_USART.Tests
             {
                 h.OpenPort(device.Port);
                 h.Click("button8");
-                Assert.True(FormHarness.WaitFor(() => Text(h, "KP_ASR") == "0.03"));
-                Assert.Equal("12.5", Text(h, "PMAX_Value"));
-                Assert.Equal("250 mR", Text(h, "MPPhaseResistance"));
-                Assert.Equal("", Text(h, "V_BW"));
+                Assert.True(FormHarness.WaitFor(() => h.Text("KP_ASR") == "0.03"));
+                Assert.Equal("12.5", h.Text("PMAX_Value"));
+                Assert.Equal("250 mR", h.Text("MPPhaseResistance"));
+                Assert.Equal("", h.Text("V_BW"));
 
-                SetText(h, "KP_ASR", "0.05");
+                h.SetText("KP_ASR", "0.05");
                 h.Click("button11");
-                Assert.True(WaitForBox(Written));
+                Assert.True(MessageBoxes.WaitFor(Written));
                 Assert.Contains("ev params write kind=06 len=148", device.Log);
 
-                SetText(h, "KP_ASR", "");
+                h.SetText("KP_ASR", "");
                 h.Click("button8");
-                Assert.True(FormHarness.WaitFor(() => Text(h, "KP_ASR") == "0.05"));
+                Assert.True(FormHarness.WaitFor(() => h.Text("KP_ASR") == "0.05"));
             }
         }
 
@@ -105,12 +105,12 @@ namespace IAP_Download_USART.Tests
             {
                 h.OpenPort(device.Port);
                 h.Click("readMPButton");
-                Assert.True(FormHarness.WaitFor(() => Text(h, "MPPhaseResistance") == "250 mR"));
-                Assert.Equal("0.0055 Wb", Text(h, "MPFluxLinkage"));
+                Assert.True(FormHarness.WaitFor(() => h.Text("MPPhaseResistance") == "250 mR"));
+                Assert.Equal("0.0055 Wb", h.Text("MPFluxLinkage"));
 
                 h.Click("MPreCalculateButton");
-                Assert.True(FormHarness.WaitFor(() => Text(h, "MPPhaseResistance") == "262 mR"));
-                Assert.Equal("0.00571 Wb", Text(h, "MPFluxLinkage"));
+                Assert.True(FormHarness.WaitFor(() => h.Text("MPPhaseResistance") == "262 mR"));
+                Assert.Equal("0.00571 Wb", h.Text("MPFluxLinkage"));
                 Assert.Contains("ev params mp-recalc", device.Log);
             }
         }
@@ -123,23 +123,23 @@ namespace IAP_Download_USART.Tests
             {
                 h.OpenPort(device.Port);
                 h.Click("ReadAllParam");
-                Assert.True(FormHarness.WaitFor(() => Text(h, "POLE") == "14"));
-                Assert.Equal("0.5", Text(h, "GREF_Value2"));
+                Assert.True(FormHarness.WaitFor(() => h.Text("POLE") == "14"));
+                Assert.Equal("0.5", h.Text("GREF_Value2"));
                 Assert.True(h.Get<bool>("old_rwParamFlag"));
 
-                SetText(h, "POLE", "16");
+                h.SetText("POLE", "16");
                 h.Click("WriteAllParam");
-                Assert.True(WaitForBox(Written));
+                Assert.True(MessageBoxes.WaitFor(Written));
                 Assert.Contains("ev params write kind=04 len=128", device.Log);
-                CloseBoxes();
+                MessageBoxes.CloseAll();
 
                 h.Click("button4");
-                Assert.True(WaitForBox(Written));
+                Assert.True(MessageBoxes.WaitFor(Written));
                 Assert.Contains("ev params write kind=05 len=128", device.Log);
 
-                SetText(h, "POLE", "");
+                h.SetText("POLE", "");
                 h.Click("button3");
-                Assert.True(FormHarness.WaitFor(() => Text(h, "POLE") == "16"));
+                Assert.True(FormHarness.WaitFor(() => h.Text("POLE") == "16"));
             }
         }
 
@@ -151,13 +151,13 @@ namespace IAP_Download_USART.Tests
             {
                 h.OpenPort(device.Port);
                 h.Click("ReadAllParam");
-                Assert.True(WaitForBox("设备超时响应！"));
+                Assert.True(MessageBoxes.WaitFor("设备超时响应！"));
                 Assert.False(h.Get<bool>("_ReadAllMPFlag"));
-                Assert.Equal("", Text(h, "POLE"));
-                CloseBoxes();
+                Assert.Equal("", h.Text("POLE"));
+                MessageBoxes.CloseAll();
 
                 h.Click("button8");
-                Assert.True(WaitForBox("设备超时响应！"));
+                Assert.True(MessageBoxes.WaitFor("设备超时响应！"));
                 Assert.Equal(2, device.Log.Split('\n').Count(line => line.Contains("ev params read")));
             }
         }
@@ -170,20 +170,20 @@ namespace IAP_Download_USART.Tests
             {
                 h.OpenPort(device.Port);
                 h.Click("ReadAllParam");
-                Assert.True(FormHarness.WaitFor(() => Text(h, "POLE") == "14"));
+                Assert.True(FormHarness.WaitFor(() => h.Text("POLE") == "14"));
 
-                SetText(h, "I_BW", "");
+                h.SetText("I_BW", "");
                 h.Click("WriteAllParam");
-                Assert.True(WaitForBox("参数不能为空！"));
+                Assert.True(MessageBoxes.WaitFor("参数不能为空！"));
                 FormHarness.Pump(300);
-                Assert.Single(BoxTexts());
-                CloseBoxes();
+                Assert.Single(MessageBoxes.Texts());
+                MessageBoxes.CloseAll();
 
-                SetText(h, "POLE", "");
+                h.SetText("POLE", "");
                 h.Click("button4");
-                Assert.True(WaitForBox("参数不能为空！"));
+                Assert.True(MessageBoxes.WaitFor("参数不能为空！"));
                 FormHarness.Pump(300);
-                Assert.Single(BoxTexts());
+                Assert.Single(MessageBoxes.Texts());
 
                 FormHarness.Pump(1000);
                 Assert.False(h.Get<bool>("_WriteAllMPFlag"));
@@ -199,9 +199,9 @@ namespace IAP_Download_USART.Tests
             {
                 h.OpenPort(device.Port);
                 h.Click("ReadAllParam");
-                Assert.True(WaitForBox(ReceiveError));
+                Assert.True(MessageBoxes.WaitFor(ReceiveError));
                 FormHarness.Pump(200);
-                Assert.Equal("", Text(h, "POLE"));
+                Assert.Equal("", h.Text("POLE"));
                 Assert.False(h.Get<bool>("old_rwParamFlag"));
             }
         }
@@ -214,11 +214,11 @@ namespace IAP_Download_USART.Tests
             {
                 h.OpenPort(device.Port);
                 h.Click("ReadAllParam");
-                Assert.True(FormHarness.WaitFor(() => Text(h, "POLE") == "14"));
+                Assert.True(FormHarness.WaitFor(() => h.Text("POLE") == "14"));
                 h.Click("button4");
-                Assert.True(WaitForBox(ReceiveError));
+                Assert.True(MessageBoxes.WaitFor(ReceiveError));
                 Assert.Contains("ev params write kind=05", device.Log);
-                Assert.DoesNotContain(Written, BoxTexts());
+                Assert.DoesNotContain(Written, MessageBoxes.Texts());
             }
         }
 
@@ -233,7 +233,7 @@ namespace IAP_Download_USART.Tests
                 {
                     h.OpenPort(device.Port);
                     h.Click("ReadAllParam");
-                    Assert.True(FormHarness.WaitFor(() => Text(h, "POLE") == "14"));
+                    Assert.True(FormHarness.WaitFor(() => h.Text("POLE") == "14"));
 
                     AnswerFileDialog(file);
                     h.Click("button6");
@@ -244,12 +244,12 @@ namespace IAP_Download_USART.Tests
                     Assert.Contains("Deta: 0.5", lines);
 
                     File.WriteAllLines(file, lines.Select(line => line == "KP_APR: 30" ? "KP_APR: 33" : line));
-                    SetText(h, "POLE", "3");
+                    h.SetText("POLE", "3");
                     AnswerFileDialog(file);
                     h.Click("button5");
-                    Assert.True(FormHarness.WaitFor(() => Text(h, "POLE") == "14"));
-                    Assert.Equal("33", Text(h, "KP_APR"));
-                    Assert.Equal("0.5", Text(h, "GREF_Value2"));
+                    Assert.True(FormHarness.WaitFor(() => h.Text("POLE") == "14"));
+                    Assert.Equal("33", h.Text("KP_APR"));
+                    Assert.Equal("0.5", h.Text("GREF_Value2"));
                 }
             }
             finally
@@ -260,53 +260,7 @@ namespace IAP_Download_USART.Tests
 
         public void Dispose()
         {
-            CloseBoxes();
-        }
-
-        private static string Text(FormHarness h, string name)
-        {
-            return h.Get<Control>(name).Text;
-        }
-
-        private static void SetText(FormHarness h, string name, string text)
-        {
-            h.Get<Control>(name).Text = text;
-        }
-
-        // The program shows its prompts with MessageBox.Show on threads of their own; under Mono each
-        // is a MessageBoxForm in Application.OpenForms.
-        private static Form[] Boxes()
-        {
-            for (int attempt = 0; ; attempt++)
-            {
-                try
-                {
-                    return Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray();
-                }
-                catch (InvalidOperationException) when (attempt < 5)
-                {
-                    // a box opened or closed on its own thread meanwhile
-                }
-            }
-        }
-
-        private static string[] BoxTexts()
-        {
-            return Boxes().Select(f => (string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f)).ToArray();
-        }
-
-        private static bool WaitForBox(string text)
-        {
-            return FormHarness.WaitFor(() => BoxTexts().Contains(text), 3000);
-        }
-
-        private static void CloseBoxes()
-        {
-            foreach (Form box in Boxes())
-            {
-                box.Invoke(new Action(box.Close));
-            }
-            FormHarness.Pump(100);
+            MessageBoxes.CloseAll();
         }
 
         /// <summary>

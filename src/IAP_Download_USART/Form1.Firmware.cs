@@ -117,14 +117,7 @@ namespace IAP_Download_USART
             _download = true;
             try
             {
-                serialPort.Write(new byte[] { protocol_table.POWER_ON }, 0, 1);
-                Thread.Sleep(20);
-                serialPort.Write("s");
-                Thread.Sleep(20);
-                lock (comRxFIFO)
-                {
-                    comRxFIFO.Clear();
-                }
+                WakeBoard();
                 saveReceiveData = "";
                 _updatecount = 0;
                 firmwareFailed = false;
@@ -267,19 +260,27 @@ namespace IAP_Download_USART
             new Thread(ReadVersionProc) { IsBackground = true }.Start();
         }
 
+        /// <summary>
+        /// Wakes the board for a command (ESC, then "s") and drops what it had sent before.
+        /// </summary>
+        private void WakeBoard()
+        {
+            serialPort.Write(new byte[] { protocol_table.POWER_ON }, 0, 1);
+            Thread.Sleep(20);
+            serialPort.Write("s");
+            Thread.Sleep(20);
+            lock (comRxFIFO)
+            {
+                comRxFIFO.Clear();
+            }
+        }
+
         private void ReadVersionProc()
         {
             byte[] reply = null;
             try
             {
-                serialPort.Write(new byte[] { protocol_table.POWER_ON }, 0, 1);
-                Thread.Sleep(20);
-                serialPort.Write("s");
-                Thread.Sleep(20);
-                lock (comRxFIFO)
-                {
-                    comRxFIFO.Clear();
-                }
+                WakeBoard();
                 serialPort.Write(new byte[] { VersionRequest }, 0, 1);
                 // Up to 50 × 10 ms for the 13 bytes.
                 for (int wait = 0; wait < 50 && reply == null; wait++)

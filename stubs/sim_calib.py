@@ -6,7 +6,8 @@ mode (after ESC and "s") the board answers:
   "Uc"  motor-side encoder: 63 <pole pairs i32> 55, then
           new layout: IdentifyData (65 Rs Ls Flux Damp Inertia), CompensationPoints(256) * npp * 2
                       calibtation_Frame samples (FF refer real), a SOF_OVER frame (66), a pause
-                      while the board works out its table, then compensationTable (6A, 256 f32);
+                      while the board works out its table (TABLE_PAUSE, inside the program's wait
+                      of 1 s and then up to 4.5 s), then compensationTable (6A, 256 f32);
           old layout (--old-calib): 256 * npp * 2 old_calibtation_Frame samples (FF refer real
                       err raw cnt crc32); the board then waits for the program's table.
   "Ul"  output-shaft encoder:
@@ -20,13 +21,15 @@ mode (after ESC and "s") the board answers:
   D3 <4096 u16> <crc32>    the output-shaft hall table (8197 bytes)
                            both are CRC-checked and logged (the program reads no answer).
 
+A run goes out at the pace of a serial line at --baud (10 bits a byte), as a board's UART sends it.
 The frames come from a formula: the reference angle sweeps one mechanical turn (npp electrical
 turns) forward and back; the measured angle carries an offset and a small periodic error; the
 output shaft's reference sweeps one turn with its own small error, and its two hall channels are a
 sine and a cosine of that angle. The log notes "ev calib motor|output layout=... ", "ev calib sent
 N frames", "ev calib table crc=ok|bad ..." and "ev calib hall-table crc=ok|bad ...".
 
-Options: --old-calib (old frame layouts), --calib-npp N (pole pairs, default 2),
+Options: --old-calib (old frame layouts), --calib-npp N (pole pairs, default 2), --baud N (the
+line's rate, default 115200, the program's default),
 --silent-calib (the calibration commands are logged but not answered),
 --corrupt-calib [N] (sample frame N of the run, default 100, is corrupted: a CRC that does not
 match in the old layouts, a wrong start byte in the new ones).
@@ -36,6 +39,7 @@ import functools
 import math
 import struct
 import threading
+import time
 import zlib
 
 NPP_SOF, NPP_EOF = 0x63, 0x55
@@ -54,9 +58,9 @@ TABLE_LEN = 1 + COMP_POINTS * 4 + 4
 HALL_LEN = 1 + HALL_POINTS * 2 + 4
 IDENTIFY = (0.262, 0.000131, 0.00571, 0.00042, 0.000236)   # Rs Ls Flux Damp Inertia
 
-CHUNK = 1024                # bytes sent at a time ...
-CHUNK_PAUSE = 0.005         # ... with this pause, so the pty never overflows
-TABLE_PAUSE = 0.8           # s between the end frame and the board's compensation table
+CHUNK = 64                  # bytes sent at a time, each when the line would have carried the last
+BITS_PER_BYTE = 10          # start bit, 8 data bits, stop bit
+TABLE_PAUSE = 2.0           # s between the end frame and the board's compensation table
 
 NEED_MORE = -1              # matcher result, as in device_sim.py
 TWO_PI = 2 * math.pi
@@ -94,6 +98,8 @@ def add_options(ap):
     ap.add_argument("--old-calib", action="store_true",
                     help="calibration in the old frame layouts (frames with count and CRC32)")
     ap.add_argument("--calib-npp", type=int, default=2, help="pole pairs of the motor (default 2)")
+    ap.add_argument("--baud", type=int, default=115200,
+                    help="line rate that calibration runs are sent at (default 115200)")
     ap.add_argument("--silent-calib", action="store_true",
                     help="do not answer the calibration commands (they are still logged)")
     ap.add_argument("--corrupt-calib", type=int, nargs="?", const=100, default=None, metavar="N",
@@ -142,6 +148,7 @@ class Calibration:
         self.dev = dev
         self.old = bool(getattr(args, "old_calib", False))
         self.npp = max(1, getattr(args, "calib_npp", 2) or 2)
+        self.byte_time = BITS_PER_BYTE / (getattr(args, "baud", 115200) or 115200)
         self.silent = bool(getattr(args, "silent_calib", False))
         self.corrupt = getattr(args, "corrupt_calib", None)
         self.stop = threading.Event()
@@ -171,10 +178,12 @@ class Calibration:
         self._flush(pending, stop)
 
     def _flush(self, pending, stop):
+        line_free = time.monotonic()
         while pending and not stop.is_set():
             self.dev.send(bytes(pending[:CHUNK]))
+            line_free += min(CHUNK, len(pending)) * self.byte_time
             del pending[:CHUNK]
-            stop.wait(CHUNK_PAUSE)
+            stop.wait(max(0.0, line_free - time.monotonic()))
 
     def damage(self, index, frame, has_crc):
         """The corrupted copy of sample frame index, if --corrupt-calib names it."""

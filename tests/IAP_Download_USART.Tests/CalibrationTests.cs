@@ -18,7 +18,7 @@ namespace IAP_Download_USART.Tests
         [InlineData(false)]
         public void MotorSideRunShowsTheResultPanelAndSavesTheTable(bool oldLayout)
         {
-            using (DeviceStandIn device = new DeviceStandIn(oldLayout ? "--quiet --old-calib" : "--quiet"))
+            using (DeviceStandIn device = new DeviceStandIn(oldLayout ? "--quiet --baud 921600 --old-calib" : "--quiet --baud 921600"))
             using (FormHarness h = new FormHarness())
             {
                 h.OpenPort(device.Port);
@@ -54,7 +54,7 @@ namespace IAP_Download_USART.Tests
         [InlineData(false)]
         public void OutputShaftRunSendsTheHallTableOrTakesTheBoardsTable(bool oldLayout)
         {
-            using (DeviceStandIn device = new DeviceStandIn(oldLayout ? "--quiet --old-calib" : "--quiet"))
+            using (DeviceStandIn device = new DeviceStandIn(oldLayout ? "--quiet --baud 921600 --old-calib" : "--quiet --baud 921600"))
             using (FormHarness h = new FormHarness())
             {
                 h.OpenPort(device.Port);

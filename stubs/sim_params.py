@@ -41,7 +41,7 @@ ESC_FIELDS = [
     ("Flux", "f", 0.0055), ("Gr", "f", 9.0), ("PMAX", "f", 12.5), ("VMAX", "f", 30.0),
     ("TMAX", "f", 10.0), ("I_BW", "f", 1000.0), ("KP_ASR", "f", 0.03), ("KI_ASR", "f", 0.002),
     ("KP_APR", "f", 30.0), ("KI_APR", "f", 0.0), ("OV_Value", "f", 52.0), ("GREF", "f", 1.0),
-    ("GREF2", "f", 0.5),
+    ("GREF2", "f", 10.0),
     # added after the old layout
     ("V_BW", "f", 100.0), ("IQ_cl", "f", 0.8), ("VL_cl", "f", 0.6), ("can_br", "I", 4),
     ("sub_ver", "I", struct.unpack("<I", b"r3.1")[0]),

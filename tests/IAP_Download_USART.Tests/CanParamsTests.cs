@@ -32,7 +32,7 @@ namespace IAP_Download_USART.Tests
                 Assert.Equal("1000", h.Text("CANTIMEOUT"));
                 Assert.Equal("0.03", h.Text("KP_ASR"));
                 Assert.Equal("250 mR", h.Text("MPPhaseResistance"));
-                Assert.Equal("0.5", h.Text("GREF_Value2"));
+                Assert.Equal("10", h.Text("GREF_Value2"));
                 Assert.Equal("-12.5", h.Text("PMIN"));
                 Assert.Equal(4, h.Get<ComboBox>("can_br").SelectedIndex);
                 Assert.Equal(0, h.Get<ComboBox>("CtrMode").SelectedIndex);

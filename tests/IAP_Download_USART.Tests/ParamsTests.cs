@@ -30,7 +30,7 @@ namespace IAP_Download_USART.Tests
                 Assert.Equal("0.03", h.Text("KP_ASR"));
                 Assert.Equal("250 mR", h.Text("MPPhaseResistance"));
                 Assert.Equal("100", h.Text("V_BW"));
-                Assert.Equal("0.5", h.Text("GREF_Value2"));
+                Assert.Equal("10", h.Text("GREF_Value2"));
                 Assert.Equal(4, h.Get<ComboBox>("can_br").SelectedIndex);
                 Assert.False(h.Get<bool>("old_rwParamFlag"));
 
@@ -124,7 +124,7 @@ namespace IAP_Download_USART.Tests
                 h.OpenPort(device.Port);
                 h.Click("ReadAllParam");
                 Assert.True(FormHarness.WaitFor(() => h.Text("POLE") == "14"));
-                Assert.Equal("0.5", h.Text("GREF_Value2"));
+                Assert.Equal("10", h.Text("GREF_Value2"));
                 Assert.True(h.Get<bool>("old_rwParamFlag"));
 
                 h.SetText("POLE", "16");
@@ -241,7 +241,7 @@ namespace IAP_Download_USART.Tests
                     Assert.Equal(37, lines.Length);
                     Assert.Equal("UV_Value: 12", lines[0]);
                     Assert.Contains("POLE: 14", lines);
-                    Assert.Contains("Deta: 0.5", lines);
+                    Assert.Contains("Deta: 10", lines);
 
                     File.WriteAllLines(file, lines.Select(line => line == "KP_APR: 30" ? "KP_APR: 33" : line));
                     h.SetText("POLE", "3");
@@ -249,7 +249,7 @@ namespace IAP_Download_USART.Tests
                     h.Click("button5");
                     Assert.True(FormHarness.WaitFor(() => h.Text("POLE") == "14"));
                     Assert.Equal("33", h.Text("KP_APR"));
-                    Assert.Equal("0.5", h.Text("GREF_Value2"));
+                    Assert.Equal("10", h.Text("GREF_Value2"));
                 }
             }
             finally

@@ -260,7 +260,7 @@ def main():
         while True:
             now = time.monotonic()
             timeout = TEXT_IDLE if (disp.buf or disp.text) else 1.0
-            if not args.quiet:
+            if not args.quiet and not device.cmd_mode:     # no ticks (so no deadline) in command mode
                 timeout = max(0.0, min(timeout, next_tick - now))
             r, _, _ = select.select([fd, rpipe], [], [], timeout)
             if rpipe in r:

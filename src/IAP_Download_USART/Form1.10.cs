@@ -397,8 +397,10 @@ namespace IAP_Download_USART
                                             lock (comRxFIFO)
                                             {
                                                 // The count is read again under the lock, since more
-                                                // bytes may have arrived after the first read.
+                                                // bytes may have arrived after the first read. A whole
+                                                // frame's worth is left to the frame loop instead.
                                                 szie1 = comRxFIFO.DataCount;
+                                                if (szie1 >= buffer1.Length) szie1 = 0;
                                                 comRxFIFO.ReadBuffer(buffer1, 0, szie1);  // 存储字符串数据到缓冲区中
                                                 comRxFIFO.Clear(szie1);
                                                 lock (serialPortRxFIFO)
@@ -604,6 +606,8 @@ namespace IAP_Download_USART
                                     //数据转换
                                     _pos = uint_to_float(pos_tmp, this.P_MIN, this.P_MAX, 16);
                                     _vel = uint_to_float(vel_tmp, this.V_MIN, this.V_MAX, 12);
+                                    // Scaled to RPM like the 8-byte frame, for VelocityDataUpdate's label.
+                                    if (unitConversion) _vel = (float)(_vel * 9.5492967484071620);
                                     _tor = uint_to_float(tor_tmp, this.T_MIN, this.T_MAX, 12);
                                     _motor_temp = 0;
                                     _driver_temp = 0;

@@ -198,9 +198,15 @@ namespace IAP_Download_USART
                         }
                         Thread.Sleep(0);
                     }
+                    else
+                    {
+                        // Byte 0 is not 0x68: neither layout, so no run is started.
+                        _newCalJudgmentFlag = false;
+                        new Thread(() => MessageBox.Show(Language_switch ? "error！！" : "新老校准判断失败！！", Language_switch ? "Prompt box" : "提示")).Start();
+                        return;
+                    }
                     // From here on, scomReceiveData forwards whole frames of the chosen layout to
-                    // calibrationFIFO. If byte 0 was not 0x68, neither branch ran and _newCalFlag
-                    // keeps its earlier value.
+                    // calibrationFIFO.
                     _newCalJudgmentFlag = false;
                     _calibrateOutFlag =  true;
                 }
@@ -667,6 +673,9 @@ namespace IAP_Download_USART
                                 lock (comRxFIFO)
                                 {
                                     tj = comRxFIFO.DataCount;
+                                    // A whole frame's worth that came in meanwhile is left to the
+                                    // frame loop above on the next pass, not flushed as text.
+                                    if (tj >= relayBuff.Length) tj = 0;
                                     comRxFIFO.ReadBuffer(relayBuff, 0, tj);
                                     comRxFIFO.Clear(tj);
                                     lock (serialPortRxFIFO)
@@ -826,8 +835,8 @@ namespace IAP_Download_USART
                                 // The last argument is the bit width each field was packed with.
                                 _pos = uint_to_float(pos_int, P_MIN, P_MAX, 16);
                                 
-                                // Speed is scaled only when unitConversion is set; the 6-byte
-                                // frame is never scaled.
+                                // Speed is scaled only when unitConversion is set, in both
+                                // frame lengths.
                                 if (unitConversion) _vel = (float)(uint_to_float(vel_int, V_MIN, V_MAX, 12) * 9.549296748407162);
                                 else _vel = uint_to_float(vel_int, V_MIN, V_MAX, 12);
                                 _tor = uint_to_float(tor_int, T_MIN, T_MAX, 12);
@@ -879,7 +888,8 @@ namespace IAP_Download_USART
                                 ushort tor_int = (ushort)(canFrame_t.canData[5] | ((canFrame_t.canData[4] & 0xF) << 8));
 
                                 _pos = uint_to_float(pos_int, P_MIN, P_MAX, 16);
-                                _vel = uint_to_float(vel_int, V_MIN, V_MAX, 12);
+                                if (unitConversion) _vel = (float)(uint_to_float(vel_int, V_MIN, V_MAX, 12) * 9.549296748407162);
+                                else _vel = uint_to_float(vel_int, V_MIN, V_MAX, 12);
                                 _tor = uint_to_float(tor_int, T_MIN, T_MAX, 12);
                                 _motor_temp = 0;
                                 _driver_temp = 0;
@@ -1047,13 +1057,13 @@ namespace IAP_Download_USART
                 // Codes 0 and 1 show the normal image; any other code shows the error image.
                 if(_motor_err == 0|| _motor_err == 1) StateIMG.Image = ZENDETRA.Properties.Resources.normal;
                 else StateIMG.Image = ZENDETRA.Properties.Resources.error;
-                // Codes not listed, including 1 in the English branch, leave the label text and
-                // colour as they were.
+                // Codes not listed leave the label text and colour as they were.
                 if (Language_switch)
                 {
                     switch (_motor_err)
                     {
                         case 0: MotorState.ForeColor = Color.Green; MotorState.Text = "normal operation"; break;
+                        case 1: MotorState.ForeColor = Color.Green; MotorState.Text = "Motor enabled"; break;
                         case 8: MotorState.ForeColor = Color.Red; MotorState.Text = "Over voltage"; break;
                         case 9: MotorState.ForeColor = Color.Red; MotorState.Text = "Under voltag"; break;
                         case 10: MotorState.ForeColor = Color.Red; MotorState.Text = "Over current"; break;

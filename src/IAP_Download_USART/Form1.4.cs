@@ -89,6 +89,13 @@ namespace IAP_Download_USART
                                 break;
                             }
                         }
+                        // A table that did not arrive in time is not parsed; what came of it stays
+                        // in comRxFIFO for the console.
+                        if (waitTimes >= 15)
+                        {
+                            _waitCompDataFlag = false;
+                            continue;
+                        }
                         byte[] ByteData1 = new byte[compensationTableTempLength];
                         // The copy and the discard of the same byte count happen under one lock so
                         // they stay in step with the writer.
@@ -134,9 +141,8 @@ namespace IAP_Download_USART
                             MessageBox.Show(ex.Message, "DataAnalysis");
                             MessageBox.Show("出错啦啦啦！", "DataAnalysis");
                         }
-                        // Returning here ends DataAnalysis for good, and no later request is
-                        // handled.
-                        return;
+                        // The loop goes on, so later requests are still handled.
+                        continue;
                     }
                     // Skip the remaining jobs this pass. Each branch below also ends with
                     // continue, so only one job runs per pass, in the order written.
@@ -170,6 +176,7 @@ namespace IAP_Download_USART
                                             Monitor.Exit(calibrationFIFO);
                                         }
                                     }
+                                    else continue;  // FIFO busy: this frame is tried again, no old buffer is parsed twice
                                     short_calibrate_frame = (old_calibtation_Frame)BytesToStuct(shortByteData, typeof(old_calibtation_Frame));
                                     // An old-format input frame is accepted only if all three
                                     // checks pass: the start byte is right, the CRC32 over every
@@ -242,8 +249,9 @@ namespace IAP_Download_USART
                                             calibrateDataReady = true;
                                             calibrateProgressBar.Value = 100;
                                             // Discard any bytes beyond the last frame so the next
-                                            // run starts on a frame boundary.
-                                            if (Monitor.TryEnter(serialPortRxFIFO, 1))
+                                            // run starts on a frame boundary. The clear waits for
+                                            // the FIFO's own lock, which its writer takes.
+                                            if (Monitor.TryEnter(calibrationFIFO, Timeout.Infinite))
                                             {
                                                 try
                                                 {
@@ -251,7 +259,7 @@ namespace IAP_Download_USART
                                                 }
                                                 finally
                                                 {
-                                                    Monitor.Exit(serialPortRxFIFO);
+                                                    Monitor.Exit(calibrationFIFO);
                                                 }
                                             }
                                             break;
@@ -265,7 +273,7 @@ namespace IAP_Download_USART
                                         _calibrateFlag = false;
                                         try
                                         {
-                                            if (Monitor.TryEnter(serialPortRxFIFO, 1))
+                                            if (Monitor.TryEnter(calibrationFIFO, Timeout.Infinite))
                                             {
                                                 try
                                                 {
@@ -273,7 +281,7 @@ namespace IAP_Download_USART
                                                 }
                                                 finally
                                                 {
-                                                    Monitor.Exit(serialPortRxFIFO);
+                                                    Monitor.Exit(calibrationFIFO);
                                                 }
                                             }
                                         }
@@ -337,6 +345,7 @@ namespace IAP_Download_USART
                                             Monitor.Exit(calibrationFIFO);
                                         }
                                     }
+                                    else continue;
                                     calibrate_frame = (calibtation_Frame)BytesToStuct(ByteData, typeof(calibtation_Frame));
                                     if (calibrate_frame.sof == protocol_table.SOF_calibrate)
                                     {
@@ -379,10 +388,10 @@ namespace IAP_Download_USART
                                         _waitCompDataFlag = true;
                                         _calibrateFlag = false;
                                         calibrate_count = 0;
-                                        if (Monitor.TryEnter(serialPortRxFIFO, 1))
+                                        if (Monitor.TryEnter(calibrationFIFO, Timeout.Infinite))
                                         {
                                             try { calibrationFIFO.Clear(); }
-                                            finally { Monitor.Exit(serialPortRxFIFO); }
+                                            finally { Monitor.Exit(calibrationFIFO); }
                                         }
                                     }
                                     else
@@ -390,10 +399,10 @@ namespace IAP_Download_USART
                                         _calibrateFlag = false;
                                         try
                                         {
-                                            if (Monitor.TryEnter(serialPortRxFIFO, 1))
+                                            if (Monitor.TryEnter(calibrationFIFO, Timeout.Infinite))
                                             {
                                                 try { calibrationFIFO.Clear(); }
-                                                finally { Monitor.Exit(serialPortRxFIFO); }
+                                                finally { Monitor.Exit(calibrationFIFO); }
                                             }
                                         }
                                         catch (Exception ex)
@@ -456,6 +465,7 @@ namespace IAP_Download_USART
                                         Monitor.Exit(calibrationFIFO);
                                     }
                                 }
+                                else continue;
                                 short_calibrateOut_frame = (old_calibtationOut_Frame)BytesToStuct(shortByteDataOut, typeof(old_calibtationOut_Frame));
                                 // SOF_calibrateOut frames are only plotted and never reach the
                                 // lookup table. Hall AD readings are divided by 800 for the plot.
@@ -508,7 +518,9 @@ namespace IAP_Download_USART
                                         UpdatezGraph1WaveThread.Start();
                                     }
                                 }
-                                else if (short_calibrateOut_frame.sof == 90 && short_calibrateOut_frame.crc32 == crc.GetCRC32(shortByteDataOut, shortCalibrateOutFrameLength - 4))  //结束标识帧
+                                // The end marker is taken only after exactly _halOutCount samples;
+                                // after a lost or repeated one it fails the run like a bad frame.
+                                else if (short_calibrateOut_frame.sof == 90 && short_calibrateOut_frame.crc32 == crc.GetCRC32(shortByteDataOut, shortCalibrateOutFrameLength - 4) && _filteringY.Count == _halOutCount)  //结束标识帧
                                 {
                                     float[] errArray = new float[_halOutCount];
                                     float[] shiftedErrArray = new float[_halOutCount];
@@ -602,13 +614,14 @@ namespace IAP_Download_USART
                                         for (int k = 0; k < 4096; k++)
                                         {
                                             position = k - (shiftedErrArray[k * _halOutGr] - shiftedErrArray[0]) * 4096f / 6.28318530718;
-                                            // Positions outside 0..4095 are moved by 4095, once. A
-                                            // position that is still out of range after that is
-                                            // handled by the conversion and the range check below.
+                                            // Positions below 0 or from 4096 up are moved by one
+                                            // revolution, 4096 counts, once. A position that is still
+                                            // out of range after that is handled by the conversion
+                                            // and the range check below.
                                             if (position < 0)
-                                                position += 4095;
-                                            else if (position > 4095)
-                                                position -= 4095;
+                                                position += 4096;
+                                            else if (position >= 4096)
+                                                position -= 4096;
                                             // Convert.ToUInt16 rounds to the nearest integer, with
                                             // halves going to even. A position from 4095.5 up to
                                             // 4096 becomes 4096 and is skipped by the check below.
@@ -652,8 +665,11 @@ namespace IAP_Download_USART
                                                 _y1.Add(_hallLut[lutIndex]);
                                             }
                                         }
-                                        _x2.Add(k + 100);
-                                        _y2.Add(_hallLut[k]);
+                                        lock (_zGraph1WaveDataLock)
+                                        {
+                                            _x2.Add(k + 100);
+                                            _y2.Add(_hallLut[k]);
+                                        }
                                     }
                                     UpdatezGraph1WaveThread = new Thread(updatezGraph1WaveThreadProcSafe);
                                     UpdatezGraph1WaveThread.Start();
@@ -730,6 +746,7 @@ namespace IAP_Download_USART
                                         Monitor.Exit(calibrationFIFO);
                                     }
                                 }
+                                else continue;
                                 calibrateOut_frame = (calibtationOut_Frame)BytesToStuct(ByteDataOut, typeof(calibtationOut_Frame));
                                 if (calibrateOut_frame.sof == protocol_table.SOF_calibrateOut)
                                 {
@@ -877,6 +894,7 @@ namespace IAP_Download_USART
                     }
                     catch (Exception ex)
                     {
+                        _sendMPFlag = false;
                         if (_debug)
                         {
                             MessageBox.Show(ex.Message);
@@ -957,6 +975,7 @@ namespace IAP_Download_USART
                     }
                     catch (Exception ex)
                     {
+                        _MPreCalculateFlag = false;
                         if (_debug)
                         {
                             MessageBox.Show(ex.Message);
@@ -1139,13 +1158,13 @@ namespace IAP_Download_USART
                     }
                     catch (Exception ex)
                     {
+                        _ReadAllMPFlag = false;
+                        if (_ReadTuneMPFlag)
+                            _ReadTuneMPFlag = false;
+                        if (_ReadMPFlag)
+                            _ReadMPFlag = false;
                         if (_debug)
                         {
-                            _ReadAllMPFlag = false;
-                            if (_ReadTuneMPFlag)
-                                _ReadTuneMPFlag = false;
-                            if (_ReadMPFlag)
-                                _ReadMPFlag = false;
                             Thread t = new Thread(() => MessageBox.Show(ex.Message, "_ReadAllMPFlag"));
                             t.Start();
                             MessageBox.Show(ex.Message);
@@ -1342,6 +1361,9 @@ namespace IAP_Download_USART
                     }
                     catch (Exception ex)
                     {
+                        _WriteAllMPFlag = false;
+                        if (_WriteMPFlag)
+                            _WriteMPFlag = false;
                         if (_debug)
                         {
                             Thread t = new Thread(() => MessageBox.Show(ex.Message, "提示"));
@@ -1448,6 +1470,7 @@ namespace IAP_Download_USART
 
                     catch (Exception ex)
                     {
+                        _WriteTuneMPFlag = false;
                         if (_debug)
                         {
                             Thread t = new Thread(() => MessageBox.Show(ex.Message, "提示"));

@@ -96,6 +96,34 @@ namespace IAP_Download_USART.Tests
             }
         }
 
+        /// <summary>
+        /// A compensation table that does not arrive whole within the wait is reported and not
+        /// loaded, even when its first byte is a table's.
+        /// </summary>
+        [Fact]
+        public void AnIncompleteTableIsReportedAndNotLoaded()
+        {
+            using (DeviceStandIn device = new DeviceStandIn())
+            using (FormHarness h = new FormHarness())
+            {
+                h.OpenPort(device.Port);
+                h.Set("_waitCompDataFlag", true);
+                FIFO comRx = h.Get<FIFO>("comRxFIFO");
+                byte[] part = new byte[100];
+                part[0] = 0x6A;     // SOF_JS
+                lock (comRx)
+                {
+                    comRx.WriteBuffer(part, 0, part.Length);
+                }
+                Assert.True(MessageBoxes.WaitFor("补偿数据接收失败！！", 8000));
+                FormHarness.Pump(300);
+                Assert.Equal(new[] { "补偿数据接收失败！！" }, MessageBoxes.Texts());
+                Assert.False(h.Get<bool>("calibrateDataReady"));
+                Assert.Null(h.Get<calibration_wave_panel>("ff"));
+                MessageBoxes.CloseAll();
+            }
+        }
+
         [Fact]
         public void ACorruptedFrameStopsTheRun()
         {
@@ -193,8 +221,9 @@ namespace IAP_Download_USART.Tests
 
         /// <summary>
         /// The old output-shaft run's hall table: an error of +3.4 counts from the second sample on
-        /// puts samples 1..3 below slot 0, where they wrap to the top of the table; an error that
-        /// jumps by 2π where the reading wrapped is unwrapped first. The table goes to the board.
+        /// puts samples 1 and 2 below slot 0, where they wrap one revolution (4096 counts) to the
+        /// top of the table; an error that jumps by 2π where the reading wrapped is unwrapped
+        /// first. The table goes to the board.
         /// </summary>
         [Fact]
         public void TheHallTableWrapsAroundAndReachesTheBoard()
@@ -221,7 +250,7 @@ namespace IAP_Download_USART.Tests
                 fifo.WriteBuffer(frames.ToArray(), 0, frames.Count);
                 Assert.True(FormHarness.WaitFor(() => device.Log.Contains("ev calib hall-table crc=ok"), 8000));
                 ushort[] lut = h.Get<ushort[]>("_hallLut");
-                Assert.Equal(new ushort[] { 1, 2, 3 }, lut.Skip(4093).ToArray());
+                Assert.Equal(new ushort[] { 4095, 1, 2 }, lut.Skip(4093).ToArray());
                 Assert.Equal(4, lut[1]);
                 Assert.Equal(2000, lut[1997]);
                 MessageBoxes.CloseAll();

@@ -344,6 +344,12 @@ namespace IAP_Download_USART.Tests
                 Assert.Equal("41℃", h.Text("DriverTemp"));
                 Assert.Equal("电机已使能", h.Text("MotorState"));
                 Assert.Single(h.Get<List<float>>("y1"));
+
+                // The 6-byte feedback (byte 0 the slave ID) follows the unit switch as well.
+                h.Get<CheckBox>("toggleButton1").Checked = true;
+                byte[] shortFeedback = { 0xAA, 0x01, 0x06, 0x00, 0x00, 0x00, 0x00, 0x01, 0xC0, 0x00, 0xFF, 0xF0, 0x00, 0, 0, 0x55 };
+                lock (can) can.WriteBuffer(shortFeedback, 0, 16);
+                Assert.True(FormHarness.WaitFor(() => Math.Abs(Value(h, "Velocity") - 286.479) < 0.01));
             }
         }
 

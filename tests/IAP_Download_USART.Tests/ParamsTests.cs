@@ -162,6 +162,26 @@ namespace IAP_Download_USART.Tests
             }
         }
 
+        /// <summary>
+        /// A request whose write fails (the port went away under it) is dropped, not repeated on
+        /// every pass, and the requests after it are still taken.
+        /// </summary>
+        [Fact]
+        public void ARequestWhoseWriteFailsIsDropped()
+        {
+            using (DeviceStandIn device = new DeviceStandIn())
+            using (FormHarness h = new FormHarness())
+            {
+                h.OpenPort(device.Port);
+                h.Get<System.IO.Ports.SerialPort>("serialPort").Close();
+                foreach (string flag in new[] { "_sendMPFlag", "_MPreCalculateFlag", "_ReadAllMPFlag", "_WriteAllMPFlag", "_WriteTuneMPFlag" })
+                {
+                    h.Set(flag, true);
+                    Assert.True(FormHarness.WaitFor(() => !h.Get<bool>(flag), 3000), flag);
+                }
+            }
+        }
+
         [Fact]
         public void EmptyFieldGivesOneEmptyParameterMessageAndNoWrite()
         {

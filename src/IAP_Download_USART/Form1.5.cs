@@ -35,16 +35,18 @@ namespace IAP_Download_USART
             }
             if (serialPort.IsOpen)
             {
-                CANDataConvention();
+                // Input that does not convert (each failure has its message) sends nothing; a
+                // running periodic send can still be stopped.
+                bool _inputOK = CANDataConvention();
                 String _canid_str = SlaveID.Text;
                 // SlaveID is read as hex. The ID string handed to SendToCanData is always four hex
                 // digits.
-                uint _canId = Convert.ToUInt32(_canid_str, 16);
+                _inputOK &= TryParseSlaveId(out uint _canId);
                 _canid_str = string.Format("{0:X4}", _canId);
                 byte _cansenddataln = 8;
                 // Whether periodic sending is running is kept only in the button text. The text is
                 // checked in both languages because it switches with the language setting.
-                if ((CANSend.Checked && SendCAN.Text == "发送") | (CANSend.Checked && SendCAN.Text == "Send"))
+                if (_inputOK && ((CANSend.Checked && SendCAN.Text == "发送") | (CANSend.Checked && SendCAN.Text == "Send")))
                 {
                     _canCtrlFlag = true;
                     if (tabControlEx1.SelectedIndex == 1)
@@ -100,7 +102,7 @@ namespace IAP_Download_USART
                     else if (SendCAN.Text == "Stop") SendCAN.Text = "Send";
                     SendCAN.BackColor = System.Drawing.SystemColors.Control;
                 }
-                else if (!((CANSend.Checked && SendCAN.Text == "发送") | (CANSend.Checked && SendCAN.Text == "Send")))
+                else if (_inputOK && !((CANSend.Checked && SendCAN.Text == "发送") | (CANSend.Checked && SendCAN.Text == "Send")))
                 {
                     if(tabControlEx1.SelectedIndex==1)
                     {
@@ -142,7 +144,7 @@ namespace IAP_Download_USART
                 // selected tab decides which ID receives it.
                 byte[] _send_data_buf = new byte[] { 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xfd };
                 String _canid_str = SlaveID.Text;
-                uint _canId = Convert.ToUInt32(SlaveID.Text, 16);
+                if (!TryParseSlaveId(out uint _canId)) return;
                 if (tabControlEx1.SelectedIndex == 1)
                 {
                     _canId &= 0x7ff;
@@ -190,7 +192,7 @@ namespace IAP_Download_USART
                 // The ID mapping and the stop-then-send order are the same.
                 byte[] _send_data_buf = new byte[] { 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xfe };
                 String _canid_str = SlaveID.Text;
-                uint _canId = Convert.ToUInt32(SlaveID.Text, 16);
+                if (!TryParseSlaveId(out uint _canId)) return;
                 _canid_str = String.Format("{0:X4}", _canId); 	//转换成字符串
                 if (tabControlEx1.SelectedIndex == 1)
                 {
@@ -475,6 +477,9 @@ namespace IAP_Download_USART
                 if (_canCtrlFlag)
                 {
                     _canCtrlFlag = false;
+                    byte[] _serial_t = { 0x55, 0x03, 0xAA, 0x55 };
+                    serialPort.Write(_serial_t, 0, 4);
+                    Thread.Sleep(1);
                     tocan.SendToCanData(serialPort, _send_data_buf, "7FF", 1, 1, true, 8);//设置电机CAN_ID
                     _canCtrlFlag = true;
                 }
@@ -795,7 +800,7 @@ namespace IAP_Download_USART
             {
 
             }
-            _v_scrollBar_change = true;
+            _p_scrollBar_change = true;
         }
 
         private void V_scrollBar_Change(object sender, LScrollEventArgs e)
@@ -892,11 +897,11 @@ namespace IAP_Download_USART
             CANDataConvention();
 
         }
-        public void CANDataConvention()
+        public bool CANDataConvention()
         {
             // Encodes the current tab's inputs into _cansendata and shows them as hex. Any parse
-            // failure shows one message box and keeps the preview text from the last successful
-            // encode.
+            // failure shows one message box, keeps the preview text from the last successful
+            // encode and returns false.
             String _can_text;
             try
             {
@@ -1020,6 +1025,7 @@ namespace IAP_Download_USART
                     _can_text = _can_text + _cansendata[7].ToString("X2");
                 }
                 CAN_DataDisplay.Text = _can_text;
+                return true;
             }
             catch
             {
@@ -1031,6 +1037,26 @@ namespace IAP_Download_USART
                 {
                     MessageBox.Show("数据输入有误，无法进行转换！", "提示");
                 }
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// SlaveID read as hex. Text that is no hex number gets the same message as other input
+        /// that does not convert, and false.
+        /// </summary>
+        private bool TryParseSlaveId(out uint canId)
+        {
+            try
+            {
+                canId = Convert.ToUInt32(SlaveID.Text, 16);
+                return true;
+            }
+            catch
+            {
+                canId = 0;
+                MessageBox.Show(Language_switch ? "The data is entered incorrectly and cannot be converted！" : "数据输入有误，无法进行转换！", Language_switch ? "Prompt box" : "提示");
+                return false;
             }
         }
         /// <summary>

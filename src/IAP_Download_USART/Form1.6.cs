@@ -20,12 +20,11 @@ namespace IAP_Download_USART {
                 label126.Text = "RPM";
                 // Each field is parsed, converted and written back rounded to two decimals, so the
                 // value is re-rounded on every toggle. RPM = rad/s × 30 / π, so 10 rad/s shows as
-                // 95.49 RPM. A non-numeric field makes float.Parse throw, and nothing here catches
-                // it.
-                VELMODE_VEL.Text = ((float)(float.Parse(VELMODE_VEL.Text) * 30 / 3.1415926)).ToString("f2");
-                POSMODE_VEL.Text = ((float)(float.Parse(POSMODE_VEL.Text) * 30 / 3.1415926)).ToString("f2");
-                MIT_vel.Text = ((float)(float.Parse(MIT_vel.Text) * 30 / 3.1415926)).ToString("f2");
-                PVT_vel.Text = ((float)(float.Parse(PVT_vel.Text) * 30 / 3.1415926)).ToString("f2");
+                // 95.49 RPM. A field that is empty or no number keeps its text.
+                try { VELMODE_VEL.Text = ((float)(float.Parse(VELMODE_VEL.Text) * 30 / 3.1415926)).ToString("f2"); } catch { }
+                try { POSMODE_VEL.Text = ((float)(float.Parse(POSMODE_VEL.Text) * 30 / 3.1415926)).ToString("f2"); } catch { }
+                try { MIT_vel.Text = ((float)(float.Parse(MIT_vel.Text) * 30 / 3.1415926)).ToString("f2"); } catch { }
+                try { PVT_vel.Text = ((float)(float.Parse(PVT_vel.Text) * 30 / 3.1415926)).ToString("f2"); } catch { }
             }
             else {
                 unitConversion = false;
@@ -37,10 +36,10 @@ namespace IAP_Download_USART {
                 // Inverse of the RPM branch: rad/s = RPM × π / 30, so 95.49 RPM shows as 10.00
                 // rad/s. Small values can round to zero: 0.05 RPM becomes 0.005 rad/s and shows as
                 // "0.00".
-                VELMODE_VEL.Text = ((float)(float.Parse(VELMODE_VEL.Text) * 3.1415926 / 30)).ToString("f2");
-                POSMODE_VEL.Text = ((float)(float.Parse(POSMODE_VEL.Text) * 3.1415926 / 30)).ToString("f2");
-                MIT_vel.Text = ((float)(float.Parse(MIT_vel.Text) * 3.1415926 / 30)).ToString("f2");
-                PVT_vel.Text = ((float)(float.Parse(PVT_vel.Text) * 3.1415926 / 30)).ToString("f2");
+                try { VELMODE_VEL.Text = ((float)(float.Parse(VELMODE_VEL.Text) * 3.1415926 / 30)).ToString("f2"); } catch { }
+                try { POSMODE_VEL.Text = ((float)(float.Parse(POSMODE_VEL.Text) * 3.1415926 / 30)).ToString("f2"); } catch { }
+                try { MIT_vel.Text = ((float)(float.Parse(MIT_vel.Text) * 3.1415926 / 30)).ToString("f2"); } catch { }
+                try { PVT_vel.Text = ((float)(float.Parse(PVT_vel.Text) * 3.1415926 / 30)).ToString("f2"); } catch { }
             }
         }
         private void label40_Click(object sender, EventArgs e) {
@@ -51,8 +50,8 @@ namespace IAP_Download_USART {
         /// </summary>
         private void button1_Click(object sender, EventArgs e) {
             // HexToByte runs outside the try, so its exceptions reach the caller. Inside the try,
-            // a frame shorter than 8 bytes or an unparsable limit throws and is swallowed by the
-            // empty catch. Labels set before the failing line keep their new values.
+            // a frame shorter than 8 bytes or an unparsable limit throws and gets the program's
+            // input message. Labels set before the failing line keep their new values.
             byte[] data = HexToByte(canDataTextBox.Text);   // 获取并转换CAN数据
             try {
                 float PMAX = float.Parse(tB_PMAX.Text);
@@ -183,6 +182,7 @@ namespace IAP_Download_USART {
                 }
             }
             catch {
+                MessageBox.Show(Language_switch ? "The data is entered incorrectly and cannot be converted！" : "数据输入有误，无法进行转换！", Language_switch ? "Prompt box" : "提示");
             }
         }
         /// <summary>
@@ -555,7 +555,8 @@ namespace IAP_Download_USART {
             _esc_inf_t.Ls = float.Parse(MPPhaseInductance.Text.TrimEnd(" uH".ToCharArray())) / 1000000;
             _esc_inf_t.Flux = float.Parse(MPFluxLinkage.Text.TrimEnd(" Wb".ToCharArray()));
             _esc_inf_t.Damp = float.Parse(MPDamp.Text);
-            _esc_inf_t.Inertia = float.Parse(MPInertia.Text.TrimEnd(" kg*m2".ToCharArray()));
+            // The exact unit is removed: a character set would also strip a trailing digit 2.
+            _esc_inf_t.Inertia = float.Parse(MPInertia.Text.Replace(" kg*m2", ""));
             _esc_inf_t.POLE = uint.Parse(POLE.Text);
             _esc_inf_t.Gr = float.Parse(GearRatio.Text);
             _esc_inf_t.ESC_ID = Convert.ToUInt32(ESC_ID.Text, 16);
@@ -607,12 +608,11 @@ namespace IAP_Download_USART {
                 RetryUnreceived(1);
             }
             // Reaching this point in under 600 ms means the count reached 37, so all fields can be
-            // written. A timeout with some replies writes nothing and shows no message; only a
-            // timeout with zero replies warns.
+            // written. A timeout writes nothing and warns, whether some replies came or none.
             if (stopWatchReceive.ElapsedMilliseconds < 600) {
                 WriteParamsToTextBoxes();
             }
-            else if (globalIndex == 0) {
+            else {
                 if (Language_switch) {
                     // The message box runs on its own thread so this handler continues without
                     // waiting for the user.

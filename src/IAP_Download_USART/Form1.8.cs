@@ -60,9 +60,9 @@ namespace IAP_Download_USART
         }
         private void canDeviceDictDelete(uint pre_canslaveid)
         {
-            if (canDeviceDict.ContainsKey(_canslaveid) == true)
+            if (canDeviceDict.ContainsKey(pre_canslaveid) == true)
             {
-                canDeviceDict.Remove(_canslaveid);
+                canDeviceDict.Remove(pre_canslaveid);
             }           
         }
         /// <summary>
@@ -221,6 +221,8 @@ namespace IAP_Download_USART
 
         private void ProcessCANidInput(string input)
         {
+            // A box cleared to type a new ID is not an error; an empty ID is refused where it is used.
+            if (input == "") return;
             // Convert.ToUInt32 with base 16 accepts an optional "0x" or "0X" prefix itself, so the
             // raw input is what gets validated and converted.
             string numberPart = Remove0xPrefix(input);
@@ -285,7 +287,7 @@ namespace IAP_Download_USART
             return input;
         }
         /// <summary>
-        /// The port must be open first. In CAN mode the ID box must also be non-empty.
+        /// The port must be open first. In CAN mode the ID box must also hold a hex number.
         /// </summary>
         public bool isPortOrCANOK()
         {
@@ -299,6 +301,11 @@ namespace IAP_Download_USART
             else if (_CANFlag == true && UPDATE_CANID_TB.Text == "")
             {
                 ShowCANidEmptyBox();
+                return false;
+            }
+            else if (_CANFlag == true && !IsValidHexadecimal(UPDATE_CANID_TB.Text))
+            {
+                new Thread(() => MessageBox.Show(Language_switch ? "HEX input is illegal, contains non-hex letters, please change！" : "HEX输入不合法，包含非hex 字母 请更改！", Language_switch ? "ERROR" : "错误提示")).Start();
                 return false;
             }
             return true;
@@ -480,8 +487,8 @@ namespace IAP_Download_USART
             }
         }
         /// <summary>
-        /// Writes one "Name: value" line per public field of ESC_INF, in reflection order. Errors
-        /// are only written to the console, so the caller is not told when a save fails.
+        /// Writes one "Name: value" line per public field of ESC_INF, in reflection order. A save
+        /// that fails is reported in a message box.
         /// </summary>
         private static void PrintStructDataToTxt(ESC_INF escInf, string filePath)
         {
@@ -509,7 +516,7 @@ namespace IAP_Download_USART
             }
             catch (Exception ex)
             {
-                Console.WriteLine("写入文件时出现错误: " + ex.Message);
+                MessageBox.Show("写入文件时出现错误: " + ex.Message);
             }
         }
 

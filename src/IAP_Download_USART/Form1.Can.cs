@@ -21,7 +21,7 @@ namespace IAP_Download_USART
             {
                 // 使能帧，发往与失能、保存零点相同的、按所选模式调整过的 ID。
                 byte[] _send_data_buf = new byte[] { 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xfc };
-                uint _canId = Convert.ToUInt32(SlaveID.Text, 16);
+                if (!TryParseSlaveId(out uint _canId)) return;
                 if (tabControlEx1.SelectedIndex >= 1 && tabControlEx1.SelectedIndex <= 3)
                 {
                     _canId &= 0x7ff;

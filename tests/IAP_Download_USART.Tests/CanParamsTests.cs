@@ -91,6 +91,12 @@ namespace IAP_Download_USART.Tests
                 h.Click("CAN_ReadAllParam");
                 Assert.True(MessageBoxes.WaitFor("CAN id 不能为空！"));
                 MessageBoxes.CloseAll();
+                h.SetText("UPDATE_CANID_TB", "zz");
+                h.Get<Timer>("inputTimer").Stop();
+                h.Click("CAN_ReadAllParam");
+                Assert.True(MessageBoxes.WaitFor("HEX输入不合法，包含非hex 字母 请更改！"));
+                Assert.False(h.Get<bool>("Read_ReceiveDataFlag"));
+                MessageBoxes.CloseAll();
 
                 UseCan(h, "1");
                 Stopwatch watch = Stopwatch.StartNew();

@@ -57,6 +57,10 @@ namespace IAP_Download_USART.Tests
                 h.Click("exitMotorMode");
                 Assert.True(FormHarness.WaitFor(() => device.Log.Contains("ev motor disable")));
                 Assert.Contains("ev adapter can-mode", device.Log);
+                int stops = Count(device, "ev adapter can-mode");
+                h.Click("button13");        // setting the IDs too
+                Assert.True(FormHarness.WaitFor(() => device.Log.Contains("ev motor ids slave=0x01 master=0x00")));
+                Assert.Equal(stops + 1, Count(device, "ev adapter can-mode"));
                 int afterDisable = Count(device, "ev motor vel");
                 Assert.True(FormHarness.WaitFor(() => Count(device, "ev motor vel") > afterDisable + 5));
 
@@ -231,8 +235,10 @@ namespace IAP_Download_USART.Tests
                 h.Click("enterMotorMode");
                 h.SetText("VELMODE_VEL", "2");
                 h.SetText("PVT_vel", "3");
+                h.SetText("MIT_vel", "");       // an empty field keeps its text
                 CheckBox unit = h.Get<CheckBox>("toggleButton1");
                 unit.Checked = true;
+                Assert.Equal("", h.Text("MIT_vel"));
                 Assert.Equal("19.10", h.Text("VELMODE_VEL"));
                 Assert.Equal("28.65", h.Text("PVT_vel"));
                 Assert.Equal("RPM", h.Text("label81"));
@@ -267,6 +273,7 @@ namespace IAP_Download_USART.Tests
         [Fact]
         public void BadInputAndAClosedPortGiveTheProgramsMessages()
         {
+            using (DeviceStandIn device = new DeviceStandIn())
             using (FormHarness h = new FormHarness())
             {
                 h.Click("SendCAN");
@@ -277,8 +284,18 @@ namespace IAP_Download_USART.Tests
                 MessageBoxes.CloseAll();
 
                 h.SetText("MIT_pos", "1.2.3");
-                Assert.Equal(new[] { BadData }, Answering(() => h.Click("UpdateData")));
-                Assert.Equal(new[] { "HEX输入不合法，包含非hex 字母 请更改！" }, Answering(() => h.Call("ProcessCANidInput", "0xZZ")));
+                Assert.Equal(new[] { BadData }, MessageBoxes.Answering(() => h.Click("UpdateData")));
+                Assert.Equal(new[] { "HEX输入不合法，包含非hex 字母 请更改！" }, MessageBoxes.Answering(() => h.Call("ProcessCANidInput", "0xZZ")));
+
+                // With the port open, input that does not convert is reported and nothing is sent.
+                h.OpenPort(device.Port);
+                Assert.Equal(new[] { BadData }, MessageBoxes.Answering(() => h.Click("SendCAN")));
+                h.SetText("MIT_pos", "0");
+                h.SetText("SlaveID", "zz");
+                Assert.Equal(new[] { BadData }, MessageBoxes.Answering(() => h.Click("SendCAN")));
+                Assert.Equal(new[] { BadData }, MessageBoxes.Answering(() => h.Click("enterMotorMode")));
+                FormHarness.Pump(300);
+                Assert.DoesNotContain("ev can ", device.Log);
             }
         }
 
@@ -385,36 +402,6 @@ namespace IAP_Download_USART.Tests
             KeyPressEventArgs e = new KeyPressEventArgs(key);
             h.Call(handler, box, e);
             return e.Handled;
-        }
-
-        /// <summary>
-        /// Runs an action that shows a message box on the UI thread (which would block the test),
-        /// answering each box from a timer that ticks in the box's own message loop.
-        /// </summary>
-        private static string[] Answering(Action action)
-        {
-            List<string> texts = new List<string>();
-            HashSet<Form> seen = new HashSet<Form>(MessageBoxes.Open());     // left open before: not this action's
-            Timer timer = new Timer { Interval = 50 };
-            timer.Tick += (sender, e) =>
-            {
-                foreach (Form box in MessageBoxes.Open().Where(seen.Add))
-                {
-                    texts.Add(MessageBoxes.TextOf(box));
-                    box.Close();
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-                FormHarness.Pump(100);
-            }
-            finally
-            {
-                timer.Dispose();
-            }
-            return texts.ToArray();
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
@@ -148,6 +149,36 @@ namespace IAP_Download_USART.Tests
         public static bool WaitFor(string text, int milliseconds = 3000)
         {
             return FormHarness.WaitFor(() => Texts().Contains(text), milliseconds);
+        }
+
+        /// <summary>
+        /// Runs an action that shows a message box on the UI thread (which would block the test),
+        /// answering each box from a timer that ticks in the box's own message loop.
+        /// </summary>
+        public static string[] Answering(Action action)
+        {
+            List<string> texts = new List<string>();
+            HashSet<Form> seen = new HashSet<Form>(Open());     // left open before: not this action's
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form box in Open().Where(seen.Add))
+                {
+                    texts.Add(TextOf(box));
+                    box.Close();
+                }
+            };
+            timer.Start();
+            try
+            {
+                action();
+                FormHarness.Pump(100);
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            return texts.ToArray();
         }
 
         public static void CloseAll()

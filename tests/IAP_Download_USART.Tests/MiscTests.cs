@@ -53,10 +53,10 @@ namespace IAP_Download_USART.Tests
                 Assert.Equal(Color.Red, state.ForeColor);
                 Assert.Same(Picture("error"), image.Image);
 
-                // Five bytes: nothing changes and nothing is thrown.
+                // Five bytes: the program's input message, and nothing changes.
                 string[] before = ParseLabels(h);
                 frame.Text = "18 00 00 00 00";
-                parse.PerformClick();
+                Assert.Equal(new[] { "数据输入有误，无法进行转换！" }, MessageBoxes.Answering(parse.PerformClick));
                 Assert.Equal(before, ParseLabels(h));
                 Assert.Same(Picture("error"), image.Image);
             }

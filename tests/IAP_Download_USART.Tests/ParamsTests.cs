@@ -37,6 +37,7 @@ namespace IAP_Download_USART.Tests
                 h.SetText("POLE", "21");
                 h.SetText("KP_APR", "45");
                 h.SetText("sub_ver", "r3.2");
+                h.SetText("MPInertia", "0.00032 kg*m2");
                 h.Click("WriteAllParam");
                 Assert.True(MessageBoxes.WaitFor(Written));
                 Assert.Contains("ev params write kind=04 len=148", device.Log);
@@ -48,6 +49,7 @@ namespace IAP_Download_USART.Tests
                 Assert.True(FormHarness.WaitFor(() => h.Text("POLE") == "21"));
                 Assert.True(FormHarness.WaitFor(() => h.Text("sub_ver") == "r3.2"));
                 Assert.Equal("45", h.Text("KP_APR"));
+                Assert.Equal("0.00032 kg*m2", h.Text("MPInertia"));
             }
         }
 

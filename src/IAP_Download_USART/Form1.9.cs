@@ -105,7 +105,7 @@ namespace IAP_Download_USART
             /// </summary>
             public int GridMajorLineAlpha
             {
-                // The constructor sets neither alpha property, so both start at 0.
+                // Both alpha properties start at 60 (set by the constructor).
                 get;
                 set;
             }
@@ -142,8 +142,10 @@ namespace IAP_Download_USART
                 GridFillColor = new Color("#000000");
                 //网格主线的颜色
                 GridMajorLineColor = new Color("#AAAAAA");
+                GridMajorLineAlpha = 60;
                 //网格副线的颜色
                 GridMinorLineColor = new Color("#AAAAAA");
+                GridMinorLineAlpha = 60;
             }
 
             /// <summary>
@@ -164,11 +166,11 @@ namespace IAP_Download_USART
                 // show one colour.
                 plot.Plot.Grid.YAxisStyle.FillColor1 = this.GridFillColor;
                 //这是设置网格的颜色
-                plot.Plot.Grid.YAxisStyle.MajorLineStyle.Color = this.GridMajorLineColor.WithAlpha((byte)60);
-                // Only the Y axis grid lines are restyled here. Both take an alpha of 60 out of
-                // 255, whatever alpha the colour held, and the X axis grid lines keep ScottPlot's
-                // defaults.
-                plot.Plot.Grid.YAxisStyle.MinorLineStyle.Color = this.GridMinorLineColor.WithAlpha((byte)60);
+                plot.Plot.Grid.YAxisStyle.MajorLineStyle.Color = this.GridMajorLineColor.WithAlpha((byte)this.GridMajorLineAlpha);
+                // Only the Y axis grid lines are restyled here. Both take their configured alpha
+                // (60 out of 255 by default), whatever alpha the colour held, and the X axis grid
+                // lines keep ScottPlot's defaults.
+                plot.Plot.Grid.YAxisStyle.MinorLineStyle.Color = this.GridMinorLineColor.WithAlpha((byte)this.GridMinorLineAlpha);
             }
         }
 

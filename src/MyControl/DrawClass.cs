@@ -21,7 +21,7 @@ namespace MyControl
 
 		/// <summary>
 		/// Replaced by every DrawRealLine and DrawReadLine call, so it always holds the last frame
-		/// drawn.
+		/// drawn; the frame before is disposed then.
 		/// </summary>
 		public Bitmap Mybitmap;
 
@@ -36,6 +36,7 @@ namespace MyControl
 		/// </summary>
 		public void DrawRealLine(Color backColor,Color color1, Color color2, PictureBox picbox, PointModel[] ptlist1, PointModel[] ptlist2, int y1, int data1, int y2, int data2,bool isDrawWangge)
 		{
+            Mybitmap?.Dispose();
             Mybitmap = new Bitmap(picbox.Width, picbox.Height);
             Graphics value = Graphics.FromImage(Mybitmap);
             value.Clear(backColor);
@@ -62,8 +63,8 @@ namespace MyControl
 					list.Add(new Point(pointModel.DPoint.X - Xdistance, pointModel.DPoint.Y));
 				}
 			}
-			// The extra last element is reserved for the new sample, so the line always ends at
-			// the right edge.
+			// The extra last element is reserved for the new sample, so the line always ends in
+			// the last slot.
 			Point[] array = new Point[list.Count + 1];
 			for (int j = 0; j < list.Count; j++)
 			{
@@ -75,9 +76,9 @@ namespace MyControl
 			pointModel2.DData = data1;
 			pointModel2.IsHavaData = true;
 			// The new sample sits at X = picbox.Width in the last slot and is shifted left on the
-			// next call.
+			// next call. It is plotted Xdistance in from there, like every other sample.
 			ptlist1[picbox.Width / Xdistance - 1] = pointModel2;
-			array[array.Length - 1] = pointModel2.DPoint;
+			array[array.Length - 1] = new Point(pointModel2.DPoint.X - Xdistance, pointModel2.DPoint.Y);
 			// DrawLines needs at least two points. With no earlier data, only the new sample
 			// exists and no line is drawn.
 			if (array.Length > 1)
@@ -107,14 +108,15 @@ namespace MyControl
 			pointModel4.DData = data2;
 			pointModel4.IsHavaData = true;
 			ptlist2[picbox.Width / Xdistance - 1] = pointModel4;
-			array2[array2.Length - 1] = pointModel4.DPoint;
+			array2[array2.Length - 1] = new Point(pointModel4.DPoint.X - Xdistance, pointModel4.DPoint.Y);
 			if (array2.Length > 1)
 			{
 				value.DrawLines(new Pen(color2, 1f), array2);
 			}
             // Drawing through CreateGraphics is not kept by the control and the next repaint
             // clears it. The frame stays in Mybitmap.
-            picbox.CreateGraphics().DrawImage(Mybitmap, 0, 0);
+            value.Dispose();
+            using (Graphics screen = picbox.CreateGraphics()) screen.DrawImage(Mybitmap, 0, 0);
 		}
         /// <summary>
         /// Draws the stored arrays without shifting them or adding samples, reading all
@@ -122,6 +124,7 @@ namespace MyControl
         /// </summary>
         public void DrawReadLine(Color backColor,Color color1, Color color2, PictureBox picbox, PointModel[] ptlist1, PointModel[] ptlist2, bool isDrawWangge,bool isDrawDash)
         {
+            Mybitmap?.Dispose();
             Mybitmap = new Bitmap(picbox.Width, picbox.Height);
             Graphics value = Graphics.FromImage(Mybitmap);
             value.Clear(backColor);
@@ -174,7 +177,8 @@ namespace MyControl
             {
                 DrawDataLine(color1, color2, ptlist1, ptlist2, value, rect);
             }
-            picbox.CreateGraphics().DrawImage(Mybitmap, 0, 0);
+            value.Dispose();
+            using (Graphics screen = picbox.CreateGraphics()) screen.DrawImage(Mybitmap, 0, 0);
         }
 		/// <summary>
 		/// Marks the slot at Mypoint.X / Xdistance: Mypoint.X 127 with Xdistance 10 gives slot 12.
@@ -344,9 +348,9 @@ namespace MyControl
 
 		/// <summary>
 		/// Time labels along the top, 50 px apart counting from the right edge. The first is at
-		/// offset 100 because the loop starts 60 px in. num starts as milliseconds into the current
-		/// minute, and each label subtracts a growing amount. With Xdistance 10, offsets 100, 150
-		/// and 200 subtract 60, 90 and 120, giving 60, 150 and 270 ms before now.
+		/// offset 100 because the loop starts 60 px in. num is milliseconds into the current
+		/// minute, and each label shows num less its own offset's time. With Xdistance 10,
+		/// offsets 100, 150 and 200 give 60, 90 and 120 ms before now.
 		/// </summary>
 		public void SetXAxisValue(ref Graphics g, PictureBox picbox)
 		{
@@ -358,12 +362,12 @@ namespace MyControl
 			{
 				if ((picbox.Width - num3) % 50 == 0)
 				{
-					// Integer arithmetic, so the product is truncated after the division.
-					num -= 30 * (picbox.Width - num3) / (Xdistance * 5);
-					TimeSpan timeSpan = new TimeSpan(0, 0, 0, 0, num);
-					// 12 s 345 ms gives "0012" and "0345", which yields "12:34". If num drops
-					// below zero near the start of a minute, the strings carry a minus sign and
-					// the fixed substrings cut it.
+					// Integer arithmetic, so the product is truncated after the division. A time
+					// before the start of this minute is taken from the minute before.
+					int ms = num - 30 * (picbox.Width - num3) / (Xdistance * 5);
+					if (ms < 0) ms += 60000;
+					TimeSpan timeSpan = new TimeSpan(0, 0, 0, 0, ms);
+					// 12 s 345 ms gives "0012" and "0345", which yields "12:34".
 					string s = $"{timeSpan.Seconds.ToString("0000").Substring(2, 2)}:{timeSpan.Milliseconds.ToString("0000").Substring(1, 2)}";
 					// Places the label at x = num3 + 23.
 					g.DrawString(s, new Font("宋体", 9f, FontStyle.Regular), brush, num2 + num3 - 7, 1f);

@@ -59,7 +59,9 @@ namespace ZENDETRA
             AxisColor = new Color("#555555");
             GridFillColor = new Color("#000000");
             GridMajorLineColor = new Color("#AAAAAA");
+            GridMajorLineAlpha = 60;
             GridMinorLineColor = new Color("#AAAAAA");
+            GridMinorLineAlpha = 60;
         }
 
         /// <summary>
@@ -76,12 +78,12 @@ namespace ZENDETRA
             // first access.
             plot.Plot.Grid.XAxisStyle.FillColor1 = GridFillColor;
             plot.Plot.Grid.YAxisStyle.FillColor1 = GridFillColor;
-            // Whatever alpha the colour carries is replaced by 60 of 255, so grid lines draw at
-            // about 24% opacity over the data background.
-            plot.Plot.Grid.YAxisStyle.MajorLineStyle.Color = GridMajorLineColor.WithAlpha((byte)60);
+            // Whatever alpha the colour carries is replaced by the configured one (60 of 255 by
+            // default, about 24% opacity over the data background).
+            plot.Plot.Grid.YAxisStyle.MajorLineStyle.Color = GridMajorLineColor.WithAlpha((byte)GridMajorLineAlpha);
             // Line colours go only to the Y-axis grid style; X-axis grid lines keep their current
             // style.
-            plot.Plot.Grid.YAxisStyle.MinorLineStyle.Color = GridMinorLineColor.WithAlpha((byte)60);
+            plot.Plot.Grid.YAxisStyle.MinorLineStyle.Color = GridMinorLineColor.WithAlpha((byte)GridMinorLineAlpha);
         }
     }
 }

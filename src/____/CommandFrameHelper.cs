@@ -38,37 +38,39 @@ namespace 调试工具
                 canData = ((value & 0x0FF0) >> 4 | (value & 0x000F) << 8) << 16 | (canData & (0xfffffffff000ffff));//12
             }
         }
+        // Kp, Kd and T_ff are packed like V_des: the high 8 bits first, then the low nibble in
+        // the next 4 bits, in bits 28-39, 40-51 and 52-63.
         public ulong Kp
         {
             get
             {
-                return (ushort)((canData & 0x0000000F00000000) >> 24 | (canData & 0x000000FF00000000) >> 32);
+                return (ushort)((canData & 0x0000000FF0000000) >> 24 | (canData & 0x000000F000000000) >> 36);
             }
             set
             {
-                canData = (value & 0xf) << 8 | (value & 0x0FF0) >> 4 << 28 | (canData & 0xffffff000fffffff);//12
+                canData = (value & 0xf) << 36 | (value & 0x0FF0) >> 4 << 28 | (canData & 0xffffff000fffffff);//12
             }
         }
         public ulong Kd
         {
             get
             {
-                return (ushort)((canData & 0x000FF00000000000) >> 36 | (canData & 0x00000F0000000000) >> 48);
+                return (ushort)((canData & 0x0000FF0000000000) >> 36 | (canData & 0x000F000000000000) >> 48);
             }
             set
             {
-                canData = (value & 0xf) << 8 | (value & 0x0FF0) >> 4 << 40 | (canData & 0xfff000ffffffffff);//12
+                canData = (value & 0xf) << 48 | (value & 0x0FF0) >> 4 << 40 | (canData & 0xfff000ffffffffff);//12
             }
         }
         public ulong T_ff
         {
             get
             {
-                return (ushort)((canData & 0xFF00000000000000) >> 56 | (canData & 0x00F0000000000000) >> 44);
+                return (ushort)((canData & 0x0FF0000000000000) >> 48 | (canData & 0xF000000000000000) >> 60);
             }
             set
             {
-                canData = (value & 0xf) << 8 | (value & 0x0FF0) >> 4 << 52 | (canData & 0x000fffffffffffff);//12
+                canData = (value & 0xf) << 60 | (value & 0x0FF0) >> 4 << 52 | (canData & 0x000fffffffffffff);//12
             }
         }
     }

@@ -341,6 +341,22 @@ namespace IAP_Download_USART.Tests
             }
         }
 
+        /// <summary>
+        /// The command frame helper (MIT_CtrlDataFrame): each 12-bit field reads back what was set,
+        /// and setting one leaves the others as they were.
+        /// </summary>
+        [Fact]
+        public void MitCommandFrameFieldsReadBackWithoutTouchingEachOther()
+        {
+            调试工具.MIT_CtrlDataFrame frame = new 调试工具.MIT_CtrlDataFrame();
+            frame.P_des = 0x1234;
+            frame.V_des = 0xABC;
+            frame.Kp = 0x456;
+            frame.Kd = 0x789;
+            frame.T_ff = 0xDEF;
+            Assert.Equal(new ulong[] { 0x1234, 0xABC, 0x456, 0x789, 0xDEF }, new[] { frame.P_des, frame.V_des, frame.Kp, frame.Kd, frame.T_ff });
+        }
+
         [Fact]
         public void FeedbackIsTakenOnlyFromTheMasterIdForTheSlave()
         {

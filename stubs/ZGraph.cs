@@ -1,6 +1,6 @@
 // Stand-in for ZhengJuyin.UI.ZGraph (outside code, not available here). Written from its callers in
-// Form1.2.cs / Form1.6.cs: a chart that draws the x/y float lists it is given as lines, with
-// auto-scaled axes, a title and axis names (GDI+ only).
+// Form1.CalibrationAndReceive.cs / Form1.UnitsParseLanguageAndCanRead.cs: a chart that draws the
+// x/y float lists it is given as lines, with auto-scaled axes, a title and axis names (GDI+ only).
 using System;
 using System.Collections.Generic;
 using System.Drawing;

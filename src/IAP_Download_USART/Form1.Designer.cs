@@ -5,7 +5,7 @@ namespace IAP_Download_USART
     partial class Form1
     {
         /// <summary>
-        /// 必需的设计器变量。Form1.8.cs 的 Dispose 释放它。
+        /// 必需的设计器变量。Form1.CanIdsAboutAndParamFile.cs 的 Dispose 释放它。
         /// </summary>
         private System.ComponentModel.IContainer components = null;
 

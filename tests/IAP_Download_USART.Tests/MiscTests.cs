@@ -239,12 +239,13 @@ namespace IAP_Download_USART.Tests
         }
 
         /// <summary>
-        /// The texts lan_TB_CheckedChanged names, as its two branches in Form1.6.cs set them (the last
-        /// assignment of a name wins), and the control-mode items each branch adds.
+        /// The texts lan_TB_CheckedChanged names, as its two branches in
+        /// Form1.UnitsParseLanguageAndCanRead.cs set them (the last assignment of a name wins), and the
+        /// control-mode items each branch adds.
         /// </summary>
         private static void ReadLanguageHandler(out Branch english, out Branch chinese)
         {
-            string[] lines = File.ReadAllLines(Path.Combine(Repo, "src/IAP_Download_USART/Form1.6.cs"));
+            string[] lines = File.ReadAllLines(Path.Combine(Repo, "src/IAP_Download_USART/Form1.UnitsParseLanguageAndCanRead.cs"));
             int start = Array.FindIndex(lines, l => l.Contains("void lan_TB_CheckedChanged("));
             int split = Array.FindIndex(lines, start, l => l == "            else {");
             int end = Array.FindIndex(lines, split, l => l.Contains("ShowUpdateInfo();"));

@@ -96,15 +96,15 @@ namespace IAP_Download_USART
                             _waitCompDataFlag = false;
                             continue;
                         }
-                        byte[] ByteData1 = new byte[compensationTableTempLength];
+                        byte[] compensationData = new byte[compensationTableTempLength];
                         // The copy and the discard of the same byte count happen under one lock so
                         // they stay in step with the writer.
                         lock (comRxFIFO)
                         {
-                            comRxFIFO.ReadBuffer(ByteData1, 0, compensationTableTempLength);
+                            comRxFIFO.ReadBuffer(compensationData, 0, compensationTableTempLength);
                             comRxFIFO.Clear(compensationTableTempLength);
                         }
-                        compensationTableTemp = (compensationTable)BytesToStuct(ByteData1, typeof(compensationTable));
+                        compensationTableTemp = (compensationTable)BytesToStuct(compensationData, typeof(compensationTable));
                         // A table with either SOF_JS or SOF_ST is loaded into _array in the same
                         // way. Any other start byte rejects the whole table.
                         if (compensationTableTemp.sof == protocol_table.SOF_JS)
@@ -826,16 +826,16 @@ namespace IAP_Download_USART
                     try
                     {
                         byte[] flagArray = new byte[2];
-                        flagArray[0] = (byte)protocol_table.POWER_ON;
+                        flagArray[0] = protocol_table.POWER_ON;
                         serialPort.Write(flagArray, 0, 1);
                         Thread.Sleep(20);
                         serialPort.Write("s");
                         Thread.Sleep(20);
                         comRxFIFO.Clear(comRxFIFO.DataCount);
                         byte[] arraySend = new byte[3];
-                        arraySend[0] = (byte)protocol_table.SOF_mp;
-                        arraySend[1] = (byte)protocol_table.MP_ReadAllMP;
-                        arraySend[2] = (byte)protocol_table.EOF_mp;
+                        arraySend[0] = protocol_table.SOF_mp;
+                        arraySend[1] = protocol_table.MP_ReadAllMP;
+                        arraySend[2] = protocol_table.EOF_mp;
                         Thread.Sleep(10);
                         if (!serialPort.IsOpen)
                         {
@@ -871,7 +871,7 @@ namespace IAP_Download_USART
                                 byte[] DataArray = new byte[MPLength + 1];
                                 comRxFIFO.ReadBuffer(DataArray, 0, MPLength + 1);
                                 comRxFIFO.Clear(MPLength + 1);
-                                if (DataArray[0] == (byte)protocol_table.MP_upload)
+                                if (DataArray[0] == protocol_table.MP_upload)
                                 {
                                     byte[] realDataArray = new byte[MPLength];
                                     // Drop the tag byte and marshal the rest. The display runs on
@@ -912,16 +912,16 @@ namespace IAP_Download_USART
                     {
                         disable_can_send();
                         byte[] flagArray = new byte[2];
-                        flagArray[0] = (byte)protocol_table.POWER_ON;
+                        flagArray[0] = protocol_table.POWER_ON;
                         if (serialPort.IsOpen) serialPort.Write(flagArray, 0, 1);
                         Thread.Sleep(20);
                         serialPort.Write("s");
                         Thread.Sleep(20);
                         comRxFIFO.Clear(comRxFIFO.DataCount);
                         byte[] arraySend = new byte[3];
-                        arraySend[0] = (byte)protocol_table.SOF_mp;
-                        arraySend[1] = (byte)protocol_table.MP_ReadAllMP;
-                        arraySend[2] = (byte)protocol_table.MP_UpdatePhaseAngle;
+                        arraySend[0] = protocol_table.SOF_mp;
+                        arraySend[1] = protocol_table.MP_ReadAllMP;
+                        arraySend[2] = protocol_table.MP_UpdatePhaseAngle;
                         Thread.Sleep(10);
                         if (!serialPort.IsOpen)
                         {
@@ -954,7 +954,7 @@ namespace IAP_Download_USART
                                 byte[] DataArray = new byte[MPLength + 1];
                                 comRxFIFO.ReadBuffer(DataArray, 0, MPLength + 1);
                                 comRxFIFO.Clear(MPLength + 1);
-                                if (DataArray[0] == (byte)protocol_table.MP_upload)
+                                if (DataArray[0] == protocol_table.MP_upload)
                                 {
                                     byte[] realDataArray = new byte[MPLength];
                                     Array.Copy(DataArray, 1, realDataArray, 0, DataArray.Length - 1);
@@ -995,16 +995,16 @@ namespace IAP_Download_USART
                         old_rwParamFlag = false;
                         disable_can_send();
                         byte[] flagArray = new byte[2];
-                        flagArray[0] = (byte)protocol_table.POWER_ON;
+                        flagArray[0] = protocol_table.POWER_ON;
                         serialPort.Write(flagArray, 0, 1);
                         Thread.Sleep(20);
                         serialPort.Write("s");
                         Thread.Sleep(20);
                         comRxFIFO.Clear(comRxFIFO.DataCount);
                         byte[] arraySend = new byte[3];
-                        arraySend[0] = (byte)protocol_table.SOF_bd3;
-                        arraySend[1] = (byte)protocol_table.BD_Read_all_param_GB3217;
-                        arraySend[2] = (byte)protocol_table.EOF_bd3;
+                        arraySend[0] = protocol_table.SOF_bd3;
+                        arraySend[1] = protocol_table.BD_Read_all_param_GB3217;
+                        arraySend[2] = protocol_table.EOF_bd3;
                         Thread.Sleep(10);
                         if (!serialPort.IsOpen)
                         {
@@ -1060,7 +1060,7 @@ namespace IAP_Download_USART
                                 // The old layout is recognised when the tag is at index 0 and
                                 // EOF_bd3 sits at the short length's last byte. old_rwParamFlag
                                 // then makes the next full write send 20 fewer bytes.
-                                if ((DataArray[0] == (byte)protocol_table.BD_Download_all_param_GB3217) && (DataArray[oldMPLength - 1] == (byte)protocol_table.EOF_bd3))
+                                if ((DataArray[0] == protocol_table.BD_Download_all_param_GB3217) && (DataArray[oldMPLength - 1] == protocol_table.EOF_bd3))
                                 {
                                     old_rwParamFlag = true;
                                     byte[] realDataArray = new byte[ALLMPLength - 1];
@@ -1116,7 +1116,7 @@ namespace IAP_Download_USART
                                         // The full layout is accepted when EOF_bd3 is the last of
                                         // sizeof + 2 bytes. old_rwParamFlag stays false, and the
                                         // next write sends the whole struct.
-                                        if ((DataArray[0] == (byte)protocol_table.BD_Download_all_param_GB3217) && (DataArray[ALLMPLength - 1] == (byte)protocol_table.EOF_bd3))
+                                        if ((DataArray[0] == protocol_table.BD_Download_all_param_GB3217) && (DataArray[ALLMPLength - 1] == protocol_table.EOF_bd3))
                                         {
                                             old_rwParamFlag = false;
                                             byte[] realDataArray = new byte[ALLMPLength - 1];
@@ -1186,7 +1186,7 @@ namespace IAP_Download_USART
                         WriteALLMPThread = new Thread(WritrALLMPThreadProcSafe);
                         WriteALLMPThread.Start();
                         byte[] flagArray = new byte[2];
-                        flagArray[0] = (byte)protocol_table.POWER_ON;
+                        flagArray[0] = protocol_table.POWER_ON;
                         serialPort.Write(flagArray, 0, 1);
                         // This path waits 400 ms after each wake-up step, where the other requests
                         // wait 20 ms.
@@ -1195,10 +1195,10 @@ namespace IAP_Download_USART
                         Thread.Sleep(1 * 400);
                         comRxFIFO.Clear(comRxFIFO.DataCount);
                         byte[] arraySend = new byte[3 + Marshal.SizeOf(new ESC_INF())];
-                        arraySend[0] = (byte)protocol_table.SOF_bd3;
-                        arraySend[1] = (byte)protocol_table.BD_Upload_all_param_GB3217;
-                        arraySend[2] = (byte)protocol_table.BD_Write_all_param_GB3217;
-                        if (_WriteMPFlag) arraySend[2] = (byte)protocol_table.BD_Write_MP_GB3217;
+                        arraySend[0] = protocol_table.SOF_bd3;
+                        arraySend[1] = protocol_table.BD_Upload_all_param_GB3217;
+                        arraySend[2] = protocol_table.BD_Write_all_param_GB3217;
+                        if (_WriteMPFlag) arraySend[2] = protocol_table.BD_Write_MP_GB3217;
                         bool sendDone = false;
                         // Both paths serialise _esc_inf_t after the 3-byte header. They differ
                         // only in how many bytes go out.
@@ -1255,7 +1255,7 @@ namespace IAP_Download_USART
                             bool timeOutFlag = false;
                             int commondLength = 3;
                             // The write reply is 3 bytes, with a limit of 15 × 10 ms = 150 ms.
-                            while (comRxFIFO.DataCount < 3)
+                            while (comRxFIFO.DataCount < commondLength)
                             {
                                 Thread.Sleep(10);
                                 timeOut++;
@@ -1288,11 +1288,11 @@ namespace IAP_Download_USART
                                 // motor-only writes expect BD_WRITE_MP_Result_OK_GB3217, full
                                 // writes expect BD_WRITE_ACK_OK_GB3217. A reply whose first two
                                 // bytes differ shows no prompt.
-                                if (DataArray[0] == (byte)protocol_table.SOF_bd3 && DataArray[1] == (byte)protocol_table.BD_Upload_all_param_GB3217)
+                                if (DataArray[0] == protocol_table.SOF_bd3 && DataArray[1] == protocol_table.BD_Upload_all_param_GB3217)
                                 {
                                     if (_WriteMPFlag)
                                     {
-                                        if (DataArray[2] == (byte)protocol_table.BD_WRITE_MP_Result_OK_GB3217)
+                                        if (DataArray[2] == protocol_table.BD_WRITE_MP_Result_OK_GB3217)
                                         {
                                             if (Language_switch)
                                             {
@@ -1321,7 +1321,7 @@ namespace IAP_Download_USART
                                     }
                                     else
                                     {
-                                        if (DataArray[2] == (byte)protocol_table.BD_WRITE_ACK_OK_GB3217)
+                                        if (DataArray[2] == protocol_table.BD_WRITE_ACK_OK_GB3217)
                                         {
                                             if (Language_switch)
                                             {
@@ -1381,16 +1381,16 @@ namespace IAP_Download_USART
                         WriteALLMPThread = new Thread(WritrALLMPThreadProcSafe);
                         WriteALLMPThread.Start();
                         byte[] flagArray = new byte[2];
-                        flagArray[0] = (byte)protocol_table.POWER_ON;
+                        flagArray[0] = protocol_table.POWER_ON;
                         serialPort.Write(flagArray, 0, 1);
                         Thread.Sleep(20);
                         serialPort.Write("s");
                         Thread.Sleep(20);
                         comRxFIFO.Clear(comRxFIFO.DataCount);
                         byte[] arraySend = new byte[3 + Marshal.SizeOf(new ESC_INF())];
-                        arraySend[0] = (byte)protocol_table.SOF_bd3;
-                        arraySend[1] = (byte)protocol_table.BD_Upload_all_param_GB3217;
-                        arraySend[2] = (byte)protocol_table.BD_Write_Tune_MP_GB3217;
+                        arraySend[0] = protocol_table.SOF_bd3;
+                        arraySend[1] = protocol_table.BD_Upload_all_param_GB3217;
+                        arraySend[2] = protocol_table.BD_Write_Tune_MP_GB3217;
                         {
                             int ALLMPLength = Marshal.SizeOf(new ESC_INF());
                             IntPtr Buffer = Marshal.AllocHGlobal(ALLMPLength);
@@ -1411,7 +1411,7 @@ namespace IAP_Download_USART
                             int timeOut = 0;
                             bool timeOutFlag = false;
                             int commondLength = 3;
-                            while (comRxFIFO.DataCount < 3)
+                            while (comRxFIFO.DataCount < commondLength)
                             {
                                 Thread.Sleep(10);
                                 timeOut++;
@@ -1437,7 +1437,7 @@ namespace IAP_Download_USART
                                 byte[] DataArray = new byte[commondLength];
                                 comRxFIFO.ReadBuffer(DataArray, 0, commondLength);
                                 comRxFIFO.Clear(commondLength);
-                                if (DataArray[0] == (byte)protocol_table.SOF_bd3 && DataArray[1] == (byte)protocol_table.BD_Upload_all_param_GB3217 && DataArray[2] == (byte)protocol_table.BD_Write_Tune_MP_GB3217)
+                                if (DataArray[0] == protocol_table.SOF_bd3 && DataArray[1] == protocol_table.BD_Upload_all_param_GB3217 && DataArray[2] == protocol_table.BD_Write_Tune_MP_GB3217)
                                 {
                                     if (Language_switch)
                                     {

@@ -70,7 +70,7 @@ namespace IAP_Download_USART
                 disable_can_send();
                 byte[] txbuff = new byte[2];
                 // Only the first byte of txbuff is sent.
-                txbuff[0] = 0x1B; serialPort.Write(txbuff, 0, 1);
+                txbuff[0] = protocol_table.POWER_ON; serialPort.Write(txbuff, 0, 1);
                 Thread.Sleep(20);
                 serialPort.Write("s");
                 Thread.Sleep(20);
@@ -118,7 +118,7 @@ namespace IAP_Download_USART
                     // is not 0x68, the frame is longer and is taken as the old layout. The copy
                     // and the remaining count need old_outFrame_length to exceed outFrame_length +
                     // 1.
-                    if (_Rxbuff[0] == 0x68 && _Rxbuff[outFrame_length] != 0x68)
+                    if (_Rxbuff[0] == protocol_table.SOF_calibrateOut && _Rxbuff[outFrame_length] != protocol_table.SOF_calibrateOut)
                     {
                         _newCalFlag = false;
                         Array.Copy(_Rxbuff, 0, old_outBuf, 0, outFrame_length + 1);
@@ -155,7 +155,7 @@ namespace IAP_Download_USART
                         }
                         Thread.Sleep(0);
                     }
-                    else if (_Rxbuff[0] == 0x68 && _Rxbuff[outFrame_length] == 0x68)
+                    else if (_Rxbuff[0] == protocol_table.SOF_calibrateOut && _Rxbuff[outFrame_length] == protocol_table.SOF_calibrateOut)
                     {
                         // The byte at outFrame_length is the 0x68 start of the next new-layout
                         // frame, so only the first outFrame_length bytes form a frame.
@@ -166,7 +166,7 @@ namespace IAP_Download_USART
                         }
                         // Puts back the header byte already consumed with the first frame, then
                         // reads the remaining outFrame_length - 1 bytes of that second frame.
-                        outBuf[0] = 0x68;
+                        outBuf[0] = protocol_table.SOF_calibrateOut;
                         while (comRxFIFO.DataCount < outFrame_length - 1 && _count < 131071) 
                         { 
                             _count++; 
@@ -263,7 +263,7 @@ namespace IAP_Download_USART
                         }
                         // _count carries over, so both waits together stop at 153 polls, about 15
                         // s.
-                        while (comRxFIFO.DataCount < (int)IdentifiyData_length && _count < 131071) 
+                        while (comRxFIFO.DataCount < IdentifiyData_length && _count < 131071) 
                         { 
                             _count++;
                             await Task.Delay(100);
@@ -287,20 +287,20 @@ namespace IAP_Download_USART
                                 return;
                             }
                         }                  
-                        byte[] __Rxbuff = new byte[(int)IdentifiyData_length];
-                        comRxFIFO.ReadBuffer(__Rxbuff, 0, (int)IdentifiyData_length);
-                        comRxFIFO.Clear((int)IdentifiyData_length);
-                        IdentifyData_t = (IdentifyData)BytesToStuct(__Rxbuff, typeof(IdentifyData));
+                        byte[] identifyBuff = new byte[IdentifiyData_length];
+                        comRxFIFO.ReadBuffer(identifyBuff, 0, IdentifiyData_length);
+                        comRxFIFO.Clear(IdentifiyData_length);
+                        IdentifyData_t = (IdentifyData)BytesToStuct(identifyBuff, typeof(IdentifyData));
                         // 0x65 marks identification data and the new layout; any other first byte
                         // means these bytes were already the start of an old-layout frame.
                         if (IdentifyData_t.sof == 0x65)
                         {
-                            string __str = "Rs: " + IdentifyData_t.Rs.ToString()  + " Ls: "   + IdentifyData_t.Ls.ToString() 
+                            string identifyText = "Rs: " + IdentifyData_t.Rs.ToString()  + " Ls: "   + IdentifyData_t.Ls.ToString() 
                                         + " Flux: "
                                         + IdentifyData_t.Flux.ToString() + " Damp: " + IdentifyData_t.Damp.ToString()
                                         + " Inertia: " + IdentifyData_t.Inertia.ToString()
                                         + Environment.NewLine;
-                            Console.WriteLine(__str);
+                            Console.WriteLine(identifyText);
                             _newCalFlag = true;
                             string _str = "    _refer     _real  " + Environment.NewLine;
                             if (System.Threading.Monitor.TryEnter(serialPortRxFIFO, 100))
@@ -321,7 +321,7 @@ namespace IAP_Download_USART
                             {
                                 // Only the first old_Frame_length bytes are kept, as the first old
                                 // frame; this needs IdentifiyData_length to be at least that size.
-                                calibrationFIFO.WriteBuffer(__Rxbuff, 0, (int)old_Frame_length);
+                                calibrationFIFO.WriteBuffer(identifyBuff, 0, (int)old_Frame_length);
                             }
                             _calibrateFlag = true;
                             _waitCalNppFlag = false;
@@ -372,7 +372,7 @@ namespace IAP_Download_USART
 
             byte[] canbuff = new byte[16];
             byte[] comBuff = new byte[1024];
-            byte[] comBuff2 = new byte[16];
+            byte[] candidateBuff = new byte[16];
             byte[] relayBuff = new byte[16];
             int read = 0;
             // Only frame-sized reads use this buffer.
@@ -592,11 +592,11 @@ namespace IAP_Download_USART
                                                     // The candidate ends in 0x55, so it goes to the CAN
                                                     // FIFO and only the i bytes before the 0xAA go to
                                                     // the console.
-                                                    Array.Copy(canbuff, i, comBuff2, 0, (16 - i));
-                                                    Array.Copy(comBuff, 0, comBuff2, (16 - i), i);
+                                                    Array.Copy(canbuff, i, candidateBuff, 0, (16 - i));
+                                                    Array.Copy(comBuff, 0, candidateBuff, (16 - i), i);
                                                     lock (canRxFIFO)
                                                     {
-                                                        canRxFIFO.WriteBuffer(comBuff2, 0, 16);
+                                                        canRxFIFO.WriteBuffer(candidateBuff, 0, 16);
                                                     }
                                                     lock (serialPortRxFIFO)
                                                     {
@@ -616,9 +616,9 @@ namespace IAP_Download_USART
                                                         serialPortRxFIFO.WriteBuffer(canbuff, 0, i);
                                                         txstr += Encoding.Default.GetString(canbuff, 0, i);
                                                     }
-                                                    Array.Copy(canbuff, i, comBuff2, 0, (16 - i));
-                                                    Array.Copy(comBuff, 0, comBuff2, (16 - i), i);
-                                                    Array.Copy(comBuff2, 0, canbuff, 0, 16);
+                                                    Array.Copy(canbuff, i, candidateBuff, 0, (16 - i));
+                                                    Array.Copy(comBuff, 0, candidateBuff, (16 - i), i);
+                                                    Array.Copy(candidateBuff, 0, canbuff, 0, 16);
                                                     i = 0;
                                                     continue;
                                                 }
@@ -668,20 +668,20 @@ namespace IAP_Download_USART
                             Thread.Sleep(1);
                             if (comRxFIFO.DataCount < 16)
                             {
-                                int tj = 0;
-                                tj = comRxFIFO.DataCount;
+                                int tailCount = 0;
+                                tailCount = comRxFIFO.DataCount;
                                 lock (comRxFIFO)
                                 {
-                                    tj = comRxFIFO.DataCount;
+                                    tailCount = comRxFIFO.DataCount;
                                     // A whole frame's worth that came in meanwhile is left to the
                                     // frame loop above on the next pass, not flushed as text.
-                                    if (tj >= relayBuff.Length) tj = 0;
-                                    comRxFIFO.ReadBuffer(relayBuff, 0, tj);
-                                    comRxFIFO.Clear(tj);
+                                    if (tailCount >= relayBuff.Length) tailCount = 0;
+                                    comRxFIFO.ReadBuffer(relayBuff, 0, tailCount);
+                                    comRxFIFO.Clear(tailCount);
                                     lock (serialPortRxFIFO)
                                     {
-                                        serialPortRxFIFO.WriteBuffer(relayBuff, 0, tj);
-                                        txstr += Encoding.Default.GetString(relayBuff, 0, tj);
+                                        serialPortRxFIFO.WriteBuffer(relayBuff, 0, tailCount);
+                                        txstr += Encoding.Default.GetString(relayBuff, 0, tailCount);
                                     }
 
                                 }
@@ -697,21 +697,21 @@ namespace IAP_Download_USART
                             {
                                 if (canRxFIFO.DataCount > 0)
                                 {
-                                    byte[] canBuff5 = new byte[16];
+                                    byte[] replyBuff = new byte[16];
                                     lock (canRxFIFO)
                                     {
-                                        canRxFIFO.ReadBuffer(canBuff5, 0, 16);
+                                        canRxFIFO.ReadBuffer(replyBuff, 0, 16);
                                         canRxFIFO.Clear(16);
                                         lock (serialPortRxFIFO)
                                         {
                                             // With CAN update on, each reply arrives inside a
                                             // 16-byte CAN frame, and only its 8 bytes from offset
                                             // 7 are shown on the console.
-                                            serialPortRxFIFO.WriteBuffer(canBuff5, 7, 8);
+                                            serialPortRxFIFO.WriteBuffer(replyBuff, 7, 8);
 
                                         }
                                     }
-                                    txstr += Encoding.UTF8.GetString(canBuff5);
+                                    txstr += Encoding.UTF8.GetString(replyBuff);
                                 }
                             }
                             // saveReceiveData keeps text across passes, so a reply word split
@@ -1007,8 +1007,8 @@ namespace IAP_Download_USART
             // waiting for it.
             if (this.MotorTemp.InvokeRequired)
             {
-                VOIDSetTextCallback outset = new VOIDSetTextCallback(this.TempDataUpdate);
-                this.BeginInvoke(outset, new object[0]);
+                VOIDSetTextCallback d = new VOIDSetTextCallback(this.TempDataUpdate);
+                this.BeginInvoke(d, new object[0]);
             }
             else
             {
@@ -1049,8 +1049,8 @@ namespace IAP_Download_USART
         {
             if (this.StateIMG.InvokeRequired)
             {
-                VOIDSetTextCallback outset = new VOIDSetTextCallback(this.StateDataUpdate);
-                this.BeginInvoke(outset, new object[0]);
+                VOIDSetTextCallback d = new VOIDSetTextCallback(this.StateDataUpdate);
+                this.BeginInvoke(d, new object[0]);
             }
             else
             {

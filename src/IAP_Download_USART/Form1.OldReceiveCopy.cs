@@ -73,7 +73,7 @@ namespace IAP_Download_USART
                 disable_can_send();
 
                 byte[] _stopbyte = new byte[2];
-                _stopbyte[0] = (byte)(27);
+                _stopbyte[0] = protocol_table.POWER_ON;
 
 
                 // Only the first byte, 27 (ESC), is written; the second array element is never
@@ -145,7 +145,7 @@ namespace IAP_Download_USART
 
                     string _npp = npp.ToString();
 
-                    string s2 = "    _refer     _real     _err     _raw   _count " + Environment.NewLine;
+                    string header = "    _refer     _real     _err     _raw   _count " + Environment.NewLine;
 
                     // The header line is skipped if the console FIFO lock is not free within 100
                     // ms, so this UI handler cannot block for long.
@@ -153,9 +153,9 @@ namespace IAP_Download_USART
                     {
                         try
                         {
-                            // s2 is pure ASCII, so its character count equals its UTF-8 byte
+                            // header is pure ASCII, so its character count equals its UTF-8 byte
                             // count.
-                            serialPortRxFIFO.WriteBuffer(Encoding.UTF8.GetBytes(s2), 0, s2.Length);
+                            serialPortRxFIFO.WriteBuffer(Encoding.UTF8.GetBytes(header), 0, header.Length);
 
                         }
                         finally
@@ -214,8 +214,8 @@ namespace IAP_Download_USART
             byte[] rxbuffer = new byte[16];
             byte[] headebuffer = new byte[16];
             byte[] buffer = new byte[1024];
-            byte[] buffer1 = new byte[16];
-            byte[] buffer3 = new byte[10485760];
+            byte[] relayBuff = new byte[16];
+            byte[] readBuff = new byte[10485760];
             while (true)
             {
                 Thread.Sleep(1);
@@ -235,13 +235,13 @@ namespace IAP_Download_USART
                             {
                                 lock (comRxFIFO)
                                 {
-                                    comRxFIFO.ReadBuffer(buffer3, 0, len);  // 存储字符串数据到缓冲区中
+                                    comRxFIFO.ReadBuffer(readBuff, 0, len);  // 存储字符串数据到缓冲区中
                                     comRxFIFO.Clear(len);
                                 }
 
                                 lock (calibrationFIFO)
                                 {
-                                    calibrationFIFO.WriteBuffer(buffer3, 0, len);  // 存储字符串数据到缓冲区中
+                                    calibrationFIFO.WriteBuffer(readBuff, 0, len);  // 存储字符串数据到缓冲区中
                                 }
                             }
 
@@ -392,21 +392,21 @@ namespace IAP_Download_USART
                                         //数据包含帧头
                                         if (comRxFIFO.DataCount < 16)  // 判断是否串口是否有数据
                                         {
-                                            int szie1 = 0;
-                                            szie1 = comRxFIFO.DataCount;
+                                            int tailCount = 0;
+                                            tailCount = comRxFIFO.DataCount;
                                             lock (comRxFIFO)
                                             {
                                                 // The count is read again under the lock, since more
                                                 // bytes may have arrived after the first read. A whole
                                                 // frame's worth is left to the frame loop instead.
-                                                szie1 = comRxFIFO.DataCount;
-                                                if (szie1 >= buffer1.Length) szie1 = 0;
-                                                comRxFIFO.ReadBuffer(buffer1, 0, szie1);  // 存储字符串数据到缓冲区中
-                                                comRxFIFO.Clear(szie1);
+                                                tailCount = comRxFIFO.DataCount;
+                                                if (tailCount >= relayBuff.Length) tailCount = 0;
+                                                comRxFIFO.ReadBuffer(relayBuff, 0, tailCount);  // 存储字符串数据到缓冲区中
+                                                comRxFIFO.Clear(tailCount);
                                                 lock (serialPortRxFIFO)
                                                 {
-                                                    serialPortRxFIFO.WriteBuffer(buffer1, 0, szie1);
-                                                    saveMsg += Encoding.Default.GetString(buffer1, 0, szie1);
+                                                    serialPortRxFIFO.WriteBuffer(relayBuff, 0, tailCount);
+                                                    saveMsg += Encoding.Default.GetString(relayBuff, 0, tailCount);
                                                 }
 
                                             }
@@ -748,12 +748,12 @@ namespace IAP_Download_USART
                 // shows the error image, even if it has no text in the switch below.
                 if ((_motor_err == 0) || (_motor_err == 0x01))
                 {
-                    StateIMG.Image = (System.Drawing.Image)FENDEFEN_USART.Properties.Resources.normal;
+                    StateIMG.Image = FENDEFEN_USART.Properties.Resources.normal;
 
                 }
                 else
                 {
-                    StateIMG.Image = (System.Drawing.Image)FENDEFEN_USART.Properties.Resources.error;
+                    StateIMG.Image = FENDEFEN_USART.Properties.Resources.error;
                 }
                 switch (_motor_err)
                 {

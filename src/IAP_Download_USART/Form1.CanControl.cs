@@ -326,9 +326,9 @@ namespace IAP_Download_USART
                         }
                         else
                         {
-                            string _text0 = tb.Text.Substring(0, tb.SelectionStart);
-                            string _text1 = tb.Text.Substring(tb.SelectionStart);
-                            text = _text0 + eKeyPress.KeyChar.ToString()+_text1;
+                            string _before = tb.Text.Substring(0, tb.SelectionStart);
+                            string _after = tb.Text.Substring(tb.SelectionStart);
+                            text = _before + eKeyPress.KeyChar.ToString()+_after;
                             if (float.Parse(text) > _max || float.Parse(text) < _min)
                             {
                                 eKeyPress.Handled = true;
@@ -337,9 +337,9 @@ namespace IAP_Download_USART
                     }
                     else
                     {
-                        string _text0 = tb.Text.Substring(0, tb.SelectionStart);
-                        string _text1 = tb.Text.Substring(tb.SelectionStart+tb.SelectionLength);
-                        text = _text0 + eKeyPress.KeyChar.ToString() + _text1;
+                        string _before = tb.Text.Substring(0, tb.SelectionStart);
+                        string _after = tb.Text.Substring(tb.SelectionStart+tb.SelectionLength);
+                        text = _before + eKeyPress.KeyChar.ToString() + _after;
                         if (float.Parse(text) > _max || float.Parse(text) < _min)
                         {
                             eKeyPress.Handled = true;
@@ -1090,9 +1090,7 @@ namespace IAP_Download_USART
                 // parsing, and any parse failure closes nothing and shows nothing.
                 if (_mpinertia.Contains(" kg*m2")) _mpinertia = _mpinertia.Remove(_mpinertia.Length - " kg*m2".Length, " kg*m2".Length);
                 double Mj = double.Parse(_mpinertia);
-                string B1;
-                B1 = TF_MG.tf_PM(Uh, p, kflux, CurveBW, Mj);
-                FENDEFEN_USART.promptForm.TF_MP form_TF_MP = new FENDEFEN_USART.promptForm.TF_MP(B1);
+                FENDEFEN_USART.promptForm.TF_MP form_TF_MP = new FENDEFEN_USART.promptForm.TF_MP(TF_MG.tf_PM(Uh, p, kflux, CurveBW, Mj));
                 form_TF_MP.ShowDialog();
                 form_TF_MP.Dispose();
             }

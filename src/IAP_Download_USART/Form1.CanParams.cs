@@ -157,7 +157,7 @@ namespace IAP_Download_USART
             // the data length in its low 6 bits (0xC8 & 0x3F = 8). Bytes 3..6 hold the CAN ID
             // little-endian, bytes 7..14 the eight CAN data bytes, and byte 15 the 0x55 trailer. A
             // frame with either marker wrong is ignored.
-            if (buf[0] == 0xAA && buf[15] == 0x55)
+            if (buf[0] == CanAdapter.FrameHeader && buf[15] == CanAdapter.FrameEnd)
             {
                 CAN_Frame frame = new CAN_Frame
                 {
@@ -324,11 +324,11 @@ namespace IAP_Download_USART
             // 遍历数据
             while (position < allReceivedData.Length && !RIDThreadCancelFlag)
             {
-                byte[] buf = new byte[16];
-                int bytesToCopy = Math.Min(16, allReceivedData.Length - position);
+                byte[] buf = new byte[CanAdapter.FrameLength];
+                int bytesToCopy = Math.Min(CanAdapter.FrameLength, allReceivedData.Length - position);
                 Array.Copy(allReceivedData, position, buf, 0, bytesToCopy);
 
-                if (bytesToCopy == 16)
+                if (bytesToCopy == CanAdapter.FrameLength)
                 {
                     // 根据方法分析数据
                     if (method == 1)
@@ -338,7 +338,7 @@ namespace IAP_Download_USART
                     else if (method == 3)
                         CanRIDDataAnalysis3(buf);
 
-                    position += 16; // 移动到下一个帧
+                    position += CanAdapter.FrameLength; // 移动到下一个帧
                 }
                 else
                 {
@@ -550,7 +550,7 @@ namespace IAP_Download_USART
             DriverParamGet();
             ControlParamGet();
             NewParamGet();
-            bool allSucceeded = false;
+            bool sendFailed = false;
             string errorMessage = "";
             //发送初始化数据组
             byte[] datagram1 = new byte[8];
@@ -676,11 +676,11 @@ namespace IAP_Download_USART
                 {
                     // 记录错误信息，并设置出错标记
                     errorMessage = "发送出错: " + ex.Message;
-                    allSucceeded = true;
+                    sendFailed = true;
                     break; // 一旦某个发送失败，就跳出循环
                 }
             }
-            if (!allSucceeded)
+            if (!sendFailed)
             {
                 return;
             }
@@ -697,7 +697,7 @@ namespace IAP_Download_USART
         /// </summary>
         private void CanRIDDataAnalysis2(byte[] buf)
         {
-            if (buf[0] == 0xAA && buf[15] == 0x55)
+            if (buf[0] == CanAdapter.FrameHeader && buf[15] == CanAdapter.FrameEnd)
             {
                 CAN_Frame frame = new CAN_Frame
                 {

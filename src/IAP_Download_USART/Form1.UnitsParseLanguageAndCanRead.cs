@@ -596,8 +596,8 @@ namespace IAP_Download_USART {
             Stopwatch stopWatchReceive = new Stopwatch();
             // This 4-byte frame goes out on the serial port, with a 1 ms pause, before any CAN
             // request is sent.
-            byte[] data1 = { 0x55, 0x03, 0xaa, 0x55 };
-            serialPort.Write(data1, 0, 4);
+            byte[] startData = { 0x55, 0x03, 0xaa, 0x55 };
+            serialPort.Write(startData, 0, 4);
             Thread.Sleep(1);
             CAN_ReadAllParam_func();
 

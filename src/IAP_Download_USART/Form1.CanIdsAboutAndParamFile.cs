@@ -128,7 +128,7 @@ namespace IAP_Download_USART
             if (canDeviceDict.ContainsKey(targetSlaveId))
             {
                
-                _canmasterid = (uint)canDeviceDict[targetSlaveId];
+                _canmasterid = canDeviceDict[targetSlaveId];
                 _canslaveid = targetSlaveId;
                 MasterID.Text = string.Format("0x{0:X2}", _canmasterid);
                 SlaveID.Text = string.Format("0x{0:X2}", _canslaveid);
@@ -314,8 +314,8 @@ namespace IAP_Download_USART
         {
             if (Language_switch)
             {
-                Thread showEmptyThread = new Thread(() => MessageBox.Show("Please open the serial port first!", "Prompt box"));
-                showEmptyThread.Start();
+                Thread showOpenPortThread = new Thread(() => MessageBox.Show("Please open the serial port first!", "Prompt box"));
+                showOpenPortThread.Start();
             }
             else
             {
@@ -354,55 +354,55 @@ namespace IAP_Download_USART
         {
             if (Language_switch)
             {
-                string text1 = "Version 1.6.7.0 Update Content: \n" +
+                string notes1670 = "Version 1.6.7.0 Update Content: \n" +
                             "- Added the function to display the version model of the selected upgrade firmware. \n" +
                             "- Added motor mode: Force-Position Hybrid Control Mode. \n" +
                             "- Added the function of CAN read and write registers. \n" +
                             "- Added networked CAN control function (automatically matches CAN ID with MST ID and prompts when detecting available CAN devices on the bus). \n" +
                             "- Fixed known bugs: Crash issue during refresh when there is no available serial port.";
 
-                string text2 = "Version 1.6.8.0 Update Content:\r\n" +
+                string notes1680 = "Version 1.6.8.0 Update Content:\r\n" +
                     "- Replaced waveform display control.\r\n" +
                     "- Added the function to read version information via CAN.\r\n" +
                     "- Added the functions of parameter storage and parameter import.\r\n" +
                     "- Added an \"About\" page where you can view version updates and contact information.\r\n" +
                     "- Inputting a non - existent CAN ID will no longer redirect to the first bus device, preventing accidental touches.";
-                string text3 = "Version 1.6.8.1 Update Content:\r\n" + "- Fixed a series of bugs in the CAN(Controller Area Network) system.";
-                string text4 = "Version 1.6.8.2 Update Content:\r\n" +
+                string notes1681 = "Version 1.6.8.1 Update Content:\r\n" + "- Fixed a series of bugs in the CAN(Controller Area Network) system.";
+                string notes1682 = "Version 1.6.8.2 Update Content:\r\n" +
                     "- Fixed the display issue at low resolution.";
-                string text5 = "Version 1.6.8.5 Update Content:\r\n" + "- Fixed an issue where the CANID could not be read when the CANID is empty.\r\n" +
+                string notes1685 = "Version 1.6.8.5 Update Content:\r\n" + "- Fixed an issue where the CANID could not be read when the CANID is empty.\r\n" +
                     "- The temperature can now display negative values correctly.";
 
                 // Release notes are listed newest first.
-                textBox_UpdataInfo.Text = text5 + "\n"+text4 + "\n" + text3+"\n" + text2 + "\n" + text1;
+                textBox_UpdataInfo.Text = notes1685 + "\n"+notes1682 + "\n" + notes1681+"\n" + notes1680 + "\n" + notes1670;
             }
             else
             {
-                string text1 = "版本 1.6.7.0 更新内容：\n" +
+                string notes1670 = "版本 1.6.7.0 更新内容：\n" +
                         "- 新增了展示所选的升级固件的版本型号功能\n" +
                         "- 新增了电机模式：力位混控模式\n" +
                         "- 新增了CAN读写寄存器的功能\n" +
                         "- 新增了组网CAN控功能（自动匹配CANid与MSTid并会对总线上检测到的可用CAN设备进行提示）\n" +
                         "- 修复了已知bug：无可用串口情况下的刷新崩溃问题";
-                string text2 = "版本 1.6.7.X 更新内容：\n" +
+                string notes167X = "版本 1.6.7.X 更新内容：\n" +
                         "- 新增了实用功能：调试参数预设（与旁边的下一行按键搭配使用，自动替换参数、识别切换对应电机模式）\n" +
                         "- 新增了实用功能：寄存器参数比对(不会对空参数进行比对)\n";
-                string text3 = "版本 1.6.8.0 更新内容：\r\n" +
+                string notes1680 = "版本 1.6.8.0 更新内容：\r\n" +
                     "- 更换了波形显示控件\r\n" +
                     "- 新增了CAN读取版本信息的功能\r\n" +
                     "- 新增了参数存储和参数导入功能\r\n" +
                     "- 新增了关于页面，可以在此查看版本更新以及联系方式\r\n" +
                     "- 输入不存在的CANID不会再跳转到第一个总线设备，防止误触";
-                string text4 = "版本 1.6.8.1 更新内容：\r\n" +
+                string notes1681 = "版本 1.6.8.1 更新内容：\r\n" +
                     "- 修复了CAN下的一系列bug";
-                string text5 = "版本 1.6.8.2 更新内容：\r\n" +
+                string notes1682 = "版本 1.6.8.2 更新内容：\r\n" +
                     "- 修复了低分辨率下的显示问题";
-                string text6 = "版本 1.6.8.5 更新内容：\r\n" +
+                string notes1685 = "版本 1.6.8.5 更新内容：\r\n" +
                     "- 修复了CANID为空情况下不能读取ID的问题\r\n" +
                     "- 温度现在可以正确显示负值";
 
 
-                textBox_UpdataInfo.Text = text6 + "\n" + text5 + "\n" + text4 + "\n" + text3+"\n" + text2 + "\n" + text1;
+                textBox_UpdataInfo.Text = notes1685 + "\n" + notes1682 + "\n" + notes1681 + "\n" + notes1680+"\n" + notes167X + "\n" + notes1670;
             }
         }
 
@@ -410,17 +410,15 @@ namespace IAP_Download_USART
         {
             if (Language_switch)
             {
-                string v1 ="Phone: 000-0000-0000\n" +
+                textBox_contactInfo.Text ="Phone: 000-0000-0000\n" +
                 "Email: contact@vendor.example\n"+
                 "Address: Room 100, Building 1, Example Industrial Park, Example City";
-                textBox_contactInfo.Text = v1;
             }
             else
             {
-                string v1 = "电话：000-0000-0000\n" +
+                textBox_contactInfo.Text = "电话：000-0000-0000\n" +
                 "邮箱：contact@vendor.example\n" +
                 "地址：示例市示例区示例园区1栋100室";
-                textBox_contactInfo.Text = v1;
             }
         }
         private void webSiteLink_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
@@ -753,11 +751,11 @@ namespace IAP_Download_USART
             // With a 10 MHz counter, 50 µs gives 500 ticks. The product overflows long above
             // roughly 9.2e11 µs at that frequency.
             long dStep_ = delay_Time * Frequence / 1000000;   // dstep_ - to delay us
-            QueryPerformanceCounter(ref Stoptime);
+            QueryPerformanceCounter(ref Starttime);
             while (Endtime < dStep_)
             {
-                QueryPerformanceCounter(ref Starttime);
-                Endtime = Starttime - Stoptime;
+                QueryPerformanceCounter(ref Stoptime);
+                Endtime = Stoptime - Starttime;
             }
         }
 

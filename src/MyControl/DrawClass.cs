@@ -38,13 +38,13 @@ namespace MyControl
 		{
             Mybitmap?.Dispose();
             Mybitmap = new Bitmap(picbox.Width, picbox.Height);
-            Graphics value = Graphics.FromImage(Mybitmap);
-            value.Clear(backColor);
+            Graphics g = Graphics.FromImage(Mybitmap);
+            g.Clear(backColor);
             Rectangle rect = new Rectangle(0, 0, picbox.Width, picbox.Height);
-            value.FillRectangle(new SolidBrush(backColor), rect);
+            g.FillRectangle(new SolidBrush(backColor), rect);
             if (isDrawWangge)
             {
-                DrawWangGe(new Pen(Color.DarkSlateGray), value, rect.Width, rect.Height);
+                DrawWangGe(new Pen(Color.DarkSlateGray), g, rect.Width, rect.Height);
             }
 			PointModel pointModel = new PointModel();
 			List<Point> list = new List<Point>();
@@ -65,10 +65,10 @@ namespace MyControl
 			}
 			// The extra last element is reserved for the new sample, so the line always ends in
 			// the last slot.
-			Point[] array = new Point[list.Count + 1];
+			Point[] points1 = new Point[list.Count + 1];
 			for (int j = 0; j < list.Count; j++)
 			{
-				array[j] = list[j];
+				points1[j] = list[j];
 			}
 			PointModel pointModel2 = new PointModel();
 			pointModel2.DPoint.X = picbox.Width;
@@ -78,12 +78,12 @@ namespace MyControl
 			// The new sample sits at X = picbox.Width in the last slot and is shifted left on the
 			// next call. It is plotted Xdistance in from there, like every other sample.
 			ptlist1[picbox.Width / Xdistance - 1] = pointModel2;
-			array[array.Length - 1] = new Point(pointModel2.DPoint.X - Xdistance, pointModel2.DPoint.Y);
+			points1[points1.Length - 1] = new Point(pointModel2.DPoint.X - Xdistance, pointModel2.DPoint.Y);
 			// DrawLines needs at least two points. With no earlier data, only the new sample
 			// exists and no line is drawn.
-			if (array.Length > 1)
+			if (points1.Length > 1)
 			{
-				value.DrawLines(new Pen(color1, 1f), array);
+				g.DrawLines(new Pen(color1, 1f), points1);
 			}
 			PointModel pointModel3 = new PointModel();
 			list.Clear();
@@ -97,10 +97,10 @@ namespace MyControl
 					list.Add(new Point(pointModel3.DPoint.X - Xdistance, pointModel3.DPoint.Y));
 				}
 			}
-			Point[] array2 = new Point[list.Count + 1];
+			Point[] points2 = new Point[list.Count + 1];
 			for (int l = 0; l < list.Count; l++)
 			{
-				array2[l] = list[l];
+				points2[l] = list[l];
 			}
 			PointModel pointModel4 = new PointModel();
 			pointModel4.DPoint.X = picbox.Width;
@@ -108,14 +108,14 @@ namespace MyControl
 			pointModel4.DData = data2;
 			pointModel4.IsHavaData = true;
 			ptlist2[picbox.Width / Xdistance - 1] = pointModel4;
-			array2[array2.Length - 1] = new Point(pointModel4.DPoint.X - Xdistance, pointModel4.DPoint.Y);
-			if (array2.Length > 1)
+			points2[points2.Length - 1] = new Point(pointModel4.DPoint.X - Xdistance, pointModel4.DPoint.Y);
+			if (points2.Length > 1)
 			{
-				value.DrawLines(new Pen(color2, 1f), array2);
+				g.DrawLines(new Pen(color2, 1f), points2);
 			}
             // Drawing through CreateGraphics is not kept by the control and the next repaint
             // clears it. The frame stays in Mybitmap.
-            value.Dispose();
+            g.Dispose();
             using (Graphics screen = picbox.CreateGraphics()) screen.DrawImage(Mybitmap, 0, 0);
 		}
         /// <summary>
@@ -126,13 +126,13 @@ namespace MyControl
         {
             Mybitmap?.Dispose();
             Mybitmap = new Bitmap(picbox.Width, picbox.Height);
-            Graphics value = Graphics.FromImage(Mybitmap);
-            value.Clear(backColor);
+            Graphics g = Graphics.FromImage(Mybitmap);
+            g.Clear(backColor);
             Rectangle rect = new Rectangle(0, 0, picbox.Width, picbox.Height);
-            value.FillRectangle(new SolidBrush(backColor), rect);
+            g.FillRectangle(new SolidBrush(backColor), rect);
             if (isDrawWangge)
             {
-                DrawWangGe(new Pen(Color.DarkSlateGray), value, rect.Width, rect.Height);
+                DrawWangGe(new Pen(Color.DarkSlateGray), g, rect.Width, rect.Height);
             }
             PointModel pointModel = new PointModel();
             List<Point> list = new List<Point>();
@@ -144,15 +144,15 @@ namespace MyControl
                     list.Add(new Point(pointModel.DPoint.X - Xdistance, pointModel.DPoint.Y));
                 }
             }
-            Point[] array = new Point[list.Count];
+            Point[] points1 = new Point[list.Count];
             for (int j = 0; j < list.Count; j++)
             {
-                array[j] = list[j];
+                points1[j] = list[j];
             }
             // As in DrawRealLine, fewer than two points draw nothing.
-            if (array.Length > 1)
+            if (points1.Length > 1)
             {
-                value.DrawLines(new Pen(color1, 1f), array);
+                g.DrawLines(new Pen(color1, 1f), points1);
             }
             PointModel pointModel2 = new PointModel();
             list.Clear();
@@ -164,20 +164,20 @@ namespace MyControl
                     list.Add(new Point(pointModel2.DPoint.X - Xdistance, pointModel2.DPoint.Y));
                 }
             }
-            Point[] array2 = new Point[list.Count];
+            Point[] points2 = new Point[list.Count];
             for (int l = 0; l < list.Count; l++)
             {
-                array2[l] = list[l];
+                points2[l] = list[l];
             }
-            if (array2.Length > 1)
+            if (points2.Length > 1)
             {
-                value.DrawLines(new Pen(color2, 1f), array2);
+                g.DrawLines(new Pen(color2, 1f), points2);
             }
             if (isDrawDash)
             {
-                DrawDataLine(color1, color2, ptlist1, ptlist2, value, rect);
+                DrawDataLine(color1, color2, ptlist1, ptlist2, g, rect);
             }
-            value.Dispose();
+            g.Dispose();
             using (Graphics screen = picbox.CreateGraphics()) screen.DrawImage(Mybitmap, 0, 0);
         }
 		/// <summary>
@@ -327,50 +327,49 @@ namespace MyControl
 			Pen pen = new Pen(Color.Red, 1f);
 			Pen pen2 = new Pen(Color.Blue, 2f);
 			SolidBrush brush = new SolidBrush(Color.Black);
-			float num = ymin;
-			int num2 = 37;
-			int num3 = 43;
+			int tickStartX = 37;
+			int tickEndX = 43;
 			for (int i = 0; i < picbox.Height - 36; i += Ydistance)
 			{
 				if (i % (Ydistance * 5) == 0)
 				{
-					g.DrawLine(pen2, num2, picbox.Height - i, num3, picbox.Height - i);
-					string s = (num + (float)i / (float)Ydistance).ToString();
+					g.DrawLine(pen2, tickStartX, picbox.Height - i, tickEndX, picbox.Height - i);
+					string s = (ymin + (float)i / (float)Ydistance).ToString();
 					// The bottom label is raised 10 px instead of 5 so it stays inside the box.
 					g.DrawString(s, new Font("宋体", 8f, FontStyle.Regular), brush, 2f, picbox.Height - i - ((i == 0) ? 10 : 5));
 				}
 				else if (i % Ydistance == 0)
 				{
-					g.DrawLine(pen, num2, picbox.Height - i, num3, picbox.Height - i);
+					g.DrawLine(pen, tickStartX, picbox.Height - i, tickEndX, picbox.Height - i);
 				}
 			}
 		}
 
 		/// <summary>
 		/// Time labels along the top, 50 px apart counting from the right edge. The first is at
-		/// offset 100 because the loop starts 60 px in. num is milliseconds into the current
-		/// minute, and each label shows num less its own offset's time. With Xdistance 10,
+		/// offset 100 because the loop starts 60 px in. nowMs is milliseconds into the current
+		/// minute, and each label shows nowMs less its own offset's time. With Xdistance 10,
 		/// offsets 100, 150 and 200 give 60, 90 and 120 ms before now.
 		/// </summary>
 		public void SetXAxisValue(ref Graphics g, PictureBox picbox)
 		{
 			SolidBrush brush = new SolidBrush(Color.Black);
 			DateTime now = DateTime.Now;
-			int num = now.Second * 1000 + now.Millisecond;
-			int num2 = 30;
-			for (int num3 = picbox.Width - 60; num3 > 0; num3--)
+			int nowMs = now.Second * 1000 + now.Millisecond;
+			int labelOffset = 30;
+			for (int x = picbox.Width - 60; x > 0; x--)
 			{
-				if ((picbox.Width - num3) % 50 == 0)
+				if ((picbox.Width - x) % 50 == 0)
 				{
 					// Integer arithmetic, so the product is truncated after the division. A time
 					// before the start of this minute is taken from the minute before.
-					int ms = num - 30 * (picbox.Width - num3) / (Xdistance * 5);
+					int ms = nowMs - 30 * (picbox.Width - x) / (Xdistance * 5);
 					if (ms < 0) ms += 60000;
 					TimeSpan timeSpan = new TimeSpan(0, 0, 0, 0, ms);
 					// 12 s 345 ms gives "0012" and "0345", which yields "12:34".
 					string s = $"{timeSpan.Seconds.ToString("0000").Substring(2, 2)}:{timeSpan.Milliseconds.ToString("0000").Substring(1, 2)}";
-					// Places the label at x = num3 + 23.
-					g.DrawString(s, new Font("宋体", 9f, FontStyle.Regular), brush, num2 + num3 - 7, 1f);
+					// Places the label at x + 23.
+					g.DrawString(s, new Font("宋体", 9f, FontStyle.Regular), brush, labelOffset + x - 7, 1f);
 				}
 			}
 		}
@@ -384,19 +383,19 @@ namespace MyControl
 		{
 			Pen pen = new Pen(Color.Red, 1f);
 			Pen pen2 = new Pen(Color.Blue, 2f);
-			int num = 45;
-			int num2 = 1;
-			int num3 = 45;
-			int num4 = 7;
+			int tickStartX = 45;
+			int tickStartY = 1;
+			int tickEndX = 45;
+			int tickEndY = 7;
 			for (int i = 0; i < picbox.Width - 90; i += Xdistance)
 			{
 				if (i % (Xdistance * 5) == 0)
 				{
-					g.DrawLine(pen2, num + i, num2, num3 + i, num4);
+					g.DrawLine(pen2, tickStartX + i, tickStartY, tickEndX + i, tickEndY);
 				}
 				else
 				{
-					g.DrawLine(pen, num + i, num2, num3 + i, num4 - 1);
+					g.DrawLine(pen, tickStartX + i, tickStartY, tickEndX + i, tickEndY - 1);
 				}
 			}
 		}

@@ -317,11 +317,11 @@ namespace ZENDETRA
 
             if (E_OFFSET < -pi)
             {
-                E_OFFSET += (float)(2 * pi);
+                E_OFFSET += 2 * pi;
             }
             if (E_OFFSET > pi)
             {
-                E_OFFSET -= (float)(2 * pi);
+                E_OFFSET -= 2 * pi;
             }
 
             for (int i = 0; i < num; i++)
@@ -544,14 +544,14 @@ namespace ZENDETRA
                 // Column 1 is scaled from radians to degrees and given the same offset.
                 actualPhaseErrors[i] = (float)(float.Parse(array[i, 1]) * 57.3) + PS_OFFSET * 180f / pi;
                 if (phaseErrors[i] < 0)
-                    phaseErrors[i] = (float)(phaseErrors[i] + 360);
+                    phaseErrors[i] = phaseErrors[i] + 360;
                 if (phaseErrors[i] > 360)
-                    phaseErrors[i] = (float)(phaseErrors[i] - 360);
+                    phaseErrors[i] = phaseErrors[i] - 360;
 
                 if (actualPhaseErrors[i] > 360)
-                    actualPhaseErrors[i] = (float)(actualPhaseErrors[i] - 360);
+                    actualPhaseErrors[i] = actualPhaseErrors[i] - 360;
                 if (actualPhaseErrors[i] < 0)
-                    actualPhaseErrors[i] = (float)(actualPhaseErrors[i] + 360);
+                    actualPhaseErrors[i] = actualPhaseErrors[i] + 360;
             }
             x7.Clear();
             y7.Clear();
@@ -621,10 +621,8 @@ namespace ZENDETRA
         private void calibration_wave_SizeChanged(object sender, EventArgs e)
         {
             // Only panel 1 follows the form size: half the width, and half the height minus 20.
-            int _width = this.Width / 2;
-            int _height = this.Height / 2 - 20;
-            zGraph1Panel.Width = _width; // 将面板的宽度设置为窗体宽度的一半
-            zGraph1Panel.Height = _height;
+            zGraph1Panel.Width = this.Width / 2; // 将面板的宽度设置为窗体宽度的一半
+            zGraph1Panel.Height = this.Height / 2 - 20;
             zGraph1Panel.Location = new Point(0, 0);
 
         }

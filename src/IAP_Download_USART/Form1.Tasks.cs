@@ -66,7 +66,7 @@ namespace IAP_Download_USART
             byte[] frame = new byte[1 + _hallLut.Length * 2 + 4];
             frame[0] = protocol_table.SOF_hallLut;
             Buffer.BlockCopy(_hallLut, 0, frame, 1, _hallLut.Length * 2);
-            BitConverter.GetBytes((uint)crc.GetCRC32(frame, frame.Length - 4)).CopyTo(frame, frame.Length - 4);
+            BitConverter.GetBytes(crc.GetCRC32(frame, frame.Length - 4)).CopyTo(frame, frame.Length - 4);
             serialPort.Write(frame, 0, frame.Length);
         }
 

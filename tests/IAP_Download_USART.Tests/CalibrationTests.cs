@@ -11,7 +11,7 @@ namespace IAP_Download_USART.Tests
 {
     public class CalibrationTests
     {
-        private const int Frames = 256 * 2 * 2;     // CompensationPoints × npp × 2, the stand-in's npp 2
+        private const int Frames = calibration_wave_panel.CompensationPoints * 2 * 2;     // points × npp × 2, the stand-in's npp 2
 
         [Theory]
         [InlineData(true)]
@@ -110,7 +110,7 @@ namespace IAP_Download_USART.Tests
                 h.Set("_waitCompDataFlag", true);
                 FIFO comRx = h.Get<FIFO>("comRxFIFO");
                 byte[] part = new byte[100];
-                part[0] = 0x6A;     // SOF_JS
+                part[0] = protocol_table.SOF_JS;
                 lock (comRx)
                 {
                     comRx.WriteBuffer(part, 0, part.Length);

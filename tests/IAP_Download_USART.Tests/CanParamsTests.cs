@@ -9,7 +9,7 @@ using Xunit;
 namespace IAP_Download_USART.Tests
 {
     /// <summary>
-    /// Parameters over CAN (J12), against the stand-in's motor registers (stubs/sim_canparams.py:
+    /// Parameters over CAN, against the stand-in's motor registers (stubs/sim_canparams.py:
     /// register n is ESC_INF field n of the board's parameters; slave 0x01, master 0x00).
     /// </summary>
     public class CanParamsTests : IDisposable

@@ -11,7 +11,7 @@ using Xunit;
 namespace IAP_Download_USART.Tests
 {
     /// <summary>
-    /// CAN motor control (J4-J9) on the debugging tab, against the stand-in's motor
+    /// CAN motor control on the debugging tab, against the stand-in's motor
     /// (stubs/sim_motor.py: slave 0x01, master 0x00 unless told otherwise).
     /// </summary>
     public class CanTests : IDisposable

@@ -13,8 +13,8 @@ using Xunit;
 namespace IAP_Download_USART.Tests
 {
     /// <summary>
-    /// The jobs that need no device: the parse tab (J17), the KP suggestion (J18), the language
-    /// switch (J10) and the about page (J19).
+    /// The parts that need no device: the parse tab, the KP suggestion, the language switch and
+    /// the about page.
     /// </summary>
     public class MiscTests
     {

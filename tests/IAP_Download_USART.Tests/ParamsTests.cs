@@ -8,7 +8,7 @@ using Xunit;
 namespace IAP_Download_USART.Tests
 {
     /// <summary>
-    /// Parameters over the UART (J11) and the parameter file (J13), against the stand-in's board
+    /// Parameters over the UART and the parameter file, against the stand-in's board
     /// (stubs/sim_params.py).
     /// </summary>
     public class ParamsTests : IDisposable
@@ -291,17 +291,17 @@ namespace IAP_Download_USART.Tests
         /// </summary>
         private static void AnswerFileDialog(string path)
         {
-            const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic;
+            const BindingFlags NonPublicInstance = BindingFlags.Instance | BindingFlags.NonPublic;
             Timer timer = new Timer { Interval = 100 };
             timer.Tick += (sender, e) =>
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
                 {
-                    if (form.GetType().GetField("owner", Any)?.GetValue(form) is FileDialog dialog)
+                    if (form.GetType().GetField("owner", NonPublicInstance)?.GetValue(form) is FileDialog dialog)
                     {
                         timer.Dispose();
-                        ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = path;
-                        ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(dialog)).PerformClick();
+                        ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", NonPublicInstance).GetValue(dialog)).Text = path;
+                        ((Button)typeof(FileDialog).GetField("openSaveButton", NonPublicInstance).GetValue(dialog)).PerformClick();
                         return;
                     }
                 }

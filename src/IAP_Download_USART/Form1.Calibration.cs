@@ -1,4 +1,4 @@
-// Written for this project: the calibration pieces that the first commit's calibration code
+// Written for this project: the calibration pieces that the calibration code
 // (calibration_Click, scomReceiveData, DataAnalysis) calls or leaves to others: the chart redraw
 // from the worker threads, and the joins from a finished run to the result panel
 // (ZENDETRA.calibration_wave_panel) and from the panel's Save to SendCalibrateData.
@@ -38,20 +38,20 @@ namespace IAP_Download_USART
             }
             calibrateDataReady = false;
             calibrateProgressBar.Value = 100;
-            if (ff != null && !ff.IsDisposed)
+            if (calibrationWavePanel != null && !calibrationWavePanel.IsDisposed)
             {
-                ff.Close();
+                calibrationWavePanel.Close();
             }
             if (_newCalFlag)
             {
-                ff = new ZENDETRA.calibration_wave_panel(_array, npp);
+                calibrationWavePanel = new ZENDETRA.calibration_wave_panel(_array, npp);
             }
             else
             {
-                ff = new ZENDETRA.calibration_wave_panel(array, npp);
-                ff.ChangeText = SaveCalibrateLut;
+                calibrationWavePanel = new ZENDETRA.calibration_wave_panel(array, npp);
+                calibrationWavePanel.ChangeText = SaveCalibrateLut;
             }
-            ff.Show();
+            calibrationWavePanel.Show();
         }
 
         /// <summary>

@@ -59,7 +59,7 @@ namespace IAP_Download_USART
         }
 
         /// <summary>
-        /// Reads the firmware file into readFileStream and shows its name in versionSelect. A file
+        /// Reads the firmware file into firmwareData and shows its name in versionSelect. A file
         /// that cannot be read, is empty or needs more frames than a u16 index counts is refused
         /// with a message and leaves the earlier choice in place.
         /// </summary>
@@ -80,7 +80,7 @@ namespace IAP_Download_USART
                 ShowFirmwareBox(Language_switch ? "The firmware file is empty or too large!" : "固件文件为空或过大！");
                 return;
             }
-            readFileStream = data;
+            firmwareData = data;
             datafilePaath = Path.GetDirectoryName(path);
             versionSelect.Text = (Language_switch ? "Selected firmware: " : "所选固件型号：") + Path.GetFileName(path);
         }
@@ -96,7 +96,7 @@ namespace IAP_Download_USART
                 ShowOpenPortBox();
                 return;
             }
-            if (readFileStream == null)
+            if (firmwareData == null)
             {
                 ShowFirmwareBox(Language_switch ? "Please choose the firmware file first!" : "请先选择固件文件！");
                 return;
@@ -105,7 +105,7 @@ namespace IAP_Download_USART
             {
                 return;
             }
-            firmwareFrameTotal = (readFileStream.Length + FirmwareBlockSize - 1) / FirmwareBlockSize;
+            firmwareFrameTotal = (firmwareData.Length + FirmwareBlockSize - 1) / FirmwareBlockSize;
             foreach (ZENDETRA.textProgressBar bar in new[] { APPUpdateProgressBar, TxProgressBar, RxProgressBar })
             {
                 bar.Maximum = firmwareFrameTotal;
@@ -185,19 +185,19 @@ namespace IAP_Download_USART
         }
 
         /// <summary>
-        /// Builds upgrade frame <paramref name="index"/> of readFileStream (see the class comment).
+        /// Builds upgrade frame <paramref name="index"/> of firmwareData (see the class comment).
         /// </summary>
         private byte[] BuildFirmwareFrame(int index)
         {
             int offset = index * FirmwareBlockSize;
-            int length = Math.Min(FirmwareBlockSize, readFileStream.Length - offset);
+            int length = Math.Min(FirmwareBlockSize, firmwareData.Length - offset);
             byte[] frame = new byte[FirmwareHeaderLength + length + 4];
             frame[0] = 0x5A;
             frame[1] = 0xA5;
             BitConverter.GetBytes((ushort)index).CopyTo(frame, 2);
             BitConverter.GetBytes((ushort)firmwareFrameTotal).CopyTo(frame, 4);
             BitConverter.GetBytes((ushort)length).CopyTo(frame, 6);
-            Array.Copy(readFileStream, offset, frame, FirmwareHeaderLength, length);
+            Array.Copy(firmwareData, offset, frame, FirmwareHeaderLength, length);
             BitConverter.GetBytes(crc.GetCRC32(frame, FirmwareHeaderLength + length)).CopyTo(frame, FirmwareHeaderLength + length);
             return frame;
         }

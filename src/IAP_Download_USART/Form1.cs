@@ -27,7 +27,7 @@ namespace IAP_Download_USART
         private int _mode;
 
         private byte[] currentSendFrame;
-        private byte[] readFileStream=null;  // 声明一个字节数组来接收文件读取的数据
+        private byte[] firmwareData=null;  // 声明一个字节数组来接收文件读取的数据
         private string datafilePaath;  // 声明一个字符串来接收文件所在的目录
         private string stopDisplay=""; //标记是否停止显示的字符串
         /// <summary>
@@ -327,8 +327,8 @@ namespace IAP_Download_USART
         /// matches " " and "-", leaving the hex pairs around them.
         /// </summary>
         public const string PATTERN = "([^A-Fa-f0-9]|\\s+?)+";  // 声明一个常量字符串，用来接收匹配的样式
-        private ZENDETRA.calibration_wave_panel f;  // 声明一个标定波形的窗口 ==================================
-        private ZENDETRA.calibration_wave_panel ff;  // 声明一个标定波形的面板 ==================================
+        private ZENDETRA.calibration_wave_panel calibrationWaveWindow;  // 声明一个标定波形的窗口 ==================================
+        private ZENDETRA.calibration_wave_panel calibrationWavePanel;  // 声明一个标定波形的面板 ==================================
        private  uint BootloaderVer;
         //------------------------------------------------------------------------------------------------------------------
         // 声明一些状态量

@@ -26,13 +26,13 @@ namespace IAP_Download_USART.Tests
                 h.Click("calibration");
                 Assert.True(FormHarness.WaitFor(() => MessageBoxes.Texts().Contains("待校准电机极对数为：2")));
                 MessageBoxes.CloseAll();
-                Assert.True(FormHarness.WaitFor(() => h.Get<calibration_wave_panel>("ff") != null, 8000));
+                Assert.True(FormHarness.WaitFor(() => h.Get<calibration_wave_panel>("calibrationWavePanel") != null, 8000));
                 Assert.Equal(!oldLayout, h.Get<bool>("_newCalFlag"));
                 Assert.Equal(100, h.Get<textProgressBar>("calibrateProgressBar").Value);
                 Assert.Equal(Frames, h.Get<List<float>>("_y1").Count);
                 h.Get<CheckBox>("buttonRX").Checked = false;
                 Assert.True(FormHarness.WaitFor(() => h.Get<RichTextBox>("textBox_receive").Lines.Length > Frames));
-                calibration_wave_panel panel = h.Get<calibration_wave_panel>("ff");
+                calibration_wave_panel panel = h.Get<calibration_wave_panel>("calibrationWavePanel");
                 Assert.True(panel.Visible);
                 if (oldLayout)
                 {
@@ -67,14 +67,14 @@ namespace IAP_Download_USART.Tests
                     Assert.True(FormHarness.WaitFor(() => device.Log.Contains("ev calib hall-table crc=ok"), 10000));
                     Assert.Equal(10, chart.Plot.GetPlottables().Count());   // five series, each added twice
                     Assert.True(FormHarness.WaitFor(() => h.Get<textProgressBar>("calibrateProgressBar").Value == 100));
-                    Assert.Null(h.Get<calibration_wave_panel>("ff"));
+                    Assert.Null(h.Get<calibration_wave_panel>("calibrationWavePanel"));
                 }
                 else
                 {
-                    Assert.True(FormHarness.WaitFor(() => h.Get<calibration_wave_panel>("ff") != null, 8000));
+                    Assert.True(FormHarness.WaitFor(() => h.Get<calibration_wave_panel>("calibrationWavePanel") != null, 8000));
                     Assert.Equal(8, chart.Plot.GetPlottables().Count());    // no err series in this layout
                     Assert.Equal(256, h.Get<float[]>("_array").Length);
-                    h.Get<calibration_wave_panel>("ff").Close();
+                    h.Get<calibration_wave_panel>("calibrationWavePanel").Close();
                 }
                 Assert.Equal(!oldLayout, h.Get<bool>("_newCalFlag"));
                 MessageBoxes.CloseAll();
@@ -119,7 +119,7 @@ namespace IAP_Download_USART.Tests
                 FormHarness.Pump(300);
                 Assert.Equal(new[] { "补偿数据接收失败！！" }, MessageBoxes.Texts());
                 Assert.False(h.Get<bool>("calibrateDataReady"));
-                Assert.Null(h.Get<calibration_wave_panel>("ff"));
+                Assert.Null(h.Get<calibration_wave_panel>("calibrationWavePanel"));
                 MessageBoxes.CloseAll();
             }
         }
@@ -136,7 +136,7 @@ namespace IAP_Download_USART.Tests
                 Assert.True(FormHarness.WaitFor(() => MessageBoxes.Texts().Contains("数据传输失败！"), 8000));
                 Assert.False(h.Get<bool>("_calibrateFlag"));
                 Assert.Equal(300, h.Get<int>("calibrate_count"));
-                Assert.Null(h.Get<calibration_wave_panel>("ff"));
+                Assert.Null(h.Get<calibration_wave_panel>("calibrationWavePanel"));
                 MessageBoxes.CloseAll();
             }
         }

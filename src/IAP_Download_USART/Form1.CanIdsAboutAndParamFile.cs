@@ -452,7 +452,7 @@ namespace IAP_Download_USART
         /// Turns the four bytes into characters, low byte first, and trims NULs at both ends.
         /// 0x00434241 gives bytes 0x41, 0x42, 0x43, 0x00, so the result is "ABC".
         /// </summary>
-        private string FormatAsciiToHex(uint value)
+        private string FormatUIntAsAscii(uint value)
         {
 
             char byte1 = (char)((value >> 24) & 0xFF);

@@ -72,7 +72,7 @@ namespace IAP_Download_USART
                 // the SelectedIndex setter throw ArgumentOutOfRangeException inside the queued
                 // delegate.
                 can_br.SelectedIndex = (int)_esc_inf_t.can_br;
-                sub_ver.Text = FormatAsciiToHex(_esc_inf_t.sub_ver);
+                sub_ver.Text = FormatUIntAsAscii(_esc_inf_t.sub_ver);
                 // The drive numbers control modes from 1 and the list from 0, so cmode 1 selects
                 // item 0. cmode 0 gives -1, which clears the selection.
                 CtrMode.SelectedIndex = Convert.ToInt32(_esc_inf_t.cmode)-1;

@@ -582,7 +582,7 @@ namespace IAP_Download_USART {
             _esc_inf_t.VL_cl = float.Parse(VL_cl.Text);
             // Stores the combo index itself as the baud-rate code.
             _esc_inf_t.can_br = (uint)can_br.SelectedIndex;
-            // Shown as up to 4 ASCII characters, low byte first (FormatAsciiToHex); read back the same way.
+            // Shown as up to 4 ASCII characters, low byte first (FormatUIntAsAscii); read back the same way.
             _esc_inf_t.sub_ver = BitConverter.ToUInt32(System.Text.Encoding.ASCII.GetBytes(sub_ver.Text.PadRight(4, '\0')), 0);
         }
         /// <summary>

@@ -5,6 +5,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using ZENDETRA;
 
 
 namespace IAP_Download_USART
@@ -370,10 +371,10 @@ namespace IAP_Download_USART
             byte[] old_frame_buff = new byte[old_frame_length];
             ushort old_outFrame_length = (ushort)Marshal.SizeOf(typeof(old_calibtationOut_Frame));
 
-            byte[] canbuff = new byte[16];
+            byte[] canbuff = new byte[CanAdapter.FrameLength];
             byte[] comBuff = new byte[1024];
-            byte[] candidateBuff = new byte[16];
-            byte[] relayBuff = new byte[16];
+            byte[] candidateBuff = new byte[CanAdapter.FrameLength];
+            byte[] relayBuff = new byte[CanAdapter.FrameLength];
             int read = 0;
             // Only frame-sized reads use this buffer.
             byte[] readBuff = new byte[10 * 1024 * 1024];
@@ -530,40 +531,40 @@ namespace IAP_Download_USART
                         int datalen = comRxFIFO.DataCount;
                         // Splits the stream into 16-byte CAN frames that start with 0xAA and end
                         // with 0x55; every other byte is console text from the device.
-                        while (comRxFIFO.DataCount >= 16)
+                        while (comRxFIFO.DataCount >= CanAdapter.FrameLength)
                         {
                             Thread.Sleep(0);
                             lock (comRxFIFO)
                             {
-                                comRxFIFO.ReadBuffer(canbuff, 0, 16);
-                                comRxFIFO.Clear(16);
+                                comRxFIFO.ReadBuffer(canbuff, 0, CanAdapter.FrameLength);
+                                comRxFIFO.Clear(CanAdapter.FrameLength);
                             }
-                            if (canbuff[0] == 0xAA && canbuff[15] == 0x55)
+                            if (canbuff[0] == CanAdapter.FrameHeader && canbuff[15] == CanAdapter.FrameEnd)
                             {
                                 lock (canRxFIFO)
                                 {
-                                    canRxFIFO.WriteBuffer(canbuff, 0, 16);
+                                    canRxFIFO.WriteBuffer(canbuff, 0, CanAdapter.FrameLength);
                                 }
                             }
                             else
                             {
                                 // Resync: look for a later 0xAA and test whether the chunk from
                                 // that byte, topped up from the FIFO, ends in 0x55.
-                                for (byte i = 0; i < 16; i++)
+                                for (byte i = 0; i < CanAdapter.FrameLength; i++)
                                 {
                                     while (true)
                                     {
-                                        if (canbuff[i] == 0xAA)
+                                        if (canbuff[i] == CanAdapter.FrameHeader)
                                         {
                                             if (i == 0)
                                             {
-                                                if (canbuff[15] == 0x55)
+                                                if (canbuff[15] == CanAdapter.FrameEnd)
                                                 {
                                                     lock (canRxFIFO)
                                                     {
-                                                        canRxFIFO.WriteBuffer(canbuff, 0, 16);
+                                                        canRxFIFO.WriteBuffer(canbuff, 0, CanAdapter.FrameLength);
                                                     }
-                                                    i = 16;
+                                                    i = CanAdapter.FrameLength;
                                                 }
                                             }
                                             else if (comRxFIFO.DataCount == 0)
@@ -572,10 +573,10 @@ namespace IAP_Download_USART
                                                 // i, so the whole chunk is passed on as text.
                                                 lock (serialPortRxFIFO)
                                                 {
-                                                    serialPortRxFIFO.WriteBuffer(canbuff, 0, 16);
-                                                    txstr = Encoding.Default.GetString(canbuff, 0, 16);
+                                                    serialPortRxFIFO.WriteBuffer(canbuff, 0, CanAdapter.FrameLength);
+                                                    txstr = Encoding.Default.GetString(canbuff, 0, CanAdapter.FrameLength);
                                                 }
-                                                i = 16;
+                                                i = CanAdapter.FrameLength;
                                             }
                                             else if (comRxFIFO.DataCount >= i)
                                             {
@@ -587,23 +588,23 @@ namespace IAP_Download_USART
                                                     comRxFIFO.ReadBuffer(comBuff, 0, i);
                                                     comRxFIFO.Clear(i);
                                                 }
-                                                if (comBuff[i - 1] == 0x55)
+                                                if (comBuff[i - 1] == CanAdapter.FrameEnd)
                                                 {
                                                     // The candidate ends in 0x55, so it goes to the CAN
                                                     // FIFO and only the i bytes before the 0xAA go to
                                                     // the console.
-                                                    Array.Copy(canbuff, i, candidateBuff, 0, (16 - i));
-                                                    Array.Copy(comBuff, 0, candidateBuff, (16 - i), i);
+                                                    Array.Copy(canbuff, i, candidateBuff, 0, (CanAdapter.FrameLength - i));
+                                                    Array.Copy(comBuff, 0, candidateBuff, (CanAdapter.FrameLength - i), i);
                                                     lock (canRxFIFO)
                                                     {
-                                                        canRxFIFO.WriteBuffer(candidateBuff, 0, 16);
+                                                        canRxFIFO.WriteBuffer(candidateBuff, 0, CanAdapter.FrameLength);
                                                     }
                                                     lock (serialPortRxFIFO)
                                                     {
                                                         serialPortRxFIFO.WriteBuffer(canbuff, 0, i);
                                                         txstr += Encoding.Default.GetString(canbuff, 0, i);
                                                     }
-                                                    i = 16;
+                                                    i = CanAdapter.FrameLength;
                                                 }
                                                 else
                                                 {
@@ -616,9 +617,9 @@ namespace IAP_Download_USART
                                                         serialPortRxFIFO.WriteBuffer(canbuff, 0, i);
                                                         txstr += Encoding.Default.GetString(canbuff, 0, i);
                                                     }
-                                                    Array.Copy(canbuff, i, candidateBuff, 0, (16 - i));
-                                                    Array.Copy(comBuff, 0, candidateBuff, (16 - i), i);
-                                                    Array.Copy(candidateBuff, 0, canbuff, 0, 16);
+                                                    Array.Copy(canbuff, i, candidateBuff, 0, (CanAdapter.FrameLength - i));
+                                                    Array.Copy(comBuff, 0, candidateBuff, (CanAdapter.FrameLength - i), i);
+                                                    Array.Copy(candidateBuff, 0, canbuff, 0, CanAdapter.FrameLength);
                                                     i = 0;
                                                     continue;
                                                 }
@@ -637,10 +638,10 @@ namespace IAP_Download_USART
                                                 {
                                                     lock (serialPortRxFIFO)
                                                     {
-                                                        serialPortRxFIFO.WriteBuffer(canbuff, 0, 16);
-                                                        txstr += Encoding.Default.GetString(canbuff, 0, 16);
+                                                        serialPortRxFIFO.WriteBuffer(canbuff, 0, CanAdapter.FrameLength);
+                                                        txstr += Encoding.Default.GetString(canbuff, 0, CanAdapter.FrameLength);
                                                     }
-                                                    i = 16;
+                                                    i = CanAdapter.FrameLength;
                                                 }
                                             }
                                         }
@@ -653,8 +654,8 @@ namespace IAP_Download_USART
                                     {
                                         lock (serialPortRxFIFO)
                                         {
-                                            serialPortRxFIFO.WriteBuffer(canbuff, 0, 16);
-                                            txstr += Encoding.Default.GetString(canbuff, 0, 16);
+                                            serialPortRxFIFO.WriteBuffer(canbuff, 0, CanAdapter.FrameLength);
+                                            txstr += Encoding.Default.GetString(canbuff, 0, CanAdapter.FrameLength);
                                         }
                                     }
                                 }
@@ -663,10 +664,10 @@ namespace IAP_Download_USART
                         // A tail shorter than 16 bytes that is still there after another 1 ms is
                         // flushed as text. A CAN frame split across that wait is therefore passed
                         // on as text, not as a frame.
-                        if (comRxFIFO.DataCount < 16)
+                        if (comRxFIFO.DataCount < CanAdapter.FrameLength)
                         {
                             Thread.Sleep(1);
-                            if (comRxFIFO.DataCount < 16)
+                            if (comRxFIFO.DataCount < CanAdapter.FrameLength)
                             {
                                 int tailCount = 0;
                                 tailCount = comRxFIFO.DataCount;
@@ -697,11 +698,11 @@ namespace IAP_Download_USART
                             {
                                 if (canRxFIFO.DataCount > 0)
                                 {
-                                    byte[] replyBuff = new byte[16];
+                                    byte[] replyBuff = new byte[CanAdapter.FrameLength];
                                     lock (canRxFIFO)
                                     {
-                                        canRxFIFO.ReadBuffer(replyBuff, 0, 16);
-                                        canRxFIFO.Clear(16);
+                                        canRxFIFO.ReadBuffer(replyBuff, 0, CanAdapter.FrameLength);
+                                        canRxFIFO.Clear(CanAdapter.FrameLength);
                                         lock (serialPortRxFIFO)
                                         {
                                             // With CAN update on, each reply arrives inside a
@@ -802,19 +803,19 @@ namespace IAP_Download_USART
                 {
                     continue;
                 }
-                while (canRxFIFO.DataCount >= 16)
+                while (canRxFIFO.DataCount >= CanAdapter.FrameLength)
                 {
                     try
                     {
-                        byte[] rx_buff = new byte[16];
+                        byte[] rx_buff = new byte[CanAdapter.FrameLength];
                         // While any of these is set, frames are left in canRxFIFO for their own
                         // reader.
                         if ((!Read_ReceiveDataFlag)&&(!Write_ReceiveDataFlag)&&(!Store_ReceiveDataFlag))
                         {
                             lock (canRxFIFO)
                             {
-                                canRxFIFO.ReadBuffer(rx_buff, 0, 16);
-                                canRxFIFO.Clear(16);
+                                canRxFIFO.ReadBuffer(rx_buff, 0, CanAdapter.FrameLength);
+                                canRxFIFO.Clear(CanAdapter.FrameLength);
                             }
                             canFrame_t = (CAN_Frame)tocan.BytesToStruct(rx_buff, typeof(CAN_Frame));
 

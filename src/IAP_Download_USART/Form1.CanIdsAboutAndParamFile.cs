@@ -13,6 +13,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using ZENDETRA;
 namespace IAP_Download_USART
 {
     public partial class Form1 : Form
@@ -28,7 +29,7 @@ namespace IAP_Download_USART
         {
             
             
-            if (buf[0] == 0xAA && buf[15] == 0x55)
+            if (buf[0] == CanAdapter.FrameHeader && buf[15] == CanAdapter.FrameEnd)
             {
                 CAN_Frame receivedData = new CAN_Frame
                 {

@@ -1,5 +1,5 @@
-// Written for this project: the self-closing message box Form1 uses, whose source was not part of
-// the first commit. Plain Windows Forms, no user32 calls.
+// Written for this project: the self-closing message box Form1 uses. Plain Windows Forms, no user32
+// calls.
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,5 +1,5 @@
 // Written for this project: the helper that talks to the USB-to-CAN adapter on the serial port
-// (Form1's field `tocan`), whose source was not part of the first commit.
+// (Form1's field `tocan`).
 //
 // Every CAN message goes over the serial port as one 16-byte adapter frame:
 //   byte 0      0xAA                  header

@@ -1,5 +1,4 @@
-// Written for this project: the CRC-32 that checks the old calibration frames, whose source was
-// not part of the first commit.
+// Written for this project: the CRC-32 that checks the old calibration frames.
 using System;
 
 /// <summary>

@@ -1,4 +1,4 @@
-// Written for this project: the program's byte FIFO, whose source was not part of the first commit.
+// Written for this project: the program's byte FIFO.
 using System;
 
 namespace ZENDETRA

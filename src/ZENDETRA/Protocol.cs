@@ -1,6 +1,6 @@
 // Written for this project: the UART protocol's byte codes and the frame structs that Form1 reads
-// and writes. Their source was not part of the first commit; the layouts below are worked out from
-// how Form1 sizes, checks and marshals the frames, and the code values are our own choice.
+// and writes. The layouts below are worked out from how Form1 sizes, checks and marshals the frames,
+// and the code values are our own choice.
 //
 // All multi-byte fields are little-endian; every struct is packed to 1 byte (no padding).
 // f32 = IEEE float, u16/u32 = unsigned integers, crc32 = standard CRC-32 (crc.GetCRC32) over all bytes

@@ -1,5 +1,4 @@
-// Written for this project: the dialog that shows the KP suggestion (TF_PhaseMargin.tf_PM), whose
-// source was not part of the first commit.
+// Written for this project: the dialog that shows the KP suggestion (TF_PhaseMargin.tf_PM).
 using System.Drawing;
 using System.Windows.Forms;
 
